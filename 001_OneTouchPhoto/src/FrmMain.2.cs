@@ -295,7 +295,7 @@ namespace OneTouchPhoto
       // 
       // pnlPhotoImport
       // 
-      this.pnlPhotoImport.BackgroundImage = global::Resource1.bg_redtop;
+      this.pnlPhotoImport.BackgroundImage = global::OneTouchPhoto.Resource1.bg_redtop;
       this.pnlPhotoImport.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
       this.pnlPhotoImport.Controls.Add(this.lblPhotoImport);
       this.pnlPhotoImport.Location = new System.Drawing.Point(8, 3);
@@ -317,7 +317,7 @@ namespace OneTouchPhoto
       // 
       // pbPhotoImportRight
       // 
-      this.pbPhotoImportRight.BackgroundImage = global::Resource1.img_redtopright;
+      this.pbPhotoImportRight.BackgroundImage = global::OneTouchPhoto.Resource1.img_redtopright;
       this.pbPhotoImportRight.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
       this.pbPhotoImportRight.Location = new System.Drawing.Point(727, 3);
       this.pbPhotoImportRight.Name = "pbPhotoImportRight";
@@ -327,7 +327,7 @@ namespace OneTouchPhoto
       // 
       // pbPhotoImpactLeft
       // 
-      this.pbPhotoImpactLeft.BackgroundImage = global::Resource1.img_redtopleft;
+      this.pbPhotoImpactLeft.BackgroundImage = global::OneTouchPhoto.Resource1.img_redtopleft;
       this.pbPhotoImpactLeft.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
       this.pbPhotoImpactLeft.Location = new System.Drawing.Point(-30, 3);
       this.pbPhotoImpactLeft.Name = "pbPhotoImpactLeft";
@@ -556,7 +556,7 @@ namespace OneTouchPhoto
       // pnlFrmMain
       // 
       this.pnlFrmMain.BackColor = System.Drawing.Color.Transparent;
-      this.pnlFrmMain.BackgroundImage = global::Resource1.bg_mainpanel1;
+      this.pnlFrmMain.BackgroundImage = global::OneTouchPhoto.Resource1.bg_mainpanel1;
       this.pnlFrmMain.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
       this.pnlFrmMain.Controls.Add(this.btnFrmMinimize);
       this.pnlFrmMain.Controls.Add(this.btnFrmMaxRestore);
@@ -634,15 +634,15 @@ namespace OneTouchPhoto
       // btnFrmMinimize
       // 
       this.btnFrmMinimize.BackColor = System.Drawing.SystemColors.Control;
-      this.btnFrmMinimize.BackgroundImage = global::Resource1.btn_minimize;
+      this.btnFrmMinimize.BackgroundImage = global::OneTouchPhoto.Resource1.btn_minimize;
       this.btnFrmMinimize.Clicked = false;
-      this.btnFrmMinimize.DisableImage = global::Resource1.btn_minimize;
+      this.btnFrmMinimize.DisableImage = global::OneTouchPhoto.Resource1.btn_minimize;
       this.btnFrmMinimize.FHMargin = 8;
       this.btnFrmMinimize.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnFrmMinimize.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnFrmMinimize.FVMargin = 4;
-      this.btnFrmMinimize.HoverImage = global::Resource1.btn_minimize_over;
-      this.btnFrmMinimize.Image = global::Resource1.btn_minimize_press;
+      this.btnFrmMinimize.HoverImage = global::OneTouchPhoto.Resource1.btn_minimize_over;
+      this.btnFrmMinimize.Image = global::OneTouchPhoto.Resource1.btn_minimize_press;
       this.btnFrmMinimize.Location = new System.Drawing.Point(729, 9);
       this.btnFrmMinimize.MMargin = 0;
       this.btnFrmMinimize.MouseOver = false;
@@ -657,15 +657,15 @@ namespace OneTouchPhoto
       // btnFrmMaxRestore
       // 
       this.btnFrmMaxRestore.BackColor = System.Drawing.SystemColors.Control;
-      this.btnFrmMaxRestore.BackgroundImage = global::Resource1.btn_restore;
+      this.btnFrmMaxRestore.BackgroundImage = global::OneTouchPhoto.Resource1.btn_restore;
       this.btnFrmMaxRestore.Clicked = false;
-      this.btnFrmMaxRestore.DisableImage = global::Resource1.btn_restore;
+      this.btnFrmMaxRestore.DisableImage = global::OneTouchPhoto.Resource1.btn_restore;
       this.btnFrmMaxRestore.FHMargin = 8;
       this.btnFrmMaxRestore.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnFrmMaxRestore.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnFrmMaxRestore.FVMargin = 4;
-      this.btnFrmMaxRestore.HoverImage = global::Resource1.btn_restore_over;
-      this.btnFrmMaxRestore.Image = global::Resource1.btn_restore_press;
+      this.btnFrmMaxRestore.HoverImage = global::OneTouchPhoto.Resource1.btn_restore_over;
+      this.btnFrmMaxRestore.Image = global::OneTouchPhoto.Resource1.btn_restore_press;
       this.btnFrmMaxRestore.Location = new System.Drawing.Point(743, 9);
       this.btnFrmMaxRestore.MMargin = 0;
       this.btnFrmMaxRestore.MouseOver = false;
@@ -680,16 +680,16 @@ namespace OneTouchPhoto
       // btnConfigSim
       // 
       this.btnConfigSim.BackColor = System.Drawing.Color.Gray;
-      this.btnConfigSim.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnConfigSim.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnConfigSim.Clicked = false;
-      this.btnConfigSim.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnConfigSim.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnConfigSim.Enabled = false;
       this.btnConfigSim.FHMargin = 8;
       this.btnConfigSim.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnConfigSim.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnConfigSim.FVMargin = 4;
-      this.btnConfigSim.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnConfigSim.Image = global::Resource1.med_rect_but_press;
+      this.btnConfigSim.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnConfigSim.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnConfigSim.Location = new System.Drawing.Point(131, 7);
       this.btnConfigSim.Margin = new System.Windows.Forms.Padding(2);
       this.btnConfigSim.MMargin = 1;
@@ -706,16 +706,16 @@ namespace OneTouchPhoto
       // btnExitSim
       // 
       this.btnExitSim.BackColor = System.Drawing.Color.Gray;
-      this.btnExitSim.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnExitSim.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnExitSim.Clicked = false;
-      this.btnExitSim.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnExitSim.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnExitSim.Enabled = false;
       this.btnExitSim.FHMargin = 8;
       this.btnExitSim.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnExitSim.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnExitSim.FVMargin = 4;
-      this.btnExitSim.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnExitSim.Image = global::Resource1.med_rect_but_press;
+      this.btnExitSim.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnExitSim.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnExitSim.Location = new System.Drawing.Point(384, 7);
       this.btnExitSim.Margin = new System.Windows.Forms.Padding(2);
       this.btnExitSim.MMargin = 1;
@@ -732,15 +732,15 @@ namespace OneTouchPhoto
       // btnFrmClose
       // 
       this.btnFrmClose.BackColor = System.Drawing.SystemColors.Control;
-      this.btnFrmClose.BackgroundImage = global::Resource1.btn_close;
+      this.btnFrmClose.BackgroundImage = global::OneTouchPhoto.Resource1.btn_close;
       this.btnFrmClose.Clicked = false;
-      this.btnFrmClose.DisableImage = global::Resource1.btn_close;
+      this.btnFrmClose.DisableImage = global::OneTouchPhoto.Resource1.btn_close;
       this.btnFrmClose.FHMargin = 8;
       this.btnFrmClose.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnFrmClose.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnFrmClose.FVMargin = 4;
-      this.btnFrmClose.HoverImage = global::Resource1.btn_close_over;
-      this.btnFrmClose.Image = global::Resource1.btn_close_press;
+      this.btnFrmClose.HoverImage = global::OneTouchPhoto.Resource1.btn_close_over;
+      this.btnFrmClose.Image = global::OneTouchPhoto.Resource1.btn_close_press;
       this.btnFrmClose.Location = new System.Drawing.Point(756, 9);
       this.btnFrmClose.MMargin = 0;
       this.btnFrmClose.MouseOver = false;
@@ -756,16 +756,16 @@ namespace OneTouchPhoto
       // btnClose
       // 
       this.btnClose.BackColor = System.Drawing.Color.LightGray;
-      this.btnClose.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnClose.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnClose.Clicked = false;
-      this.btnClose.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnClose.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnClose.FHMargin = 8;
       this.btnClose.FlatAppearance.BorderColor = System.Drawing.Color.White;
       this.btnClose.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnClose.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnClose.FVMargin = 4;
-      this.btnClose.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnClose.Image = global::Resource1.med_rect_but_press;
+      this.btnClose.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnClose.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnClose.Location = new System.Drawing.Point(10, 485);
       this.btnClose.Margin = new System.Windows.Forms.Padding(0);
       this.btnClose.MMargin = 1;
@@ -806,7 +806,7 @@ namespace OneTouchPhoto
       // btnSwap
       // 
       this.btnSwap.BackColor = System.Drawing.Color.Transparent;
-      this.btnSwap.BackgroundImage = global::Resource1.btn_swap;
+      this.btnSwap.BackgroundImage = global::OneTouchPhoto.Resource1.btn_swap;
       this.btnSwap.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
       this.btnSwap.FlatAppearance.BorderSize = 0;
       this.btnSwap.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -868,16 +868,16 @@ namespace OneTouchPhoto
       // btnApplyCrop
       // 
       this.btnApplyCrop.BackColor = System.Drawing.Color.Gray;
-      this.btnApplyCrop.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnApplyCrop.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnApplyCrop.Clicked = false;
-      this.btnApplyCrop.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnApplyCrop.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnApplyCrop.Enabled = false;
       this.btnApplyCrop.FHMargin = 8;
       this.btnApplyCrop.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnApplyCrop.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnApplyCrop.FVMargin = 4;
-      this.btnApplyCrop.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnApplyCrop.Image = global::Resource1.med_rect_but_press;
+      this.btnApplyCrop.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnApplyCrop.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnApplyCrop.Location = new System.Drawing.Point(5, 105);
       this.btnApplyCrop.Margin = new System.Windows.Forms.Padding(2);
       this.btnApplyCrop.MMargin = 1;
@@ -950,16 +950,16 @@ namespace OneTouchPhoto
       // btnCropEllipse
       // 
       this.btnCropEllipse.BackColor = System.Drawing.Color.Gray;
-      this.btnCropEllipse.BackgroundImage = global::Resource1.btn_cropoval_enable;
+      this.btnCropEllipse.BackgroundImage = global::OneTouchPhoto.Resource1.btn_cropoval_enable;
       this.btnCropEllipse.Clicked = false;
-      this.btnCropEllipse.DisableImage = global::Resource1.btn_cropoval_disable;
+      this.btnCropEllipse.DisableImage = global::OneTouchPhoto.Resource1.btn_cropoval_disable;
       this.btnCropEllipse.Enabled = false;
       this.btnCropEllipse.FHMargin = 2;
       this.btnCropEllipse.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnCropEllipse.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnCropEllipse.FVMargin = 1;
-      this.btnCropEllipse.HoverImage = global::Resource1.btn_cropoval_over;
-      this.btnCropEllipse.Image = global::Resource1.btn_cropoval_press;
+      this.btnCropEllipse.HoverImage = global::OneTouchPhoto.Resource1.btn_cropoval_over;
+      this.btnCropEllipse.Image = global::OneTouchPhoto.Resource1.btn_cropoval_press;
       this.btnCropEllipse.Location = new System.Drawing.Point(109, 22);
       this.btnCropEllipse.Margin = new System.Windows.Forms.Padding(2);
       this.btnCropEllipse.MMargin = 1;
@@ -975,16 +975,16 @@ namespace OneTouchPhoto
       // btnCropCircle
       // 
       this.btnCropCircle.BackColor = System.Drawing.Color.Gray;
-      this.btnCropCircle.BackgroundImage = global::Resource1.btn_cropround_enable;
+      this.btnCropCircle.BackgroundImage = global::OneTouchPhoto.Resource1.btn_cropround_enable;
       this.btnCropCircle.Clicked = false;
-      this.btnCropCircle.DisableImage = global::Resource1.btn_cropround_disable;
+      this.btnCropCircle.DisableImage = global::OneTouchPhoto.Resource1.btn_cropround_disable;
       this.btnCropCircle.Enabled = false;
       this.btnCropCircle.FHMargin = 2;
       this.btnCropCircle.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnCropCircle.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnCropCircle.FVMargin = 1;
-      this.btnCropCircle.HoverImage = global::Resource1.btn_cropround_over;
-      this.btnCropCircle.Image = global::Resource1.btn_cropround_press;
+      this.btnCropCircle.HoverImage = global::OneTouchPhoto.Resource1.btn_cropround_over;
+      this.btnCropCircle.Image = global::OneTouchPhoto.Resource1.btn_cropround_press;
       this.btnCropCircle.Location = new System.Drawing.Point(71, 22);
       this.btnCropCircle.Margin = new System.Windows.Forms.Padding(2);
       this.btnCropCircle.MMargin = 1;
@@ -1000,16 +1000,16 @@ namespace OneTouchPhoto
       // btnCropSquare
       // 
       this.btnCropSquare.BackColor = System.Drawing.Color.Gray;
-      this.btnCropSquare.BackgroundImage = global::Resource1.btn_cropsq_enable;
+      this.btnCropSquare.BackgroundImage = global::OneTouchPhoto.Resource1.btn_cropsq_enable;
       this.btnCropSquare.Clicked = false;
-      this.btnCropSquare.DisableImage = global::Resource1.btn_cropsq_disable;
+      this.btnCropSquare.DisableImage = global::OneTouchPhoto.Resource1.btn_cropsq_disable;
       this.btnCropSquare.Enabled = false;
       this.btnCropSquare.FHMargin = 2;
       this.btnCropSquare.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnCropSquare.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnCropSquare.FVMargin = 1;
-      this.btnCropSquare.HoverImage = global::Resource1.btn_cropsq_over;
-      this.btnCropSquare.Image = global::Resource1.btn_cropsq_press;
+      this.btnCropSquare.HoverImage = global::OneTouchPhoto.Resource1.btn_cropsq_over;
+      this.btnCropSquare.Image = global::OneTouchPhoto.Resource1.btn_cropsq_press;
       this.btnCropSquare.Location = new System.Drawing.Point(33, 22);
       this.btnCropSquare.Margin = new System.Windows.Forms.Padding(2);
       this.btnCropSquare.MMargin = 1;
@@ -1025,16 +1025,16 @@ namespace OneTouchPhoto
       // btnMirror
       // 
       this.btnMirror.BackColor = System.Drawing.Color.Gray;
-      this.btnMirror.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnMirror.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnMirror.Clicked = false;
-      this.btnMirror.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnMirror.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnMirror.Enabled = false;
       this.btnMirror.FHMargin = 8;
       this.btnMirror.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnMirror.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnMirror.FVMargin = 4;
-      this.btnMirror.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnMirror.Image = global::Resource1.med_rect_but_press;
+      this.btnMirror.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnMirror.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnMirror.Location = new System.Drawing.Point(5, 130);
       this.btnMirror.Margin = new System.Windows.Forms.Padding(2);
       this.btnMirror.MMargin = 1;
@@ -1051,16 +1051,16 @@ namespace OneTouchPhoto
       // btnRotate
       // 
       this.btnRotate.BackColor = System.Drawing.Color.Gray;
-      this.btnRotate.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnRotate.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnRotate.Clicked = false;
-      this.btnRotate.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnRotate.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnRotate.Enabled = false;
       this.btnRotate.FHMargin = 8;
       this.btnRotate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnRotate.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnRotate.FVMargin = 4;
-      this.btnRotate.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnRotate.Image = global::Resource1.med_rect_but_press;
+      this.btnRotate.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnRotate.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnRotate.Location = new System.Drawing.Point(5, 156);
       this.btnRotate.Margin = new System.Windows.Forms.Padding(2);
       this.btnRotate.MMargin = 1;
@@ -1104,16 +1104,16 @@ namespace OneTouchPhoto
       // btnSimulation
       // 
       this.btnSimulation.BackColor = System.Drawing.Color.Gray;
-      this.btnSimulation.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnSimulation.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnSimulation.Clicked = false;
-      this.btnSimulation.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnSimulation.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnSimulation.Enabled = false;
       this.btnSimulation.FHMargin = 8;
       this.btnSimulation.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnSimulation.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnSimulation.FVMargin = 4;
-      this.btnSimulation.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnSimulation.Image = global::Resource1.med_rect_but_press;
+      this.btnSimulation.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnSimulation.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnSimulation.Location = new System.Drawing.Point(5, 48);
       this.btnSimulation.Margin = new System.Windows.Forms.Padding(2);
       this.btnSimulation.MMargin = 1;
@@ -1165,16 +1165,16 @@ namespace OneTouchPhoto
       // btnApplyFilter
       // 
       this.btnApplyFilter.BackColor = System.Drawing.Color.Gray;
-      this.btnApplyFilter.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnApplyFilter.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnApplyFilter.Clicked = false;
-      this.btnApplyFilter.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnApplyFilter.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnApplyFilter.Enabled = false;
       this.btnApplyFilter.FHMargin = 8;
       this.btnApplyFilter.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnApplyFilter.ForeColor = System.Drawing.SystemColors.ControlLight;
       this.btnApplyFilter.FVMargin = 4;
-      this.btnApplyFilter.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnApplyFilter.Image = global::Resource1.med_rect_but_press;
+      this.btnApplyFilter.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnApplyFilter.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnApplyFilter.Location = new System.Drawing.Point(5, 73);
       this.btnApplyFilter.Margin = new System.Windows.Forms.Padding(2);
       this.btnApplyFilter.MMargin = 1;
@@ -1206,10 +1206,10 @@ namespace OneTouchPhoto
       // btnSave
       // 
       this.btnSave.BackColor = System.Drawing.Color.Gray;
-      this.btnSave.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnSave.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnSave.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
       this.btnSave.Clicked = false;
-      this.btnSave.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnSave.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnSave.Enabled = false;
       this.btnSave.FHMargin = 8;
       this.btnSave.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
@@ -1217,8 +1217,8 @@ namespace OneTouchPhoto
       this.btnSave.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnSave.ForeColor = System.Drawing.Color.Transparent;
       this.btnSave.FVMargin = 4;
-      this.btnSave.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnSave.Image = global::Resource1.med_rect_but_press;
+      this.btnSave.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnSave.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnSave.Location = new System.Drawing.Point(5, 7);
       this.btnSave.Margin = new System.Windows.Forms.Padding(0);
       this.btnSave.MMargin = 1;
@@ -1235,9 +1235,9 @@ namespace OneTouchPhoto
       // btnPrint
       // 
       this.btnPrint.BackColor = System.Drawing.Color.Gray;
-      this.btnPrint.BackgroundImage = global::Resource1.med_rect_but_normal;
+      this.btnPrint.BackgroundImage = global::OneTouchPhoto.Resource1.med_rect_but_normal;
       this.btnPrint.Clicked = false;
-      this.btnPrint.DisableImage = global::Resource1.med_rect_but_disable;
+      this.btnPrint.DisableImage = global::OneTouchPhoto.Resource1.med_rect_but_disable;
       this.btnPrint.Enabled = false;
       this.btnPrint.FHMargin = 8;
       this.btnPrint.FlatAppearance.BorderColor = System.Drawing.Color.White;
@@ -1245,8 +1245,8 @@ namespace OneTouchPhoto
       this.btnPrint.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.btnPrint.ForeColor = System.Drawing.Color.Transparent;
       this.btnPrint.FVMargin = 4;
-      this.btnPrint.HoverImage = global::Resource1.med_rect_but_hover;
-      this.btnPrint.Image = global::Resource1.med_rect_but_press;
+      this.btnPrint.HoverImage = global::OneTouchPhoto.Resource1.med_rect_but_hover;
+      this.btnPrint.Image = global::OneTouchPhoto.Resource1.med_rect_but_press;
       this.btnPrint.Location = new System.Drawing.Point(5, 34);
       this.btnPrint.Margin = new System.Windows.Forms.Padding(0);
       this.btnPrint.MMargin = 1;

@@ -354,7 +354,7 @@ namespace OneTouchPhoto
 		/// </summary>
 		public static bool IsCMYK(Image MyImage)
 		{
-			if (MyImage.PixelFormat == PixelFormat.Format32bppCmyk)
+			if (MyImage.PixelFormat == (PixelFormat)0x200F)
 			{
 				return true;
 			}

@@ -1,0 +1,11 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace OneTouchPhoto
+{
+    public partial class FrmMain
+    {
+        private void btnSave_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+    }
+}
