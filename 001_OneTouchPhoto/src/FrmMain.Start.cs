@@ -16,7 +16,7 @@ namespace OneTouchPhoto
         public static void WriteLog(string strMessage) { throw new NotImplementedException(); }
         private void WriteTrace(string strMessage) { throw new NotImplementedException(); }
         private void ImageTrace(Bitmap image, string strName) { throw new NotImplementedException(); }
-        public void MessageBoxError(string strText) { throw new NotImplementedException(); }
+        public void MessageBoxError(string strText) { throw new NotImplementedException(strText); }
         private void MessageBoxWarning(string strText) { throw new NotImplementedException(); }
         private void MessageBoxOk(string strText, string strCaption) { throw new NotImplementedException(); }
         private bool AllowedToRun() { throw new NotImplementedException(); }

@@ -1,0 +1,195 @@
+/*
+ * Stand-in for the Win32 calls the program makes (kernel32, user32, shell32, version.dll) on
+ * machines without Windows. Mono maps those DLL names here through OneTouchPhoto.exe.config.
+ * Strings arrive as UTF-8 char*. INI files are read and written for real; the desktop calls
+ * (hot keys, window messages) only answer as a desktop with nothing to do would.
+ */
+#include <ctype.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+#include <sys/stat.h>
+#include <unistd.h>
+
+/* Windows paths joined with '\' become '/'. */
+static char *unix_path(const char *p)
+{
+    char *s = strdup(p ? p : "");
+    for (char *c = s; *c; c++)
+        if (*c == '\\') *c = '/';
+    return s;
+}
+
+static char *read_all(const char *file)
+{
+    char *path = unix_path(file);
+    FILE *f = fopen(path, "rb");
+    free(path);
+    if (!f) return NULL;
+    fseek(f, 0, SEEK_END);
+    long n = ftell(f);
+    fseek(f, 0, SEEK_SET);
+    char *buf = malloc(n + 1);
+    n = (long)fread(buf, 1, n, f);
+    buf[n] = 0;
+    fclose(f);
+    return buf;
+}
+
+static void trim(char **b, char **e)
+{
+    while (*b < *e && isspace((unsigned char)**b)) (*b)++;
+    while (*e > *b && isspace((unsigned char)(*e)[-1])) (*e)--;
+}
+
+/* Finds key in section; returns a malloc'd value or NULL. */
+static char *ini_get(const char *file, const char *section, const char *key)
+{
+    char *text = read_all(file);
+    if (!text) return NULL;
+    char *result = NULL;
+    int in = 0;
+    for (char *line = text; line && *line;) {
+        char *next = strchr(line, '\n');
+        char *end = next ? next : line + strlen(line);
+        char *b = line, *e = end;
+        trim(&b, &e);
+        if (b < e && *b == '[') {
+            char *close = memchr(b, ']', e - b);
+            in = close && (size_t)(close - b - 1) == strlen(section) && strncasecmp(b + 1, section, close - b - 1) == 0;
+        } else if (in && b < e && *b != ';') {
+            char *eq = memchr(b, '=', e - b);
+            if (eq) {
+                char *kb = b, *ke = eq;
+                trim(&kb, &ke);
+                if ((size_t)(ke - kb) == strlen(key) && strncasecmp(kb, key, ke - kb) == 0) {
+                    char *vb = eq + 1, *ve = e;
+                    trim(&vb, &ve);
+                    result = strndup(vb, ve - vb);
+                    break;
+                }
+            }
+        }
+        line = next ? next + 1 : NULL;
+    }
+    free(text);
+    return result;
+}
+
+int GetPrivateProfileString(const char *section, const char *key, const char *def, char *out, int size, const char *file)
+{
+    if (size <= 0) return 0;
+    char *v = (section && key) ? ini_get(file, section, key) : NULL;
+    const char *src = v ? v : (def ? def : "");
+    int n = (int)strlen(src);
+    if (n > size - 1) n = size - 1;
+    memcpy(out, src, n);
+    out[n] = 0;
+    free(v);
+    return n;
+}
+
+int GetPrivateProfileInt(const char *section, const char *key, int def, const char *file)
+{
+    char *v = ini_get(file, section, key);
+    if (!v) return def;
+    int n = isdigit((unsigned char)v[0]) || v[0] == '-' ? atoi(v) : 0;
+    free(v);
+    return n;
+}
+
+static void make_dirs(char *path)
+{
+    for (char *c = path + 1; *c; c++)
+        if (*c == '/') { *c = 0; mkdir(path, 0777); *c = '/'; }
+}
+
+/* Sets key=value in section (value NULL deletes the key), creating file and section as needed. */
+int WritePrivateProfileString(const char *section, const char *key, const char *value, const char *file)
+{
+    if (!section) return 0;
+    char *text = read_all(file);
+    if (!text) text = strdup("");
+    size_t cap = strlen(text) + strlen(section) + (key ? strlen(key) : 0) + (value ? strlen(value) : 0) + 16;
+    char *out = malloc(cap);
+    size_t o = 0;
+    int in = 0, done = 0, seen = 0;
+    for (char *line = text; line && *line;) {
+        char *next = strchr(line, '\n');
+        char *end = next ? next : line + strlen(line);
+        char *b = line, *e = end;
+        trim(&b, &e);
+        int skip = 0;
+        if (b < e && *b == '[') {
+            if (in && !done && key && value) {
+                o += sprintf(out + o, "%s=%s\n", key, value);
+                done = 1;
+            }
+            char *close = memchr(b, ']', e - b);
+            in = close && (size_t)(close - b - 1) == strlen(section) && strncasecmp(b + 1, section, close - b - 1) == 0;
+            seen |= in;
+        } else if (in && key && b < e) {
+            char *eq = memchr(b, '=', e - b);
+            if (eq) {
+                char *kb = b, *ke = eq;
+                trim(&kb, &ke);
+                if ((size_t)(ke - kb) == strlen(key) && strncasecmp(kb, key, ke - kb) == 0) {
+                    skip = 1;
+                    if (value && !done) {
+                        o += sprintf(out + o, "%s=%s\n", key, value);
+                        done = 1;
+                    }
+                }
+            }
+        }
+        if (in && !key) skip = 1; /* key NULL removes the whole section */
+        if (!skip && end > line) {
+            memcpy(out + o, line, end - line);
+            o += end - line;
+            out[o++] = '\n';
+        }
+        line = next ? next + 1 : NULL;
+    }
+    if (key && value && !done) {
+        if (!seen) o += sprintf(out + o, "[%s]\n", section);
+        o += sprintf(out + o, "%s=%s\n", key, value);
+    }
+    char *path = unix_path(file);
+    make_dirs(path);
+    FILE *f = fopen(path, "wb");
+    free(path);
+    int ok = 0;
+    if (f) {
+        ok = fwrite(out, 1, o, f) == o;
+        fclose(f);
+    }
+    free(out);
+    free(text);
+    return ok;
+}
+
+/* CSIDL_COMMON_APPDATA (35) and CSIDL_PROGRAM_FILES (38): folders under ONETOUCH_ROOT, else $HOME. */
+int SHGetFolderPath(void *hwnd, int folder, void *token, int flags, char *path)
+{
+    const char *root = getenv("ONETOUCH_ROOT");
+    char base[4096];
+    snprintf(base, sizeof base, "%s", root && *root ? root : (getenv("HOME") ? getenv("HOME") : "/tmp"));
+    const char *sub = folder == 38 ? "Program Files" : "ProgramData";
+    snprintf(path, 260, "%s/%s", base, sub);
+    mkdir(base, 0777);
+    mkdir(path, 0777);
+    return 0;
+}
+
+int RegisterHotKey(void *hwnd, int id, int mods, int vk) { return 1; }
+int SendMessage(void *hwnd, int msg, int wparam, int lparam) { return 0; }
+int ReleaseCapture(void) { return 1; }
+unsigned GetCurrentProcessId(void) { return (unsigned)getpid(); }
+unsigned GetLastError(void) { return 0; }
+int AttachConsole(int pid) { return 1; }
+
+/* version.dll: no file here carries a Windows version resource, so none has a version. */
+int GetFileVersionInfoSize(const char *file, int *handle) { if (handle) *handle = 0; return 0; }
+int GetFileVersionInfo(const char *file, int handle, int size, void *buf) { return 0; }
+int VerQueryValue(void *block, const char *sub, void **value, unsigned *len) { return 0; }
