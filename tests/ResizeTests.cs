@@ -1,0 +1,135 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+using Xunit;
+
+namespace OneTouchPhoto.Tests
+{
+    public class ResizeTests
+    {
+        /// <summary>A picture of w × h pixels at dpi whose pixels are f(x, y), as an open leaves it.</summary>
+        public static FrmMain Open(int w, int h, float dpi, Func<int, int, Color> f)
+        {
+            FrmMain frm = TestApp.Start();
+            Bitmap bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb);
+            bmp.SetResolution(dpi, dpi);
+            for (int y = 0; y < h; y++)
+                for (int x = 0; x < w; x++)
+                    bmp.SetPixel(x, y, f(x, y));
+            TestApp.Set(frm, "sourceImage", bmp);
+            TestApp.Call(frm, "DisplayImage", bmp, null);
+            TestApp.Call(frm, "SetInchRuler");
+            TestApp.Call(frm, "SetWidthHeight");
+            TestApp.Call(frm, "EnablePrimaryControls");
+            return frm;
+        }
+
+        public static Color Gradient(int x, int y) { return Color.FromArgb(x * 4, y * 6, 100); }
+
+        public static Bitmap Source(FrmMain frm) { return (Bitmap)TestApp.Get(frm, "sourceImage"); }
+
+        public static NumericUpDown Box(FrmMain frm, string name) { return (NumericUpDown)TestApp.Get(frm, name); }
+
+        /// <summary>Types text into the width box as a user does: focus, a digit key, the text, key up.</summary>
+        public static void TypeWidth(FrmMain frm, string text)
+        {
+            NumericUpDown dd = Box(frm, "ddCropWidth");
+            TestApp.Call(frm, "ddCropWidth_Enter", dd, EventArgs.Empty);
+            TestApp.Call(frm, "FrmMain_KeyDown", frm, new KeyEventArgs(Keys.D0 + (text[0] - '0')));
+            foreach (Control c in dd.Controls)
+                if (c is TextBox) c.Text = text;   // the edit part, as keys fill it
+            TestApp.Call(frm, "ddCropWidth_KeyUp", dd, new KeyEventArgs(Keys.D0));
+        }
+
+        /// <summary>Runs act while a timer closes any modal dialog; returns the texts the dialogs showed.</summary>
+        public static string CloseDialogs(Action act)
+        {
+            string seen = null;
+            using (Timer t = new Timer { Interval = 50 })
+            {
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                    {
+                        if (f.Modal)
+                        {
+                            seen += AllText(f);
+                            f.Close();
+                        }
+                    }
+                };
+                t.Start();
+                act();
+            }
+            return seen;
+        }
+
+        static string AllText(Control c)
+        {
+            string s = c.Text + "\n";
+            foreach (Control child in c.Controls) s += AllText(child);
+            return s;
+        }
+
+        [Fact]
+        public void MirrorFlipsThePictureLeftToRight()
+        {
+            using (FrmMain frm = Open(60, 40, 10, Gradient))
+            {
+                TestApp.Call(frm, "btnMirror_Click", frm, EventArgs.Empty);
+                Bitmap b = Source(frm);
+                Assert.Equal(new Size(60, 40), b.Size);
+                for (int y = 0; y < 40; y++)
+                    for (int x = 0; x < 60; x++)
+                        Assert.Equal(Gradient(59 - x, y).ToArgb(), b.GetPixel(x, y).ToArgb());
+                Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
+            }
+        }
+
+        [Fact]
+        public void TypedWidthResizesInProportionAtTheSameDpi()
+        {
+            using (FrmMain frm = Open(60, 40, 10, (x, y) => x < 30 ? Color.Red : Color.Blue))
+            {
+                TypeWidth(frm, "3");
+                Assert.True((bool)TestApp.Get(frm, "bResizing"));
+                Assert.Equal(2.00m, Box(frm, "ddCropHeight").Value);
+                TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty);
+                TestApp.Call(frm, "btnApplyCrop_Click", frm, EventArgs.Empty);
+
+                Bitmap b = Source(frm);
+                Assert.Equal(new Size(30, 20), b.Size);
+                Assert.Equal(10f, b.HorizontalResolution);
+                Assert.Equal(Color.Red.ToArgb(), b.GetPixel(5, 10).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), b.GetPixel(25, 10).ToArgb());
+                Assert.Equal(3.00m, Box(frm, "ddCropWidth").Value);
+                Assert.Equal(2.00m, Box(frm, "ddCropHeight").Value);
+                Assert.False((bool)TestApp.Get(frm, "bResizing"));
+            }
+        }
+
+        [Fact]
+        public void SizeOutOfRangeIsRefusedAndEscapeRestores()
+        {
+            using (FrmMain frm = Open(60, 40, 10, Gradient))
+            {
+                TypeWidth(frm, "0.1");
+                Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
+                string seen = CloseDialogs(() => TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty));
+                Assert.NotNull(seen);
+                Assert.Contains((string)TestApp.Get(frm, "strValidWidthIN"), seen);
+                Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
+
+                // Height follows width while typing; Escape puts the size back.
+                TypeWidth(frm, "4.5");
+                Assert.Equal(3.00m, Box(frm, "ddCropHeight").Value);
+                TestApp.Call(frm, "FrmMain_KeyDown", frm, new KeyEventArgs(Keys.Escape));
+                TestApp.Call(frm, "ddCropWidth_KeyUp", Box(frm, "ddCropWidth"), new KeyEventArgs(Keys.Escape));
+                Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
+                Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
+                Assert.Equal(new Size(60, 40), Source(frm).Size);
+            }
+        }
+    }
+}
