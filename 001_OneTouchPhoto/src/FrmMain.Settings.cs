@@ -6,6 +6,10 @@ namespace OneTouchPhoto
 {
     public partial class FrmMain
     {
-        private void SaveFilterMatSettings(int n) { throw new NotImplementedException(); }
+        /// <summary>Saves material n's filter settings in its section of 1-TouchPhoto.ini.</summary>
+        private void SaveFilterMatSettings(int n)
+        {
+            filterList[n].fSettings.WriteSettings(filterList[n].strAbbrev, strDataPath);
+        }
     }
 }

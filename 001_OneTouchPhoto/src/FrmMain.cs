@@ -857,6 +857,7 @@ namespace OneTouchPhoto
                 // rebuilt and the selection then restored by name, defaulting to row 0 when no
                 // name was found.
                 nStandardFilters = xp.InitMaterials(ref filterList, ts.bEnableCustom);
+                nCustomFilters = filterList.Count - nStandardFilters;
                 InitFilterCombo();
                 if (strCustom.Length == 0)
                 {
@@ -902,6 +903,7 @@ namespace OneTouchPhoto
                         ts.bEnableCustom = ts2.bEnableCustom;
                         // reflect configuration changes we need to reflect in initial target material lists
                         nStandardFilters = xp.InitMaterials(ref filterList, ts.bEnableCustom);
+                        nCustomFilters = filterList.Count - nStandardFilters;
                         InitFilterCombo();
                     }
                     ts = ts2;

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Xunit;
+
+namespace OneTouchPhoto.Tests
+{
+    /// <summary>
+    /// Runs an action that shows dialogs: each modal form that opens meanwhile is handed to
+    /// handle and then closed if still open, so no test hangs. Returns the forms' texts.
+    /// </summary>
+    static class Dialogs
+    {
+        public static List<string> Run(Action trigger, Action<Form> handle)
+        {
+            List<Form> seen = new List<Form>();
+            List<string> texts = new List<string>();
+            Exception failure = null;
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 20;
+                timer.Tick += delegate
+                {
+                    Form[] forms = new Form[Application.OpenForms.Count];
+                    ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
+                    foreach (Form f in forms)
+                    {
+                        if (!f.Modal || !f.Visible || seen.Contains(f)) continue;
+                        seen.Add(f);
+                        texts.Add(AllText(f));
+                        try { handle(f); }
+                        catch (Exception e) { failure = failure ?? e; }
+                        if (!f.IsDisposed && f.Visible) f.Close();
+                        break;
+                    }
+                };
+                timer.Start();
+                trigger();
+            }
+            if (failure != null) throw failure;
+            return texts;
+        }
+
+        public static string AllText(Control c)
+        {
+            string s = c.Text;
+            foreach (Control child in c.Controls) s += "\n" + AllText(child);
+            return s;
+        }
+
+        /// <summary>The hot key as the desktop sends it: WM_HOTKEY with the key in LParam's high word.</summary>
+        public static void HotKey(FrmMain frm, Keys key, int nModifiers)
+        {
+            Message m = Message.Create(frm.Handle, 0x0312, IntPtr.Zero, (IntPtr)(((int)key << 16) | nModifiers));
+            TestApp.Call(frm, "WndProc", m);
+        }
+
+        public static void Click(Form f, string strButton)
+        {
+            foreach (Control c in f.Controls)
+                foreach (Control b in c.Controls)
+                    if (b is navButton && b.Text == strButton) { ((navButton)b).PerformClick(); return; }
+            throw new InvalidOperationException(strButton);
+        }
+    }
+
+    public class DialogTests
+    {
+        static FrmMain StartWithHotkeys(bool bCustom)
+        {
+            FrmMain frm = TestApp.Start();
+            TestApp.Set(frm, "bEnableHotkeys", true);
+            TestSettings ts = (TestSettings)TestApp.Get(frm, "ts");
+            if (ts.bEnableCustom != bCustom)
+            {
+                ts.bEnableCustom = bCustom;
+                TestApp.Call(frm, "InitFilterCombo");
+            }
+            return frm;
+        }
+
+        static ComboBox Materials(FrmMain frm)
+        {
+            return (ComboBox)TestApp.Get(frm, "comboBoxFilter");
+        }
+
+        [Fact]
+        public void MaterialSettingsOkSavesTheMaterialAndTheNextFilterUsesThem()
+        {
+            FrmMain frm = StartWithHotkeys(false);
+            Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Acrylic");
+            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
+            {
+                ((NumericUpDown)TestApp.Get(f, "nudDPI")).Value = 400;
+                ((NumericUpDown)TestApp.Get(f, "nudAmount")).Value = 77;
+                ((CheckBox)TestApp.Get(f, "cbEnhance")).Checked = true;
+                Dialogs.Click(f, "OK");
+            });
+            FilterSettings fs = new FilterSettings();
+            fs.ReadSettings("Acrylic", (string)TestApp.Get(frm, "strDataPath"));
+            Assert.Equal(new[] { 400, 77, 1 }, new[] { fs.nDPI, fs.nAmount, fs.bEnhance ? 1 : 0 });
+            // The material stays selected and the filter takes its settings from the list.
+            Assert.Equal("Acrylic", Materials(frm).Text);
+            FilterListItem item = ((List<FilterListItem>)TestApp.Get(frm, "filterList")).Find(x => x.strAbbrev == "Acrylic");
+            Assert.Equal(400, item.fSettings.nDPI);
+        }
+
+        [Fact]
+        public void ValuesOutsideTheRangesAreHeldToThem()
+        {
+            FrmMain frm = StartWithHotkeys(false);
+            Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Tile");
+            FilterSettings fs = new FilterSettings(1, 999, 0, 5000, 0, 255, false, false);
+            string strName = "Tile";
+            using (FilterForm f = new FilterForm(ref fs, ref strName, true, 6, (string)TestApp.Get(frm, "strDataPath")))
+            {
+                NumericUpDown nudThreshold = (NumericUpDown)TestApp.Get(f, "nudThreshold");
+                nudThreshold.Text = "500";
+                Dialogs.Click(f, "OK");
+            }
+            FilterSettings read = new FilterSettings();
+            read.ReadSettings("Tile", (string)TestApp.Get(frm, "strDataPath"));
+            Assert.Equal(new[] { 10, 200, 128, 1000, 1 }, new[] { read.nAmount, read.nRadius, read.nThreshold, read.nDPI, read.nThresholdCLF });
+        }
+
+        [Fact]
+        public void AddCopiesTheMaterialAsACustomOneThatIsListed()
+        {
+            FrmMain frm = StartWithHotkeys(true);
+            Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Marble");
+            List<string> texts = Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
+            {
+                if (!(f is FilterForm)) return;
+                ((NumericUpDown)TestApp.Get(f, "nudDPI")).Value = 250;
+                Dialogs.Click(f, "Add");              // the name in use is refused
+                Assert.True(f.Visible);
+                ((TextBox)TestApp.Get(f, "tbName")).Text = "My Marble";
+                Dialogs.Click(f, "Add");
+            });
+            Assert.Contains(texts, t => t.Contains("\"Marble\""));
+            string[] strCustom;
+            Assert.Equal(1, ((XMLParser)TestApp.Get(frm, "xp")).ReadCustomList(out strCustom));
+            Assert.Equal("My Marble", strCustom[0]);
+            Assert.Equal(FrmMain.CUSTOMCHARSTR + "My Marble", Materials(frm).Text);
+            List<FilterListItem> filterList = (List<FilterListItem>)TestApp.Get(frm, "filterList");
+            FilterListItem item = filterList[filterList.Count - 1];
+            Assert.Equal(new[] { 250, 2 }, new[] { item.fSettings.nDPI, item.nSimType });
+        }
+
+        [Fact]
+        public void TestSettingsRoundTripAndCustomMaterialsGoOnAndOff()
+        {
+            FrmMain frm = StartWithHotkeys(true);
+            Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Acrylic");
+            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
+            {
+                ((TextBox)TestApp.Get(f, "tbName")).Text = "Mine";
+                Dialogs.Click(f, "Add");
+            });
+            int nWith = Materials(frm).Items.Count;
+            bool[] bSet = { false, true, false, false, true, false, true, false, true };
+            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D1, 5), f =>
+            {
+                CheckBox[] cb = (CheckBox[])TestApp.Get(f, "cb");
+                for (int i = 0; i < cb.Length; i++) cb[i].Checked = bSet[i];
+                Dialogs.Click(f, "OK");
+            });
+            Assert.Equal(nWith - 1, Materials(frm).Items.Count);
+            TestSettings ts = new TestSettings();
+            ts.ReadSettings((string)TestApp.Get(frm, "strIniPath"));
+            Assert.Equal(bSet, new[] { ts.bEnableCustom, ts.bFileOpenAtStart, ts.bShowSaveWarning, ts.bAllowInvert,
+                ts.bGrayscaleStep, ts.bBlurXStep, ts.bBlurYStep, ts.bCLFStep, ts.bUseMatrix });
+            Assert.True(((TestSettings)TestApp.Get(frm, "ts")).bUseMatrix);
+        }
+
+        [Fact]
+        public void HotKeysForTheDialogsDoNothingWhenNotEnabled()
+        {
+            FrmMain frm = TestApp.Start();
+            TestApp.Set(frm, "bEnableHotkeys", false);
+            List<string> texts = Dialogs.Run(() =>
+            {
+                Dialogs.HotKey(frm, Keys.D0, 5);
+                Dialogs.HotKey(frm, Keys.D1, 5);
+            }, f => { });
+            Assert.Empty(texts);
+        }
+    }
+}
