@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -28,9 +29,14 @@ namespace OneTouchPhoto.Tests
                         if (!f.Modal || !f.Visible || seen.Contains(f)) continue;
                         seen.Add(f);
                         texts.Add(AllText(f));
-                        try { handle(f); }
-                        catch (Exception e) { failure = failure ?? e; }
-                        if (!f.IsDisposed && f.Visible) f.Close();
+                        // Posted, not run in the tick: Mono holds the timer while a tick runs, and
+                        // handle may open a further dialog.
+                        f.BeginInvoke(new Action(() =>
+                        {
+                            try { handle(f); }
+                            catch (Exception e) { failure = failure ?? e; }
+                            if (!f.IsDisposed && f.Visible) f.Close();
+                        }));
                         break;
                     }
                 };
@@ -109,17 +115,20 @@ namespace OneTouchPhoto.Tests
         public void ValuesOutsideTheRangesAreHeldToThem()
         {
             FrmMain frm = StartWithHotkeys(false);
+            string strDataPath = (string)TestApp.Get(frm, "strDataPath");
+            new FilterSettings(1, 999, 0, 5000, 0, 255, false, false).WriteSettings("Tile", strDataPath);
             Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Tile");
-            FilterSettings fs = new FilterSettings(1, 999, 0, 5000, 0, 255, false, false);
-            string strName = "Tile";
-            using (FilterForm f = new FilterForm(ref fs, ref strName, true, 6, (string)TestApp.Get(frm, "strDataPath")))
+            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
             {
-                NumericUpDown nudThreshold = (NumericUpDown)TestApp.Get(f, "nudThreshold");
-                nudThreshold.Text = "500";
+                foreach (Control c in ((Control)TestApp.Get(f, "nudThreshold")).Controls)
+                {
+                    // typed into its box a key at a time
+                    foreach (string strTyped in new[] { "5", "50", "500" }) if (c is TextBox) c.Text = strTyped;
+                }
                 Dialogs.Click(f, "OK");
-            }
+            });
             FilterSettings read = new FilterSettings();
-            read.ReadSettings("Tile", (string)TestApp.Get(frm, "strDataPath"));
+            read.ReadSettings("Tile", strDataPath);
             Assert.Equal(new[] { 10, 200, 128, 1000, 1 }, new[] { read.nAmount, read.nRadius, read.nThreshold, read.nDPI, read.nThresholdCLF });
         }
 
@@ -148,29 +157,35 @@ namespace OneTouchPhoto.Tests
         }
 
         [Fact]
-        public void TestSettingsRoundTripAndCustomMaterialsGoOnAndOff()
+        public void TestSettingsRoundTripAndTurnCustomMaterialsOnAndOff()
         {
-            FrmMain frm = StartWithHotkeys(true);
+            FrmMain frm = StartWithHotkeys(false);
             Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Acrylic");
             Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
             {
                 ((TextBox)TestApp.Get(f, "tbName")).Text = "Mine";
                 Dialogs.Click(f, "Add");
             });
-            int nWith = Materials(frm).Items.Count;
-            bool[] bSet = { false, true, false, false, true, false, true, false, true };
+            Assert.DoesNotContain(FrmMain.CUSTOMCHARSTR + "Mine", Materials(frm).Items.Cast<string>());
+            bool[] bSet = { true, true, false, false, true, false, true, false, true };
             Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D1, 5), f =>
             {
                 CheckBox[] cb = (CheckBox[])TestApp.Get(f, "cb");
                 for (int i = 0; i < cb.Length; i++) cb[i].Checked = bSet[i];
                 Dialogs.Click(f, "OK");
             });
-            Assert.Equal(nWith - 1, Materials(frm).Items.Count);
             TestSettings ts = new TestSettings();
             ts.ReadSettings((string)TestApp.Get(frm, "strIniPath"));
             Assert.Equal(bSet, new[] { ts.bEnableCustom, ts.bFileOpenAtStart, ts.bShowSaveWarning, ts.bAllowInvert,
                 ts.bGrayscaleStep, ts.bBlurXStep, ts.bBlurYStep, ts.bCLFStep, ts.bUseMatrix });
             Assert.True(((TestSettings)TestApp.Get(frm, "ts")).bUseMatrix);
+            Assert.Contains(FrmMain.CUSTOMCHARSTR + "Mine", Materials(frm).Items.Cast<string>());
+            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D1, 5), f =>
+            {
+                ((CheckBox[])TestApp.Get(f, "cb"))[0].Checked = false;
+                Dialogs.Click(f, "OK");
+            });
+            Assert.DoesNotContain(FrmMain.CUSTOMCHARSTR + "Mine", Materials(frm).Items.Cast<string>());
         }
 
         [Fact]
