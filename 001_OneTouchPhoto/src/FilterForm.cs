@@ -34,7 +34,7 @@ namespace OneTouchPhoto
                     break;
                 }
             }
-            panel1 = InitLook(this, "Material Settings", 330);
+            panel1 = InitLook(this, "Material Settings", 290);
             int nMin, nMax;
             tbName = (TextBox)AddRow(panel1, ref nRowY, "Material", new TextBox());
             tbName.Text = strName;
@@ -123,7 +123,7 @@ namespace OneTouchPhoto
             frm.FormBorderStyle = FormBorderStyle.None;
             frm.BackgroundImage = Resource1.bg_mainpanel1;
             frm.ClientSize = new Size(400, nHeight + 56);
-            frm.StartPosition = FormStartPosition.CenterParent;
+            frm.StartPosition = FormStartPosition.CenterScreen;
             frm.ShowInTaskbar = false;
             frm.KeyPreview = true;
             frm.KeyDown += delegate (object s, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) frm.Close(); };
