@@ -604,7 +604,7 @@ namespace OneTouchPhoto
             IntPtr lpwstr;
             lpwstr = Marshal.AllocHGlobal(2 * s.Length + 2);
             Marshal.Copy(s.ToCharArray(), 0, lpwstr, s.Length);
-            Marshal.Copy(new short[1], 0, (IntPtr)(((int)lpwstr) + 2 * s.Length), 1);
+            Marshal.Copy(new short[1], 0, lpwstr + 2 * s.Length, 1);
             return lpwstr;
         }
 

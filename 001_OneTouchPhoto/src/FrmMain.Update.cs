@@ -6,6 +6,11 @@ namespace OneTouchPhoto
 {
     public partial class FrmMain
     {
-        private void updateToolStripMenuItem_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+        private void updateToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ClientUpdateForm dlg = new ClientUpdateForm();
+            dlg.ShowDialog();
+            dlg.Dispose();
+        }
     }
 }
