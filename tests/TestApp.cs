@@ -73,6 +73,7 @@ namespace OneTouchPhoto.Tests
             TestSettings ts = (TestSettings)Get(frm, "ts");
             ts.ReadSettings((string)Get(frm, "strIniPath"));
             string strDataPath = (string)Get(frm, "strDataPath");
+            Set(frm, "strGUIPath", strDataPath + "\\UCPGUI.INI");
             XMLParser xp = new XMLParser(ExeDir);
             Set(frm, "xp", xp);
             object filterList = Get(frm, "filterList");

@@ -1,0 +1,81 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace OneTouchPhoto.Tests
+{
+    public class UpdateTests
+    {
+        // Opens File > Update and runs check in the dialog once it has asked the server (or
+        // after 20 s); no message may show.
+        static void InUpdateDialog(FrmMain frm, Action<ClientUpdateForm> check)
+        {
+            Exception error = null;
+            DateTime end = DateTime.Now.AddSeconds(20);
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                ClientUpdateForm dlg = Application.OpenForms.OfType<ClientUpdateForm>().FirstOrDefault();
+                if (dlg == null || ((BackgroundWorker)TestApp.Get(dlg, "initWorker")).IsBusy && DateTime.Now < end) return;
+                t.Stop();
+                try { check(dlg); }
+                catch (Exception e) { error = e; }
+                dlg.Close();
+            };
+            t.Start();
+            string shown = PrintTests.Messages(() => TestApp.Call(frm, "updateToolStripMenuItem_Click", frm, EventArgs.Empty));
+            t.Dispose();
+            if (error != null) throw error;
+            Assert.Equal("", shown);
+        }
+
+        static string Text(ClientUpdateForm dlg, string name)
+        {
+            return ((Control)TestApp.Get(dlg, name)).Text;
+        }
+
+        [Fact]
+        public void UpdateListsTheServedInstallersAndDownloadsTheLatestInChunks()
+        {
+            FrmMain frm = TestApp.Start();
+            string served = Path.Combine(Environment.GetEnvironmentVariable("ONETOUCH_ROOT"), "Updates");
+            Directory.CreateDirectory(served);
+            byte[] latest = new byte[150000];
+            new Random(1).NextBytes(latest);
+            File.WriteAllBytes(Path.Combine(served, "OneTouchPhoto_1.10.exe"), latest);
+            File.WriteAllBytes(Path.Combine(served, "OneTouchPhoto_1.9.exe"), new byte[10]);
+            File.WriteAllBytes(Path.Combine(served, "OneTouchPhoto_2.0_Beta.exe"), new byte[10]);
+            string saved = Path.Combine(Path.GetTempPath(), "otp-" + Guid.NewGuid().ToString("N"), "OneTouchPhoto_1.10.exe");
+            Directory.CreateDirectory(Path.GetDirectoryName(saved));
+            InUpdateDialog(frm, dlg =>
+            {
+                ComboBox previous = (ComboBox)TestApp.Get(dlg, "cbPreviousVersion");
+                Assert.Equal(new object[] { "OneTouchPhoto_1.9.exe", "OneTouchPhoto_1.10.exe" }, previous.Items.Cast<object>());
+                Assert.Equal("OneTouchPhoto_1.9.exe", previous.Text);
+                Assert.Equal("OneTouchPhoto_1.10.exe", Text(dlg, "tbLatestVersion"));
+                Assert.Equal("OneTouchPhoto_2.0_Beta.exe", Text(dlg, "tbBetaVersion"));
+                FileInfo file = new FileInfo(saved);
+                TestApp.Set(dlg, "selectedFile", file);
+                TestApp.Call(dlg, "InitializeDownloadWorker");
+                TestApp.Call(dlg, "DownLoadSelectedVersion", file);
+                Assert.Equal("150000", Text(dlg, "lblByteCount"));
+            });
+            Assert.Equal(latest, File.ReadAllBytes(saved));
+        }
+
+        [Fact]
+        public void UpdateSaysTheServerCannotBeReachedWhenItsFolderIsMissing()
+        {
+            FrmMain frm = TestApp.Start();
+            InUpdateDialog(frm, dlg =>
+            {
+                Assert.Equal(frm.TText.Get(5117), Text(dlg, "lblClientUpdate"));
+                Assert.Equal(frm.TText.Get(5122), Text(dlg, "tbLatestVersion"));
+                Assert.Equal(2u, TestApp.Call(typeof(ClientUpdateForm), "GetErrorCode")); // OpenURL
+            });
+        }
+    }
+}
