@@ -11,14 +11,9 @@ namespace OneTouchPhoto
         // The last print job: one page the picture's size, for the laser system's printer.
         private PrintDocument printDoc;
 
-        private void btnPrint_Click(object sender, EventArgs e)
-        {
-            PrintImage();
-        }
-
         // Prints the filtered picture at its physical size (pixels over DPI) on the default
         // printer, the laser system's; a missing printer is reported as the error it raises.
-        private void PrintImage()
+        private void btnPrint_Click(object sender, EventArgs e)
         {
             try
             {
@@ -77,7 +72,7 @@ namespace OneTouchPhoto
                 WritePrivateProfileString("PRINTJOB", "OK_WAS_PRESSED", "0", strGUIPath);
                 if (bOK)
                 {
-                    PrintImage();
+                    btnPrint_Click(sender, e);
                 }
             }
         }
