@@ -29,8 +29,8 @@ namespace OneTouchPhoto
             try
             {
                 // assumes exec path ends with bin\debug or bin\release...
-                strExecPath = Application.ExecutablePath.Substring(0, Application.ExecutablePath.LastIndexOf("\\"));
-                int n = strExecPath.LastIndexOf("\\");
+                strExecPath = Application.ExecutablePath.Substring(0, Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar));
+                int n = strExecPath.LastIndexOf(Path.DirectorySeparatorChar);
                 string strDir = strExecPath.Substring(n + 1);
                 if (string.Compare(strDir, "debug", true) == 0 || string.Compare(strDir, "release", true) == 0)
                 {

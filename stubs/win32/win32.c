@@ -183,11 +183,26 @@ int SHGetFolderPath(void *hwnd, int folder, void *token, int flags, char *path)
 }
 
 int RegisterHotKey(void *hwnd, int id, int mods, int vk) { return 1; }
+int UnregisterHotKey(void *hwnd, int id) { return 1; }
 int SendMessage(void *hwnd, int msg, int wparam, int lparam) { return 0; }
 int ReleaseCapture(void) { return 1; }
 unsigned GetCurrentProcessId(void) { return (unsigned)getpid(); }
 unsigned GetLastError(void) { return 0; }
 int AttachConsole(int pid) { return 1; }
+
+/* GlobalMemoryStatusEx: physical memory as the system reports it. */
+typedef struct {
+    unsigned dwLength, dwMemoryLoad;
+    unsigned long long ullTotalPhys, ullAvailPhys, ullTotalPageFile, ullAvailPageFile, ullTotalVirtual, ullAvailVirtual, ullAvailExtendedVirtual;
+} MEMORYSTATUSEX;
+int GlobalMemoryStatusEx(MEMORYSTATUSEX *m)
+{
+    unsigned long long page = (unsigned long long)sysconf(_SC_PAGESIZE);
+    m->ullTotalPhys = page * (unsigned long long)sysconf(_SC_PHYS_PAGES);
+    m->ullAvailPhys = page * (unsigned long long)sysconf(_SC_AVPHYS_PAGES);
+    m->dwMemoryLoad = m->ullTotalPhys ? (unsigned)(100 - m->ullAvailPhys * 100 / m->ullTotalPhys) : 0;
+    return 1;
+}
 
 /* version.dll: no file here carries a Windows version resource, so none has a version. */
 int GetFileVersionInfoSize(const char *file, int *handle) { if (handle) *handle = 0; return 0; }
