@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -64,10 +66,26 @@ namespace OneTouchPhoto.Tests
         /// A FrmMain in the state FrmMain_Load leaves it in once the licence check has passed:
         /// the same calls, in the same order, through the form's own methods.
         /// </summary>
-        public static FrmMain Start()
+        public static FrmMain Start(string root = null)
         {
-            NewRoot();
+            // A given root is the data folder of an earlier start (the program started again).
+            if (root == null) NewRoot(); else Environment.SetEnvironmentVariable("ONETOUCH_ROOT", root);
             FrmMain frm = new FrmMain();
+            // A message during the start fails it (FrmMain_Load would have shown it) instead of
+            // waiting for a click.
+            using (DialogAnswerer answerer = new DialogAnswerer())
+            {
+                StartSteps(frm);
+                if (answerer.Shown.Count > 0)
+                {
+                    throw new InvalidOperationException("The start showed: " + string.Join("; ", answerer.Shown));
+                }
+            }
+            return frm;
+        }
+
+        static void StartSteps(FrmMain frm)
+        {
             Set(typeof(FrmMain).Assembly.GetType("OneTouchPhoto.Program"), "refForm1", frm);
             Set(frm, "strExecPath", ExeDir);
             TestSettings ts = (TestSettings)Get(frm, "ts");
@@ -87,7 +105,53 @@ namespace OneTouchPhoto.Tests
                 Call(frm, "InitLangCombo");
             }
             Call(frm, "InitFilterCombo");
-            return frm;
+            // The ruler units, save type, input folder and last material, as FrmMain_Load reads them.
+            bool bMetric = (bool)Call(frm, "GetIniSettingBool", "Metric");
+            Set(frm, "rulerMM", bMetric);
+            Set(frm, "rulerInch", !bMetric);
+            Set(frm, "defSaveExtension", Call(frm, "GetIniSettingString", "SaveType"));
+            Set(frm, "inputFileDirec", Call(frm, "GetIniSettingString", "InputPath"));
+            ComboBox cb = (ComboBox)Get(frm, "comboBoxFilter");
+            cb.SelectedIndex = 0;
+            int nCat;
+            if (int.TryParse((string)Call(frm, "GetIniSettingString", "Category"), out nCat))
+            {
+                int n = ((List<int>)Get(frm, "filterComboList")).IndexOf(nCat) + 1;
+                cb.SelectedIndex = n;
+                Set(frm, "strMaterial", frm.strMaterialName(n + 1));
+            }
         }
+    }
+
+    /// <summary>
+    /// Answers every MsgBoxForm that opens (ticks its "don't show again" box when asked, then
+    /// presses the button giving Answer) and keeps caption and text of each.
+    /// </summary>
+    public sealed class DialogAnswerer : IDisposable
+    {
+        public readonly List<string> Shown = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+        public bool TickDontShow;
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+        public DialogAnswerer()
+        {
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (MsgBoxForm frm in Application.OpenForms.OfType<MsgBoxForm>().ToArray())
+                {
+                    if (!frm.Visible) continue;
+                    List<Control> all = frm.Controls.Cast<Control>().ToList();
+                    Shown.Add(frm.Text + "|" + string.Join("|", all.OfType<Label>().Select(l => l.Text)));
+                    foreach (CheckBox chk in all.OfType<CheckBox>()) chk.Checked = TickDontShow;
+                    Button btn = all.OfType<Button>().FirstOrDefault(b => b.DialogResult == Answer) ?? all.OfType<Button>().First();
+                    btn.PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose() { timer.Dispose(); }
     }
 }

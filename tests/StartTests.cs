@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace OneTouchPhoto.Tests
+{
+    public class StartTests
+    {
+        static string DataPath(FrmMain frm) { return ((string)TestApp.Get(frm, "strDataPath")).Replace('\\', '/'); }
+
+        // Run until the form has closed itself (it ends its own start), at most a few seconds.
+        static void ShowUntilClosed(Form frm)
+        {
+            frm.Show();
+            for (int i = 0; i < 100 && !frm.IsDisposed && frm.Visible; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void RealStartIsRefusedByTheLicenceCheck()
+        {
+            string root = TestApp.NewRoot();
+            using (DialogAnswerer answerer = new DialogAnswerer())
+            {
+                FrmMain frm = new FrmMain();
+                TestApp.Set(typeof(FrmMain).Assembly.GetType("OneTouchPhoto.Program"), "refForm1", frm);
+                ShowUntilClosed(frm);
+                Assert.Equal(new[] { "Error|Licensing error" }, answerer.Shown);
+                Assert.True(frm.IsDisposed || !frm.Visible);
+                Assert.Contains("refused", File.ReadAllText(DataPath(frm) + "/1-TouchPhoto.log"));
+                // It let go of its instance mutex and kept no settings it never read.
+                Assert.False(File.Exists(DataPath(frm) + "/1-TouchPhoto.ini"));
+                Mutex m;
+                object[] args = { null, "1-Touch Laser Photo" };
+                Assert.False((bool)TestApp.Call(new FrmMain(), "AnotherInstanceRunning", args));
+                m = (Mutex)args[0];
+                m.ReleaseMutex();
+                m.Close();
+            }
+        }
+
+        [Fact]
+        public void SecondInstanceEndsAtOnce()
+        {
+            TestApp.NewRoot();
+            object[] args = { null, "1-Touch Laser Photo" };
+            Assert.False((bool)TestApp.Call(new FrmMain(), "AnotherInstanceRunning", args));
+            Mutex first = (Mutex)args[0];
+            try
+            {
+                using (DialogAnswerer answerer = new DialogAnswerer())
+                {
+                    FrmMain second = new FrmMain();
+                    ShowUntilClosed(second);
+                    // Ended before the licence check: no message at all.
+                    Assert.Empty(answerer.Shown);
+                    Assert.True(second.IsDisposed || !second.Visible);
+                    Assert.Null(TestApp.Get(second, "hAppMutex"));
+                }
+            }
+            finally
+            {
+                first.ReleaseMutex();
+                first.Close();
+            }
+        }
+
+        [Fact]
+        public void MaterialBoxListsStandardMaterialsAndKeepsTheChoice()
+        {
+            FrmMain frm = TestApp.Start();
+            ComboBox cb = (ComboBox)TestApp.Get(frm, "comboBoxFilter");
+            Assert.Equal(new[] { "--- Select Material ---", "Acrylic", "Anodized Aluminum", "Coated Metal", "Marble",
+                "Microsurfaced Plastic Dark on Light", "Microsurfaced Plastic Light on Dark", "Tile" },
+                cb.Items.Cast<object>().Select(o => o.ToString()));
+            Assert.Equal(7, (int)TestApp.Get(frm, "nStandardFilters"));
+            // Rows map to the materials' own settings and simulation type.
+            Assert.Equal("Marble", frm.strMaterialName(4));
+            Assert.Equal(2, frm.nSimulationMode(4));
+            Assert.Equal("", frm.strMaterialName(0));
+
+            cb.SelectedIndex = 3;
+            TestApp.Set(frm, "rulerMM", true);
+            TestApp.Call(frm, "FrmMain_FormClosed", frm, new FormClosedEventArgs(CloseReason.UserClosing));
+            string root = Environment.GetEnvironmentVariable("ONETOUCH_ROOT");
+
+            FrmMain again = TestApp.Start(root);
+            Assert.Equal("Coated Metal", ((ComboBox)TestApp.Get(again, "comboBoxFilter")).Text);
+            Assert.True((bool)TestApp.Get(again, "rulerMM"));
+        }
+
+        [Fact]
+        public void LanguageBoxRelabelsAndKeepsTheLanguage()
+        {
+            FrmMain frm = TestApp.Start();
+            string strLang = TestApp.ExeDir + "\\lang";
+            frm.TText.Init((string)TestApp.Get(frm, "strDataPath"), strLang);
+            TestApp.Call(frm, "InitLangCombo");
+            ComboBox cbLanguage = (ComboBox)TestApp.Get(frm, "cbLanguage");
+            Assert.Equal(new[] { "Deutsch", "English" }, cbLanguage.Items.Cast<object>().Select(o => o.ToString()));
+
+            cbLanguage.SelectedIndex = 0;
+            Assert.Equal("&Datei", ((ToolStripMenuItem)TestApp.Get(frm, "fileToolStripMenuItem")).Text);
+            Assert.Equal("Schließen", ((Button)TestApp.Get(frm, "btnClose")).Text);
+            // Absent in German: the first language's text; absent in both: the caller's fallback.
+            Assert.Equal("Mirror", ((Button)TestApp.Get(frm, "btnMirror")).Text);
+            Assert.Equal("Schritt 1 (Optional)", ((Label)TestApp.Get(frm, "lblStep1")).Text);
+            Assert.Equal("--- Material wählen ---", ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).Items[0]);
+            Assert.Equal(",", frm.TText.nfInfo.NumberDecimalSeparator);
+
+            // The next start comes back in German.
+            TText next = new TText();
+            next.Init((string)TestApp.Get(frm, "strDataPath"), strLang);
+            Assert.Equal("Deutsch", next.LangName(next.GetLang()));
+        }
+
+        [Fact]
+        public void DontShowAgainStopsTheSaveWarning()
+        {
+            FrmMain frm = TestApp.Start();
+            Bitmap big = new Bitmap(10, 10);
+            big.SetResolution(0.1f, 0.1f); // 100 x 100 in, over the 48 x 48 in limit
+            TestApp.Set(frm, "sourceImage", big);
+            TestSettings ts = (TestSettings)TestApp.Get(frm, "ts");
+            using (DialogAnswerer answerer = new DialogAnswerer { Answer = DialogResult.No, TickDontShow = true })
+            {
+                Assert.False((bool)TestApp.Call(frm, "CheckForSaveWarning"));
+                Assert.Single(answerer.Shown);
+                Assert.Equal("1-Touch Laser Photo|" + frm.TText.Get(5146), answerer.Shown[0]);
+                Assert.False(ts.bShowSaveWarning);
+
+                Assert.True((bool)TestApp.Call(frm, "CheckForSaveWarning"));
+                Assert.Single(answerer.Shown);
+                Assert.True((bool)TestApp.Get(frm, "bDontSaveImage"));
+            }
+        }
+
+        [Fact]
+        public void WindowPartsFollowMaximizeAndRestore()
+        {
+            FrmMain frm = TestApp.Start();
+            Control toolbox = (Control)TestApp.Get(frm, "pnlToolbox");
+            Control picture = (Control)TestApp.Get(frm, "pnlPbMain");
+            Size size = frm.Size;
+            int nRightGap = frm.ClientSize.Width - toolbox.Right;
+            int nPictureGap = frm.ClientSize.Height - picture.Height;
+            TestApp.Call(frm, "btnFrmMaxRestore_Click", frm, EventArgs.Empty);
+            Assert.Equal(Screen.PrimaryScreen.WorkingArea, frm.Bounds);
+            Assert.Equal(nRightGap, frm.ClientSize.Width - toolbox.Right);
+            Assert.Equal(nPictureGap, frm.ClientSize.Height - picture.Height);
+            Assert.Equal(toolbox.Left - 6, picture.Right);
+            TestApp.Call(frm, "btnFrmMaxRestore_Click", frm, EventArgs.Empty);
+            Assert.Equal(size, frm.Size);
+            Assert.Equal(nRightGap, frm.ClientSize.Width - toolbox.Right);
+        }
+    }
+}
