@@ -72,7 +72,10 @@ namespace OneTouchPhoto
         {
             if (image != null && TraceOn())
             {
-                image.Save(strTempPath + "\\" + strName + ".png", ImageFormat.Png);
+                using (FileStream fs = File.Create(strTempPath + "\\" + strName + ".png"))
+                {
+                    image.Save(fs, ImageFormat.Png);
+                }
             }
         }
 
