@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Drawing;
@@ -27,7 +26,7 @@ namespace OneTouchPhoto.Tests
         [Fact]
         public void RealStartIsRefusedByTheLicenceCheck()
         {
-            string root = TestApp.NewRoot();
+            TestApp.NewRoot();
             using (DialogAnswerer answerer = new DialogAnswerer())
             {
                 FrmMain frm = new FrmMain();
@@ -38,10 +37,9 @@ namespace OneTouchPhoto.Tests
                 Assert.Contains("refused", File.ReadAllText(DataPath(frm) + "/1-TouchPhoto.log"));
                 // It let go of its instance mutex and kept no settings it never read.
                 Assert.False(File.Exists(DataPath(frm) + "/1-TouchPhoto.ini"));
-                Mutex m;
                 object[] args = { null, "1-Touch Laser Photo" };
                 Assert.False((bool)TestApp.Call(new FrmMain(), "AnotherInstanceRunning", args));
-                m = (Mutex)args[0];
+                Mutex m = (Mutex)args[0];
                 m.ReleaseMutex();
                 m.Close();
             }

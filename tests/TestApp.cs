@@ -88,9 +88,26 @@ namespace OneTouchPhoto.Tests
         {
             Set(typeof(FrmMain).Assembly.GetType("OneTouchPhoto.Program"), "refForm1", frm);
             Set(frm, "strExecPath", ExeDir);
-            TestSettings ts = (TestSettings)Get(frm, "ts");
-            ts.ReadSettings((string)Get(frm, "strIniPath"));
+            string strIniPath = (string)Get(frm, "strIniPath");
             string strDataPath = (string)Get(frm, "strDataPath");
+            Set(frm, "ulInitialMemory", Call(frm, "GetAvailableMemory"));
+            int nSeed = (int)Call(typeof(FrmMain), "GetPrivateProfileInt", "SETTINGS", "RandGen", 0, strIniPath);
+            Set(frm, "randGen", new Random(DateTime.Now.Millisecond ^ nSeed));
+            int nJpegQuality = (int)Call(typeof(FrmMain), "GetPrivateProfileInt", "SETTINGS", "JpegQuality", Get(frm, "nJpegQuality"), strIniPath);
+            if (nJpegQuality > 0 && nJpegQuality <= 100) Set(frm, "nJpegQuality", nJpegQuality);
+            Set(frm, "bEnableHotkeys", (int)Call(typeof(FrmMain), "GetPrivateProfileInt", "SETTINGS", "EnableHotkeys", 0, strIniPath) != 0);
+            TestSettings ts = (TestSettings)Get(frm, "ts");
+            ts.ReadSettings(strIniPath);
+            Set(frm, "bDoInitialOpen", ts.bFileOpenAtStart);
+            Call(typeof(FrmMain), "WritePrivateProfileString", "SETTINGS", "1-TouchPhoto", "1", Get(frm, "strIniPathUCP"));
+            // The print job handshake file, as FrmMain_Load starts it.
+            string strGUIPath = strDataPath + "\\UCPGUI.INI";
+            Set(frm, "strGUIPath", strGUIPath);
+            foreach (string[] kv in new[] { new[] { "PROCESS", "Name", "1-TouchPhoto" }, new[] { "PROCESS", "PID", Call(typeof(FrmMain), "GetCurrentProcessId").ToString() },
+                new[] { "PRINTJOB", "Req", "0" }, new[] { "PRINTJOB", "Ack", "0" }, new[] { "PRINTJOB", "OK_WAS_PRESSED", "0" } })
+            {
+                Call(typeof(FrmMain), "WritePrivateProfileString", kv[0], kv[1], kv[2], strGUIPath);
+            }
             XMLParser xp = new XMLParser(ExeDir);
             Set(frm, "xp", xp);
             object filterList = Get(frm, "filterList");
@@ -111,6 +128,11 @@ namespace OneTouchPhoto.Tests
             Set(frm, "rulerInch", !bMetric);
             Set(frm, "defSaveExtension", Call(frm, "GetIniSettingString", "SaveType"));
             Set(frm, "inputFileDirec", Call(frm, "GetIniSettingString", "InputPath"));
+            string strBackDirec = ExeDir;
+            if (Directory.Exists(strBackDirec + "\\html")) strBackDirec += "\\html";
+            if (Directory.Exists(strBackDirec + "\\1-Touch")) strBackDirec += "\\1-Touch";
+            Set(frm, "backImageDirec", strBackDirec);
+            Call(typeof(FrmMain), "WritePrivateProfileString", "SETTINGS", "BackgroundDirec", strBackDirec, strIniPath);
             ComboBox cb = (ComboBox)Get(frm, "comboBoxFilter");
             cb.SelectedIndex = 0;
             int nCat;
@@ -120,6 +142,8 @@ namespace OneTouchPhoto.Tests
                 cb.SelectedIndex = n;
                 Set(frm, "strMaterial", frm.strMaterialName(n + 1));
             }
+            // No laser system control panel here: printing stays off.
+            if (!File.Exists((string)Get(frm, "strUCPPath"))) Set(frm, "strUCPPath", null);
         }
     }
 
