@@ -20,33 +20,14 @@ namespace OneTouchPhoto.Tests
             return frm;
         }
 
-        // Runs the action, closing the program's messages it shows; returns their texts.
+        // Runs the action, answering the program's messages it shows; returns their texts.
         internal static string Messages(Action action)
         {
-            string shown = "";
-            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
-            t.Tick += delegate
+            using (DialogAnswerer answerer = new DialogAnswerer())
             {
-                foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
-                {
-                    if (f is MsgBoxForm)
-                    {
-                        shown += Texts(f);
-                        f.Close();
-                    }
-                }
-            };
-            t.Start();
-            try { action(); }
-            finally { t.Dispose(); }
-            return shown;
-        }
-
-        static string Texts(Control c)
-        {
-            string s = c.Text;
-            foreach (Control k in c.Controls) s += "\n" + Texts(k);
-            return s;
+                action();
+                return string.Join("\n", answerer.Shown);
+            }
         }
 
         static int Ini(FrmMain frm, string key)
