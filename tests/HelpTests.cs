@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using Xunit;
@@ -7,24 +9,33 @@ namespace OneTouchPhoto.Tests
 {
     public class HelpTests
     {
+        /// <summary>Calls the menu item's handler; returns the messages it showed.</summary>
+        static List<string> Menu(FrmMain frm, string strHandler)
+        {
+            using (DialogAnswerer answerer = new DialogAnswerer())
+            {
+                TestApp.Call(frm, strHandler, frm, EventArgs.Empty);
+                return answerer.Shown;
+            }
+        }
+
         [Fact]
         public void AboutShowsTheNameAndTheAssemblyVersion()
         {
-            FrmMain frm = TestApp.Start();
-            var texts = Dialogs.Run(() => TestApp.Call(frm, "aboutToolStripMenuItem_Click", frm, EventArgs.Empty), f => { });
-            Assert.Contains("1-Touch Laser Photo", Assert.Single(texts));
-            Assert.Contains(typeof(FrmMain).Assembly.GetName().Version.ToString(), texts[0]);
+            string text = Assert.Single(Menu(TestApp.Start(), "aboutToolStripMenuItem_Click"));
+            Assert.Contains("1-Touch Laser Photo", text);
+            Assert.Contains(typeof(FrmMain).Assembly.GetName().Version.ToString(), text);
         }
 
         /// <summary>F1 with PATH holding only dir: the desktop's opener, if any, is there.</summary>
-        static System.Collections.Generic.List<string> F1(string dir)
+        static List<string> F1(string dir)
         {
             FrmMain frm = TestApp.Start();
             string strPath = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", dir);
             try
             {
-                return Dialogs.Run(() => TestApp.Call(frm, "oneTouchPhotoHelpToolStripMenuItem_Click", frm, EventArgs.Empty), f => { });
+                return Menu(frm, "oneTouchPhotoHelpToolStripMenuItem_Click");
             }
             finally
             {
@@ -37,19 +48,19 @@ namespace OneTouchPhoto.Tests
         {
             string dir = TestApp.NewRoot();
             File.WriteAllText(Path.Combine(dir, "xdg-open"), "#!/bin/sh\necho \"$1\" > \"" + dir + "/opened\"\n");
-            System.Diagnostics.Process.Start("/bin/chmod", "+x \"" + dir + "/xdg-open\"").WaitForExit();
+            Process.Start("/bin/chmod", "+x \"" + dir + "/xdg-open\"").WaitForExit();
             Assert.Empty(F1(dir));
             string opened = Path.Combine(dir, "opened");
             for (int i = 0; i < 100 && !File.Exists(opened); i++) Thread.Sleep(20);
-            Assert.Equal(Path.Combine(TestApp.ExeDir, "1-TouchPhoto.htm"), File.ReadAllText(opened).Trim());
-            Assert.True(File.Exists(Path.Combine(TestApp.ExeDir, "1-TouchPhoto.htm")));
+            string strPage = File.ReadAllText(opened).Trim();
+            Assert.Equal(Path.Combine(TestApp.ExeDir, "1-TouchPhoto.htm"), strPage);
+            Assert.Contains("<h2>Filter</h2>", File.ReadAllText(strPage));
         }
 
         [Fact]
         public void HelpWithoutAViewerSaysSo()
         {
-            string text = Assert.Single(F1(TestApp.NewRoot()));
-            Assert.Contains("No program to show the help", text);
+            Assert.Contains("No program to show the help", Assert.Single(F1(TestApp.NewRoot())));
         }
     }
 }
