@@ -125,10 +125,8 @@ namespace OneTouchPhoto
             frm.ClientSize = new Size(400, nHeight + 56);
             frm.StartPosition = FormStartPosition.CenterScreen;
             frm.ShowInTaskbar = false;
-            frm.KeyPreview = true;
-            frm.KeyDown += delegate (object s, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) frm.Close(); };
             Label lblHeader = new Label();
-            lblHeader.Text = "1-Touch Laser Photo - " + strTitle;
+            lblHeader.Text = Program.refForm1.TText.Get(5001, "1-Touch Laser Photo") + " - " + strTitle;
             lblHeader.BackgroundImage = Resource1.bg_redtop;
             lblHeader.BackgroundImageLayout = ImageLayout.Stretch;
             lblHeader.Bounds = new Rectangle(18, 10, 364, 30);
