@@ -37,10 +37,12 @@ namespace OneTouchPhoto.Tests
             return (double)n / (r.Width * r.Height);
         }
 
+        // Filtered in strips of 50 columns, as FilterTheImage does in strips of 1000.
         static Bitmap Filtered(Bitmap gray, bool bInvert, bool bUseMatrix)
         {
             Bitmap o = new Bitmap(gray.Width, gray.Height, PixelFormat.Format1bppIndexed);
-            Assert.True(BitmapFilter.CorrectedLineFilter(o, gray, new Rectangle(0, 0, gray.Width, gray.Height), bInvert, bUseMatrix));
+            for (int x = 0; x < gray.Width; x += 50)
+                Assert.True(BitmapFilter.CorrectedLineFilter(o, gray, new Rectangle(x, 0, Math.Min(50, gray.Width - x), gray.Height), bInvert, bUseMatrix));
             return o;
         }
 
@@ -108,9 +110,11 @@ namespace OneTouchPhoto.Tests
             Bitmap orig = (Bitmap)b.Clone();
             Rectangle r = new Rectangle(0, 0, 20, 2);
             Blur blur = new Blur(20, true);
-            Assert.True(blur.ApplyX(b, r));
-            Assert.True(blur.ApplyY(b, r));
-            Assert.Equal(new[] { 50, 80, 110, 140, 170, 200 }, new[] { 7, 8, 9, 10, 11, 12 }.Select(x => (int)b.GetPixel(x, 1).R));
+            // In strips, as FilterTheImage blurs.
+            Assert.True(blur.ApplyX(b, new Rectangle(0, 0, 20, 1)) && blur.ApplyX(b, new Rectangle(0, 1, 20, 1)));
+            Assert.True(blur.ApplyY(b, new Rectangle(0, 0, 10, 2)) && blur.ApplyY(b, new Rectangle(10, 0, 10, 2)));
+            for (int y = 0; y < 2; y++)
+                Assert.Equal(new[] { 50, 80, 110, 140, 170, 200 }, new[] { 7, 8, 9, 10, 11, 12 }.Select(x => (int)b.GetPixel(x, y).R));
             UnsharpMask um = new UnsharpMask { Amount = 50, Threshold = 0 };
             Assert.True(um.ApplyMask(b, orig, r));
             Assert.Equal(new[] { 50, 20, 230, 200 }, new[] { 7, 9, 10, 12 }.Select(x => (int)b.GetPixel(x, 0).R));

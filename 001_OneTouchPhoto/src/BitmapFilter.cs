@@ -287,21 +287,24 @@ namespace OneTouchPhoto
         }
 
         // Copies the rows of b within r, in format f, out into a new array (a == null) or in from a.
+        // The whole picture is locked: libgdiplus writes a part locked in the picture's own format
+        // back to the top left as well. A 1-bit r starts on a byte.
         internal static byte[] Pixels(Bitmap b, Rectangle r, PixelFormat f, byte[] a)
         {
             bool bRead = (a == null);
-            int n = (Image.GetPixelFormatSize(f) * r.Width + 7) / 8;
-            BitmapData d = b.LockBits(r, bRead ? ImageLockMode.ReadOnly : ImageLockMode.WriteOnly, f);
+            int nBits = Image.GetPixelFormatSize(f), n = (nBits * r.Width + 7) / 8;
+            BitmapData d = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), bRead ? ImageLockMode.ReadOnly : ImageLockMode.ReadWrite, f);
             a = bRead ? new byte[n * r.Height] : a;
             for (int y = 0; y < r.Height; y++)
             {
+                IntPtr p = d.Scan0 + (r.Y + y) * d.Stride + r.X * nBits / 8;
                 if (bRead)
                 {
-                    Marshal.Copy(d.Scan0 + y * d.Stride, a, y * n, n);
+                    Marshal.Copy(p, a, y * n, n);
                 }
                 else
                 {
-                    Marshal.Copy(a, y * n, d.Scan0 + y * d.Stride, n);
+                    Marshal.Copy(a, y * n, p, n);
                 }
             }
             b.UnlockBits(d);
