@@ -189,6 +189,13 @@ namespace OneTouchPhoto.Tests
             double dLeft = Black(b, new Rectangle(0, 0, b.Width / 5, b.Height));
             double dRight = Black(b, new Rectangle(b.Width * 4 / 5, 0, b.Width / 5, b.Height));
             Assert.True(bInverting ? (dLeft < 0.2 && dRight > 0.8) : (dLeft > 0.8 && dRight < 0.2), dLeft + " " + dRight);
+            // Apply again only says the filter was applied.
+            using (DialogAnswerer answerer = new DialogAnswerer())
+            {
+                TestApp.Call(frm, "btnApplyFilter_Click", null, EventArgs.Empty);
+                Assert.Single(answerer.Shown);
+            }
+            Assert.Same(b, TestApp.Get(frm, "sourceImage"));
         }
 
         [Fact]
