@@ -151,6 +151,19 @@ namespace OneTouchPhoto.Tests
             Assert.Equal(new[] { 255, 0, 0, 255 }, new[] { 0, 1, 2, 3 }.Select(x => (int)g.GetPixel(x, 1).R));
         }
 
+        [Fact]
+        public void ChoosingAMaterialReadsItsSavedSettings()
+        {
+            FrmMain frm = TestApp.Start();
+            FilterListItem item = ((List<FilterListItem>)TestApp.Get(frm, "filterList"))[((List<int>)TestApp.Get(frm, "filterComboList"))[0]];
+            FilterSettings saved = new FilterSettings();
+            saved.Copy(item.fSettings);
+            saved.nDPI = 250;
+            saved.WriteSettings(item.strAbbrev, (string)TestApp.Get(frm, "strDataPath"));
+            ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).SelectedIndex = 1;
+            Assert.Equal(250, item.fSettings.nDPI);
+        }
+
         // Picks the first material (in the material box) that inverts or does not.
         static FrmMain Loaded(Bitmap photo, bool bInverting)
         {
