@@ -27,7 +27,7 @@ namespace OneTouchPhoto
         public string ImageDirec() { throw new NotImplementedException(); }
         public string strMaterialName(int n) { throw new NotImplementedException(); }
         public int nSimulationMode(int n) { throw new NotImplementedException(); }
-        public void SetEntryArgs(string[] args) { throw new NotImplementedException(); }
+        public void SetEntryArgs(string[] args) { strEntryArgs = args; }
         private void FrmMain_Shown(object sender, EventArgs e) { throw new NotImplementedException(); }
         private void FrmMain_FormClosed(object sender, FormClosedEventArgs e) { throw new NotImplementedException(); }
         private void btnFrmMinimize_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
