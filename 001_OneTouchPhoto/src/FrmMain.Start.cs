@@ -151,7 +151,7 @@ namespace OneTouchPhoto
             return (n > 0 && n <= filterComboList.Count) ? filterList[filterComboList[n - 1]].nSimType : 0;
         }
 
-        public void SetEntryArgs(string[] args) { throw new NotImplementedException(); }
+        public void SetEntryArgs(string[] args) { strEntryArgs = args; }
 
         private void FrmMain_Shown(object sender, EventArgs e)
         {
