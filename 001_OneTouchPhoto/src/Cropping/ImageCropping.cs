@@ -169,10 +169,12 @@ namespace OneTouchPhoto.Cropping
                 if (this.inputImage != null)
                 {
                     // The preview works on clones, so the drawing done on it never changes
-                    // inputImage. drawingImage is the clean copy that each redraw starts from.
+                    // inputImage. drawingImage is the clean copy that each redraw starts from; it
+                    // is taken from inputImage because setting CroppingBox.Image can resize the
+                    // control, and the reload that Resize runs leaves a framed preview there.
                     CroppingBox.Image = (Image)this.inputImage.Clone();
                     CroppingBox.Location = new Point(0, 0);
-                    drawingImage = (Image)CroppingBox.Image.Clone();
+                    drawingImage = (Image)this.inputImage.Clone();
 
                     // load defaults
                     if (frmMain.cropSquare == true)
