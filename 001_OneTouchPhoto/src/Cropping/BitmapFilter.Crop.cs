@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Reflection;
 
 namespace OneTouchPhoto
 {
@@ -45,6 +46,10 @@ namespace OneTouchPhoto
             {
                 pal.Entries[i] = Color.FromArgb(i, i, i, i);
             }
+            // libgdiplus draws a palette's alpha only with its HasAlpha flag (1) set, which
+            // ColorPalette has no setter for (the field is "flags" in .NET, "_flags" in Mono).
+            FieldInfo fi = typeof(ColorPalette).GetField("flags", BindingFlags.NonPublic | BindingFlags.Instance) ?? typeof(ColorPalette).GetField("_flags", BindingFlags.NonPublic | BindingFlags.Instance);
+            fi.SetValue(pal, pal.Flags | 1);
             bmp.Palette = pal;
             BitmapData src = b.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
             BitmapData dst = bmp.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format8bppIndexed);
