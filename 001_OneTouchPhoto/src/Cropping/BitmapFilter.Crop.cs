@@ -9,7 +9,7 @@ namespace OneTouchPhoto
     /// The round crop mask (cropImageMask) is an 8bpp indexed bitmap the size of the cropped
     /// picture: index 0 inside the shape (kept), 255 outside (cleared), greys along the edge.
     /// Palette entry i is grey i with alpha i, so drawn over a picture it blanks the outside
-    /// and lets the inside show through.
+    /// and lets the inside show through; its level is the index (grey, alpha aside).
     /// </summary>
     public static partial class BitmapFilter
     {
