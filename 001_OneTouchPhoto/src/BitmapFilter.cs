@@ -77,6 +77,11 @@ namespace OneTouchPhoto
             if (format == PixelFormat.Format8bppIndexed)
             {
                 SetGray(o, ro, ScaleAndTurn(ScaleAndTurn(Gray(b, r), b.Width, b.Height, w, 1), b.Height, w, h, 1));
+                if ((b.PixelFormat & PixelFormat.Indexed) != 0 && (b.Palette.Flags & 1) != 0)
+                {
+                    // A mask keeps its see-through palette.
+                    ConvertToIndexed(ref o, false, false);
+                }
             }
             else
             {
@@ -263,12 +268,15 @@ namespace OneTouchPhoto
             return (l * a[i + 3] + 255 * (255 - a[i + 3])) / 255;
         }
 
-        // Grey levels of b within r, row after row.
+        // Grey levels of b within r, row after row. An 8-bit picture's level is its grey, whatever
+        // its palette's alpha (the round crop mask, see BitmapFilter.Crop.cs).
         internal static byte[] Gray(Bitmap b, Rectangle r)
         {
             byte[] a = Pixels(b, r, PixelFormat.Format32bppArgb, null), g = new byte[a.Length / 4];
+            bool bOpaque = (b.PixelFormat == PixelFormat.Format8bppIndexed);
             for (int i = 0; i < g.Length; i++)
             {
+                a[4 * i + 3] = bOpaque ? (byte)255 : a[4 * i + 3];
                 g[i] = (byte)Lum(a, 4 * i);
             }
             return g;
