@@ -89,6 +89,11 @@ namespace OneTouchPhoto
             filterApplied = false;
             bDontSaveImage = false;
             btnPrint.Enabled = false;
+            // libgdiplus reports no resolution (BMP, JPEG without units) where GDI+ gives the screen's.
+            if (sourceImage.HorizontalResolution <= 0 || sourceImage.VerticalResolution <= 0)
+            {
+                sourceImage.SetResolution(fScreenDPI, fScreenDPI);
+            }
             fResolution = fNormResolution = sourceImage.HorizontalResolution;
             inputFileDirec = Path.GetDirectoryName(strFile);
             WritePrivateProfileString("SETTINGS", "InputPath", inputFileDirec, strIniPath);

@@ -32,6 +32,11 @@ namespace OneTouchPhoto
             CancelButton = btnCancel;
             timer.Interval = 100;
             timer.Tick += new EventHandler(timer_Tick);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
             timer.Start();
         }
 
