@@ -24,6 +24,8 @@ namespace OneTouchPhoto
             dlg.Dispose();
             if (dr == DialogResult.OK)
             {
+                // The closed dialog goes from the screen before the open holds this thread.
+                Application.DoEvents();
                 OpenImageFile(strFile);
             }
         }
