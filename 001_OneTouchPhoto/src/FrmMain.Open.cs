@@ -150,8 +150,8 @@ namespace OneTouchPhoto
         {
             if (bSimulating)
             {
-                // Simulation: the grey preview, which the simulation lays on the material's
-                // background picture in its engraving colour.
+                // In simulation the grey preview is shown; laying it on the material's background
+                // picture in the engraving colour (getBackground, getEngrSimColor) belongs here.
                 image = dispImage;
             }
             Size area = pbMain.ClientSize;
