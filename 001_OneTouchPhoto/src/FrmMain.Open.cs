@@ -24,6 +24,8 @@ namespace OneTouchPhoto
             dlg.Dispose();
             if (dr == DialogResult.OK)
             {
+                // The closed dialog goes from the screen before the open holds this thread.
+                Application.DoEvents();
                 OpenImageFile(strFile);
             }
         }
@@ -89,6 +91,11 @@ namespace OneTouchPhoto
             filterApplied = false;
             bDontSaveImage = false;
             btnPrint.Enabled = false;
+            // libgdiplus reports no resolution (BMP, JPEG without units) where GDI+ gives the screen's.
+            if (sourceImage.HorizontalResolution <= 0 || sourceImage.VerticalResolution <= 0)
+            {
+                sourceImage.SetResolution(fScreenDPI, fScreenDPI);
+            }
             fResolution = fNormResolution = sourceImage.HorizontalResolution;
             inputFileDirec = Path.GetDirectoryName(strFile);
             WritePrivateProfileString("SETTINGS", "InputPath", inputFileDirec, strIniPath);
@@ -143,8 +150,8 @@ namespace OneTouchPhoto
         {
             if (bSimulating)
             {
-                // Simulation: the grey preview, which the simulation lays on the material's
-                // background picture in its engraving colour.
+                // In simulation the grey preview is shown; laying it on the material's background
+                // picture in the engraving colour (getBackground, getEngrSimColor) belongs here.
                 image = dispImage;
             }
             Size area = pbMain.ClientSize;
