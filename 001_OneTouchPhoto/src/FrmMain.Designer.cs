@@ -93,6 +93,5 @@ namespace OneTouchPhoto
         private OneTouchPhoto.navButton btnSave;
         private OneTouchPhoto.navButton btnPrint;
         public OneTouchPhoto.Ruler ruler;
-        private System.Drawing.Size ClientSize;
     }
 }

@@ -81,6 +81,13 @@ namespace OneTouchPhoto
 
         public void MessageBoxError(string strText)
         {
+            // From a worker (the file-open thread) the message goes to the window's thread, which
+            // may be waiting for that worker: BeginInvoke, not Invoke.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<string>(MessageBoxError), strText);
+                return;
+            }
             using (MsgBoxForm frm = new MsgBoxForm(TText.Get(5024, "Error"), strText, false, true, false, false))
             {
                 frm.ShowDialog();
@@ -155,10 +162,7 @@ namespace OneTouchPhoto
 
         private void FrmMain_Shown(object sender, EventArgs e)
         {
-            if (bDoInitialOpen)
-            {
-                openToolStripMenuItem_Click(this, EventArgs.Empty);
-            }
+            OpenAtStart();
         }
 
         private void FrmMain_FormClosed(object sender, FormClosedEventArgs e)
