@@ -66,17 +66,18 @@ namespace OneTouchPhoto.Tests
         /// A FrmMain in the state FrmMain_Load leaves it in once the licence check has passed:
         /// the same calls, in the same order, through the form's own methods.
         /// </summary>
-        public static FrmMain Start(string root = null)
+        public static FrmMain Start(string root = null, List<string> shown = null)
         {
             // A given root is the data folder of an earlier start (the program started again).
             if (root == null) NewRoot(); else Environment.SetEnvironmentVariable("ONETOUCH_ROOT", root);
             FrmMain frm = new FrmMain();
             // A message during the start fails it (FrmMain_Load would have shown it) instead of
-            // waiting for a click.
+            // waiting for a click, unless the caller takes the messages (shown).
             using (DialogAnswerer answerer = new DialogAnswerer())
             {
                 StartSteps(frm);
-                if (answerer.Shown.Count > 0)
+                if (shown != null) shown.AddRange(answerer.Shown);
+                else if (answerer.Shown.Count > 0)
                 {
                     throw new InvalidOperationException("The start showed: " + string.Join("; ", answerer.Shown));
                 }
@@ -142,8 +143,29 @@ namespace OneTouchPhoto.Tests
                 cb.SelectedIndex = n;
                 Set(frm, "strMaterial", frm.strMaterialName(n + 1));
             }
-            // No laser system control panel here: printing stays off.
-            if (!File.Exists((string)Get(frm, "strUCPPath"))) Set(frm, "strUCPPath", null);
+            // The laser system's control program and GUI (stand-ins in stubs/laser when placed under
+            // the root's Program Files): missing or too old, printing or Print-Select is off.
+            string strUCPPath = (string)Get(frm, "strUCPPath"), strDLLPath = (string)Get(frm, "strDLLPath");
+            if (!File.Exists(strUCPPath))
+            {
+                Set(frm, "strUCPPath", null);
+                return;
+            }
+            if (FileVersion.GetFileVersion(strUCPPath) < (uint)Get(typeof(FrmMain), "minUCPVersion"))
+            {
+                Call(frm, "MessageBoxWarning", frm.TText.Get(5054) + " " + FileVersion.VersionToString((uint)Get(typeof(FrmMain), "minUCPVersion")) + "\n" + frm.TText.Get(5089));
+                Set(frm, "strUCPPath", null);
+                Set(frm, "bDoInitialOpen", false);
+            }
+            if (strDLLPath != null && (!File.Exists(strDLLPath) || FileVersion.GetFileVersion(strDLLPath) < (uint)Get(typeof(FrmMain), "minGUIVersion")))
+            {
+                if (File.Exists(strDLLPath))
+                {
+                    Call(frm, "MessageBoxWarning", frm.TText.Get(5053) + " " + FileVersion.VersionToString((uint)Get(typeof(FrmMain), "minGUIVersion")) + "\n" + frm.TText.Get(5088));
+                    Set(frm, "bDoInitialOpen", false);
+                }
+                Set(frm, "strDLLPath", null);
+            }
         }
     }
 

@@ -1108,7 +1108,7 @@ namespace OneTouchPhoto
 				{
 					if (filterApplied)
 					{
-						btnPrint.Enabled = true;
+						btnPrint.Enabled = (strUCPPath != null);
 						if (cropImageMask != null)
 						{
 							cropImageMask.Dispose();
