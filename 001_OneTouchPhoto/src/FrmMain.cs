@@ -29,8 +29,8 @@ namespace OneTouchPhoto
             try
             {
                 // assumes exec path ends with bin\debug or bin\release...
-                strExecPath = Application.ExecutablePath.Substring(0, Application.ExecutablePath.LastIndexOf("\\"));
-                int n = strExecPath.LastIndexOf("\\");
+                strExecPath = Application.ExecutablePath.Substring(0, Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar));
+                int n = strExecPath.LastIndexOf(Path.DirectorySeparatorChar);
                 string strDir = strExecPath.Substring(n + 1);
                 if (string.Compare(strDir, "debug", true) == 0 || string.Compare(strDir, "release", true) == 0)
                 {
@@ -857,6 +857,7 @@ namespace OneTouchPhoto
                 // rebuilt and the selection then restored by name, defaulting to row 0 when no
                 // name was found.
                 nStandardFilters = xp.InitMaterials(ref filterList, ts.bEnableCustom);
+                nCustomFilters = filterList.Count - nStandardFilters;
                 InitFilterCombo();
                 if (strCustom.Length == 0)
                 {
@@ -902,6 +903,7 @@ namespace OneTouchPhoto
                         ts.bEnableCustom = ts2.bEnableCustom;
                         // reflect configuration changes we need to reflect in initial target material lists
                         nStandardFilters = xp.InitMaterials(ref filterList, ts.bEnableCustom);
+                        nCustomFilters = filterList.Count - nStandardFilters;
                         InitFilterCombo();
                     }
                     ts = ts2;
