@@ -42,36 +42,6 @@ namespace OneTouchPhoto.Tests
             TestApp.Call(frm, "ddCropWidth_KeyUp", dd, new KeyEventArgs(Keys.D0));
         }
 
-        /// <summary>Runs act while a timer closes any modal dialog; returns the texts the dialogs showed.</summary>
-        public static string CloseDialogs(Action act)
-        {
-            string seen = null;
-            using (Timer t = new Timer { Interval = 50 })
-            {
-                t.Tick += (s, e) =>
-                {
-                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
-                    {
-                        if (f.Modal)
-                        {
-                            seen += AllText(f);
-                            f.Close();
-                        }
-                    }
-                };
-                t.Start();
-                act();
-            }
-            return seen;
-        }
-
-        static string AllText(Control c)
-        {
-            string s = c.Text + "\n";
-            foreach (Control child in c.Controls) s += AllText(child);
-            return s;
-        }
-
         [Fact]
         public void MirrorFlipsThePictureLeftToRight()
         {
@@ -116,9 +86,11 @@ namespace OneTouchPhoto.Tests
             {
                 TypeWidth(frm, "0.1");
                 Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
-                string seen = CloseDialogs(() => TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty));
-                Assert.NotNull(seen);
-                Assert.Contains((string)TestApp.Get(frm, "strValidWidthIN"), seen);
+                using (DialogAnswerer answerer = new DialogAnswerer())
+                {
+                    TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty);
+                    Assert.Contains((string)TestApp.Get(frm, "strValidWidthIN"), Assert.Single(answerer.Shown));
+                }
                 Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
 
                 // Height follows width while typing; Escape puts the size back.
