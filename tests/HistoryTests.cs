@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -26,28 +27,31 @@ namespace OneTouchPhoto.Tests
         static string[] TempFiles(FrmMain frm) { return Directory.GetFiles((string)TestApp.Get(frm, "strTempPath")); }
 
         [Fact]
-        public void UndoAndRedoOverMirrorAndResizeGiveThePicturesBack()
+        public void UndoAndRedoOverMirrorResizeAndFilterGiveThePicturesBack()
         {
-            using (FrmMain frm = ResizeTests.Open(60, 40, 10, ResizeTests.Gradient))
+            using (FrmMain frm = ResizeTests.Open(60, 40, 100, ResizeTests.Gradient))
             {
                 Bitmap original = Copy(frm);
                 TestApp.Call(frm, "btnMirror_Click", frm, EventArgs.Empty);
-                ResizeTests.TypeWidth(frm, "3");
+                ResizeTests.TypeWidth(frm, "0.3");
                 TestApp.Call(frm, "btnApplyCrop_Click", frm, EventArgs.Empty);
-                Bitmap resized = Copy(frm);
-                Assert.Equal(new Size(30, 20), resized.Size);
+                Assert.Equal(new Size(30, 20), ResizeTests.Source(frm).Size);
+                ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).SelectedIndex = 1;
+                TestApp.Call(frm, "btnApplyFilter_Click", frm, EventArgs.Empty);
+                Bitmap filtered = Copy(frm);
+                Assert.True((bool)TestApp.Get(frm, "filterApplied"));
 
-                TestApp.Call(frm, "undoToolStripMenuItem_Click", frm, EventArgs.Empty);
-                Assert.Equal(6.00m, ResizeTests.Box(frm, "ddCropWidth").Value);
-                TestApp.Call(frm, "undoToolStripMenuItem_Click", frm, EventArgs.Empty);
+                for (int i = 0; i < 3; i++) TestApp.Call(frm, "undoToolStripMenuItem_Click", frm, EventArgs.Empty);
                 AssertSamePixels(original, ResizeTests.Source(frm));
+                Assert.Equal(0.60m, ResizeTests.Box(frm, "ddCropWidth").Value);
+                Assert.False((bool)TestApp.Get(frm, "filterApplied"));
+                Assert.True(((Control)TestApp.Get(frm, "btnApplyFilter")).Enabled);
                 Assert.False(Enabled(frm, "undoToolStripMenuItem"));
                 Assert.False((bool)TestApp.Call(frm, "Undo"));
 
-                TestApp.Call(frm, "redoToolStripMenuItem_Click", frm, EventArgs.Empty);
-                TestApp.Call(frm, "redoToolStripMenuItem_Click", frm, EventArgs.Empty);
-                AssertSamePixels(resized, ResizeTests.Source(frm));
-                Assert.Equal(3.00m, ResizeTests.Box(frm, "ddCropWidth").Value);
+                for (int i = 0; i < 3; i++) TestApp.Call(frm, "redoToolStripMenuItem_Click", frm, EventArgs.Empty);
+                AssertSamePixels(filtered, ResizeTests.Source(frm));
+                Assert.True((bool)TestApp.Get(frm, "filterApplied"));
                 Assert.False(Enabled(frm, "redoToolStripMenuItem"));
 
                 // A new change clears what could be redone.
@@ -91,19 +95,28 @@ namespace OneTouchPhoto.Tests
         }
 
         [Fact]
-        public void RemoveFromHistoryTakesBackAFailedChange()
+        public void ACancelledOrFailedChangeLeavesNoEntry()
         {
-            using (FrmMain frm = ResizeTests.Open(60, 40, 10, ResizeTests.Gradient))
+            // 3 x 2 in, so the filter is still running when the watcher cancels it.
+            using (FrmMain frm = ResizeTests.Open(300, 200, 100, (x, y) => Color.FromArgb(x % 256, y, 0)))
             {
                 Bitmap original = Copy(frm);
-                Assert.True((bool)TestApp.Call(frm, "AddToHistory", false, false));
-                ResizeTests.Source(frm).RotateFlip(RotateFlipType.RotateNoneFlipY);
-                TestApp.Call(frm, "RemoveFromHistory");
+                ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).SelectedIndex = 1;
+                Thread watcher = new Thread(() =>
+                {
+                    while (PBCount.StepCount < 2) Thread.Sleep(1);
+                    PBCount.StepAbort = true;
+                });
+                PBCount.StepCount = 0;
+                watcher.Start();
+                TestApp.Call(frm, "btnApplyFilter_Click", frm, EventArgs.Empty);
+                watcher.Join();
+                PBCount.StepAbort = false;
                 AssertSamePixels(original, ResizeTests.Source(frm));
                 Assert.Equal(0, Count(frm, "undoList"));
                 Assert.False(Enabled(frm, "undoToolStripMenuItem"));
 
-                // When an Undo already put the state back, the failed state it kept goes.
+                // A failure after which an Undo already put the picture back: the failed state it kept goes.
                 Assert.True((bool)TestApp.Call(frm, "AddToHistory", false, false));
                 ResizeTests.Source(frm).RotateFlip(RotateFlipType.RotateNoneFlipY);
                 Assert.True((bool)TestApp.Call(frm, "Undo"));
