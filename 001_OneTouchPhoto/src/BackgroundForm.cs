@@ -1299,7 +1299,7 @@ namespace OneTouchPhoto
                     break;
                 }
                 strImage = imageFileList[nIndex].strPath;
-                bm = (Bitmap)Image.FromFile( strImage );
+                bm = (Bitmap)Image.FromFile( strImage.Replace( '\\', Path.DirectorySeparatorChar ) );
                 if( bm != null ) {
                     string strName = capFirst( extractBasename( strImage ) );
                     // Only mode 3 gets a shade list written for pictures that have none yet.
@@ -1710,7 +1710,7 @@ namespace OneTouchPhoto
 
             if( ofd.ShowDialog() == DialogResult.OK ) {
                 try {
-                    String strSrcPath = ofd.FileName;
+                    String strSrcPath = ofd.FileName.Replace( '/', '\\' );
                     if( strLocalPath == null || strLocalPath.Length == 0 ) {
                         strLocalPath = Program.refForm1.ImageDirec();
                         strLocalPath += '\\';

@@ -56,7 +56,7 @@ namespace OneTouchPhoto
                 foreach (string strFile in picFiles)
                 {
                     fpath curBg = new fpath();
-                    curBg.strPath = strFile;
+                    curBg.strPath = strFile.Replace('/', '\\');     // Mono lists dir\Wood/x.jpg: one separator for the \ code
                     curBg.bReadOnly = IsReadOnly(strFile);
                     bgList.Add(curBg);
                 }
@@ -64,7 +64,7 @@ namespace OneTouchPhoto
                 foreach (string strFile in jpgFiles)
                 {
                     fpath curBg = new fpath();
-                    curBg.strPath = strFile;
+                    curBg.strPath = strFile.Replace('/', '\\');
                     curBg.bReadOnly = IsReadOnly(strFile);
                     bgList.Add(curBg);
                 }
@@ -376,7 +376,7 @@ namespace OneTouchPhoto
 
             try
             {
-                Bitmap responseImage = (Bitmap)System.Drawing.Image.FromFile(strBackground);
+                Bitmap responseImage = (Bitmap)System.Drawing.Image.FromFile(strBackground.Replace('\\', Path.DirectorySeparatorChar));
                 if (responseImage != null)
                 {
                     color = BitmapFilter.ExtractEngrColor(responseImage);
@@ -398,7 +398,7 @@ namespace OneTouchPhoto
 
             try
             {
-                Bitmap responseImage = (Bitmap)System.Drawing.Image.FromFile(strBackground);
+                Bitmap responseImage = (Bitmap)System.Drawing.Image.FromFile(strBackground.Replace('\\', Path.DirectorySeparatorChar));
                 if (responseImage != null)
                 {
                     // Find representative colour
