@@ -89,9 +89,10 @@ namespace OneTouchPhoto.Tests
             TestApp.Set(frm, "sourceImage", OneBit(8, 8, 500));
             TestApp.Set(frm, "inputFileDirec", dir);
             TestApp.Set(frm, "bDontSaveImage", true);
-            List<Form> met = Modal.Run(() => TestApp.Call(frm, "btnSave_Click", null, EventArgs.Empty));
+            string text = "";
+            List<Form> met = Modal.Run(() => TestApp.Call(frm, "btnSave_Click", null, EventArgs.Empty), f => text = Modal.AllText(f));
             Assert.Single(met);
-            Assert.Contains(frm.TText.Get(5146), Modal.AllText(met[0]));
+            Assert.Contains(frm.TText.GetFmtStr(5040, "2304 sq in. "), text);
 
             string bad = Path.Combine(dir, "missing", "x.bmp");
             met = Modal.Run(() => TestApp.Call(frm, "SaveImage", bad, ImageFormat.Bmp));
@@ -103,6 +104,7 @@ namespace OneTouchPhoto.Tests
     /// <summary>
     /// Runs body while an Application.Idle handler meets each modal form opened on this thread:
     /// answer gets it first; one still unanswered is then cancelled, so no test waits on a dialog.
+    /// The progress dialog (its own thread) closes itself and is left alone.
     /// </summary>
     internal static class Modal
     {
@@ -114,7 +116,7 @@ namespace OneTouchPhoto.Tests
             {
                 foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
                 {
-                    if (!f.Modal || f.InvokeRequired || met.Contains(f)) continue;
+                    if (!f.Modal || f is FrmProgress || met.Contains(f)) continue;
                     met.Add(f);
                     try { answer?.Invoke(f); }
                     catch (Exception exc) { failed = failed ?? exc; }

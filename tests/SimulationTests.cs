@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -31,7 +32,10 @@ namespace OneTouchPhoto.Tests
         {
             FrmMain frm = TestApp.Start();
             TestApp.Set(frm, "backImageDirec", SaveTests.TempDir());
-            string mat = frm.strMaterialName(1);
+            // A material that engraves dark: black in the photo takes the engraving colour.
+            ComboBox materials = (ComboBox)TestApp.Get(frm, "comboBoxFilter");
+            int n = Enumerable.Range(1, materials.Items.Count - 1).First(i => frm.nSimulationMode(i) == 0);
+            string mat = frm.strMaterialName(n);
             string dir = frm.ImageDirec() + "\\" + mat;
             Directory.CreateDirectory(dir);
             Picture(dir + "\\red.jpg", Color.Red, ImageFormat.Jpeg);
@@ -44,7 +48,7 @@ namespace OneTouchPhoto.Tests
             }
             TestApp.Set(frm, "sourceImage", photo);
             TestApp.Call(frm, "DisplayImage", photo, null);
-            ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).SelectedIndex = 1;
+            materials.SelectedIndex = n;
 
             TestApp.Call(frm, "btnSimulation_Click", null, EventArgs.Empty);
             Assert.True((bool)TestApp.Get(frm, "bSimulating"));

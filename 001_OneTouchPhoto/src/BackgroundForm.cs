@@ -294,13 +294,9 @@ namespace OneTouchPhoto
 
             // also save color selection under background image name
             if( nColorSel >= 0 ) {
-                // The colour choice is keyed by the file name without its extension, for example
-                // "Tile.jpg" becomes "Tile".
-                int i = strImagePath.LastIndexOf( '.' );
-                if( i > 0 ) {
-                    strImagePath = strImagePath.Substring( 0, i );
-                }
-                SimulationMode.updateColorSel( nColorSel, nSimMode, strMaterial, strImagePath );
+                // The colour choice goes to the list's key, the name as extractBasename gives it:
+                // "Blue Tile.jpg" becomes "Blue_Tile".
+                SimulationMode.updateColorSel( nColorSel, nSimMode, strMaterial, extractBasename( strImagePath ) );
             }
             // Delete image files marked for deletion
             DeleteFiles();
@@ -1698,7 +1694,6 @@ namespace OneTouchPhoto
                 g.DrawRectangle( p, rect );
             }
             p.Dispose();
-            g.Dispose();
         }
 
         private void BtnAdd_Click( object sender, System.EventArgs e )

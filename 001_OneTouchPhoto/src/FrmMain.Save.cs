@@ -9,15 +9,17 @@ namespace OneTouchPhoto
 {
     public partial class FrmMain
     {
-        // The formats offered, in the dialog's order; SETTINGS SaveType keeps the one last chosen.
+        // The formats offered, in the dialog's order; defSaveExtension (SETTINGS SaveType) keeps the last one.
         private static readonly string[] strSaveExts = { "bmp", "png", "jpg" };
         private static readonly ImageFormat[] saveFormats = { ImageFormat.Bmp, ImageFormat.Png, ImageFormat.Jpeg };
 
         private void btnSave_Click(object sender, EventArgs e)
         {
+            // Marked by the size checks: the area is over dMaxArea, named as they name it.
             if (bDontSaveImage)
             {
-                MessageBoxOk(TText.Get(5146), null);
+                double dMax = rulerMM ? dMaxArea * dAreaConv : dMaxArea;
+                MessageBoxOk(TText.GetFmtStr(5040, dMax.ToString() + (rulerMM ? " sq cm " : " sq in. ")), null);
                 return;
             }
 
@@ -34,9 +36,14 @@ namespace OneTouchPhoto
                 {
                     return;
                 }
-                defSaveExtension = strSaveExts[sfd.FilterIndex - 1];
-                WritePrivateProfileString("SETTINGS", "SaveType", defSaveExtension, strIniPath);
-                SaveImage(sfd.FileName, saveFormats[sfd.FilterIndex - 1]);
+                // The name's own extension names the format when it is one of them, else the type chosen.
+                nType = Array.IndexOf(strSaveExts, Path.GetExtension(sfd.FileName).TrimStart('.').ToLower());
+                if (nType < 0)
+                {
+                    nType = sfd.FilterIndex - 1;
+                }
+                defSaveExtension = strSaveExts[nType];
+                SaveImage(sfd.FileName, saveFormats[nType]);
             }
         }
 

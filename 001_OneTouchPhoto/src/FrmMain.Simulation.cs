@@ -79,6 +79,9 @@ namespace OneTouchPhoto
             return (nSel >= 0) ? colorArray[nSel].ToArgb() : Color.Black.ToArgb();
         }
 
+        // The last picture SimulationImage made; it is kept until the next one replaces it.
+        private Bitmap simImage;
+
         /// <summary>
         /// The picture DisplayImage shows while simulating: the grey preview laid on the background
         /// picture (stretched to it, kept in backImage) or on white. Black gives the engraving colour,
@@ -109,8 +112,11 @@ namespace OneTouchPhoto
             }
 
             byte[] back = BitmapFilter.ArgbBytes(backImage);
-            Bitmap sim = new Bitmap(dispImage);
-            sim.SetResolution(dispImage.HorizontalResolution, dispImage.VerticalResolution);
+            if (simImage != null)
+            {
+                simImage.Dispose();
+            }
+            Bitmap sim = simImage = new Bitmap(dispImage);
             BitmapData bd = sim.LockBits(new Rectangle(0, 0, nW, nH), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
             byte[] px = new byte[bd.Stride * nH];
             Marshal.Copy(bd.Scan0, px, 0, px.Length);
