@@ -89,50 +89,15 @@ namespace OneTouchPhoto.Tests
             TestApp.Set(frm, "sourceImage", OneBit(8, 8, 500));
             TestApp.Set(frm, "inputFileDirec", dir);
             TestApp.Set(frm, "bDontSaveImage", true);
-            string text = "";
-            List<Form> met = Modal.Run(() => TestApp.Call(frm, "btnSave_Click", null, EventArgs.Empty), f => text = Modal.AllText(f));
-            Assert.Single(met);
-            Assert.Contains(frm.TText.GetFmtStr(5040, "2304 sq in. "), text);
-
-            string bad = Path.Combine(dir, "missing", "x.bmp");
-            met = Modal.Run(() => TestApp.Call(frm, "SaveImage", bad, ImageFormat.Bmp));
-            Assert.Single(met);
+            // Any dialog is closed (a save dialog here would be a fault); the messages' texts are kept.
+            List<string> shown = new List<string>();
+            Action<Form> keep = f => shown.Add(string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text)));
+            Modal.Run(() => TestApp.Call(frm, "btnSave_Click", null, EventArgs.Empty), keep);
+            Modal.Run(() => TestApp.Call(frm, "SaveImage", Path.Combine(dir, "missing", "x.bmp"), ImageFormat.Bmp), keep);
+            Assert.Equal(2, shown.Count);
+            Assert.Contains(frm.TText.GetFmtStr(5040, "2304 sq in. "), shown[0]);
+            Assert.Contains("x.bmp", shown[1]);
             Assert.Empty(Directory.GetFileSystemEntries(dir));
-        }
-    }
-
-    /// <summary>
-    /// Runs body while an Application.Idle handler meets each modal form opened on this thread:
-    /// answer gets it first; one still unanswered is then cancelled, so no test waits on a dialog.
-    /// The progress dialog (its own thread) closes itself and is left alone.
-    /// </summary>
-    internal static class Modal
-    {
-        public static List<Form> Run(Action body, Action<Form> answer = null)
-        {
-            List<Form> met = new List<Form>();
-            Exception failed = null;
-            EventHandler idle = (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
-                {
-                    if (!f.Modal || f is FrmProgress || met.Contains(f)) continue;
-                    met.Add(f);
-                    try { answer?.Invoke(f); }
-                    catch (Exception exc) { failed = failed ?? exc; }
-                    if (!f.IsDisposed && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
-                }
-            };
-            Application.Idle += idle;
-            try { body(); }
-            finally { Application.Idle -= idle; }
-            if (failed != null) throw failed;
-            return met;
-        }
-
-        public static string AllText(Control c)
-        {
-            return c.Text + "\n" + string.Join("\n", c.Controls.OfType<Control>().Select(AllText));
         }
     }
 }

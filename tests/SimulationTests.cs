@@ -143,4 +143,34 @@ namespace OneTouchPhoto.Tests
             }
         }
     }
+
+    /// <summary>
+    /// Runs body while an Application.Idle handler meets each modal form opened on this thread:
+    /// answer gets it first; one still unanswered is then cancelled, so no test waits on a dialog.
+    /// The progress dialog (its own thread) closes itself and is left alone.
+    /// </summary>
+    internal static class Modal
+    {
+        public static List<Form> Run(Action body, Action<Form> answer = null)
+        {
+            List<Form> met = new List<Form>();
+            Exception failed = null;
+            EventHandler idle = (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
+                {
+                    if (!f.Modal || f is FrmProgress || met.Contains(f)) continue;
+                    met.Add(f);
+                    try { answer?.Invoke(f); }
+                    catch (Exception exc) { failed = failed ?? exc; }
+                    if (!f.IsDisposed && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            Application.Idle += idle;
+            try { body(); }
+            finally { Application.Idle -= idle; }
+            if (failed != null) throw failed;
+            return met;
+        }
+    }
 }
