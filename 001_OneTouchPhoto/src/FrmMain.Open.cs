@@ -143,9 +143,9 @@ namespace OneTouchPhoto
         {
             if (bSimulating)
             {
-                // Simulation: the grey preview, which the simulation lays on the material's
-                // background picture in its engraving colour.
-                image = dispImage;
+                // Simulation: the grey preview laid on the material's background picture in its
+                // engraving colour (FrmMain.Simulation.cs).
+                image = SimulationImage();
             }
             Size area = pbMain.ClientSize;
             if (image == null || area.Width <= 0 || area.Height <= 0)
