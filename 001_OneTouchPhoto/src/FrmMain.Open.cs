@@ -150,9 +150,9 @@ namespace OneTouchPhoto
         {
             if (bSimulating)
             {
-                // In simulation the grey preview is shown; laying it on the material's background
-                // picture in the engraving colour (getBackground, getEngrSimColor) belongs here.
-                image = dispImage;
+                // Simulation: the grey preview laid on the material's background picture in its
+                // engraving colour (FrmMain.Simulation.cs).
+                image = SimulationImage();
             }
             Size area = pbMain.ClientSize;
             if (image == null || area.Width <= 0 || area.Height <= 0)
