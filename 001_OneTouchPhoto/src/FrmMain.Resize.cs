@@ -36,15 +36,10 @@ namespace OneTouchPhoto
                     return;
                 }
 
-                // The displayed image, the source, the display copy and the crop mask are all
-                // flipped together so the mask stays aligned with the image.
+                // The displayed image, the source and the crop mask are all flipped together so
+                // the mask stays aligned with the image (the simulation copy was let go above).
                 pbMain.Image.RotateFlip(RotateFlipType.RotateNoneFlipX);
                 sourceImage.RotateFlip(RotateFlipType.RotateNoneFlipX);
-
-                if (dispImage != null)
-                {
-                    dispImage.RotateFlip(RotateFlipType.RotateNoneFlipX);
-                }
 
                 if (cropImageMask != null)
                 {
