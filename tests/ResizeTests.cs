@@ -58,6 +58,20 @@ namespace OneTouchPhoto.Tests
         }
 
         [Fact]
+        public void RotateTurnsThePictureAQuarterClockwise()
+        {
+            using (FrmMain frm = Open(60, 40, 10, Gradient))
+            {
+                TestApp.Call(frm, "btnRotate_Click", frm, EventArgs.Empty);
+                Bitmap b = Source(frm);
+                Assert.Equal(new Size(40, 60), b.Size);
+                Assert.Equal(Gradient(0, 39).ToArgb(), b.GetPixel(0, 0).ToArgb());
+                Assert.Equal(Gradient(59, 0).ToArgb(), b.GetPixel(39, 59).ToArgb());
+                Assert.Equal(6.00m, Box(frm, "ddCropHeight").Value);
+            }
+        }
+
+        [Fact]
         public void TypedWidthResizesInProportionAtTheSameDpi()
         {
             using (FrmMain frm = Open(60, 40, 10, (x, y) => x < 30 ? Color.Red : Color.Blue))

@@ -90,6 +90,7 @@ namespace OneTouchPhoto
             }
             filterApplied = false;
             bDontSaveImage = false;
+            ClearHistory();
             btnPrint.Enabled = false;
             // libgdiplus reports no resolution (BMP, JPEG without units) where GDI+ gives the screen's.
             if (sourceImage.HorizontalResolution <= 0 || sourceImage.VerticalResolution <= 0)
@@ -164,7 +165,8 @@ namespace OneTouchPhoto
                 float fZoom = Math.Min((float)area.Width / image.Width, (float)area.Height / image.Height);
                 int nWidth = Math.Max(1, (int)(image.Width * fZoom));
                 int nHeight = Math.Max(1, (int)(image.Height * fZoom));
-                Bitmap bmp = new Bitmap(nWidth, nHeight, PixelFormat.Format24bppRgb);
+                // 32-bit: libgdiplus cannot turn a 24-bit picture that has been drawn on (btnRotate_Click).
+                Bitmap bmp = new Bitmap(nWidth, nHeight, PixelFormat.Format32bppArgb);
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
                     g.Clear(Color.White);

@@ -167,6 +167,7 @@ namespace OneTouchPhoto
 
         private void FrmMain_FormClosed(object sender, FormClosedEventArgs e)
         {
+            ClearHistory();
             for (int i = 1; i <= 4; i++)
             {
                 UnregisterHotKey(this.Handle, i);

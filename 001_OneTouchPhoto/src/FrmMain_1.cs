@@ -54,6 +54,11 @@ namespace OneTouchPhoto
 				// The displayed image, the source, the display copy and the crop mask are all
 				// rotated together so the mask stays aligned with the image.
 				pbMain.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
+				// libgdiplus (Mono) frees a 24-bit picture that has been drawn twice when it turns
+				// it, which ends the program; a copy of it turns safely.
+				Bitmap bmpTurn = (Bitmap)sourceImage.Clone();
+				sourceImage.Dispose();
+				sourceImage = bmpTurn;
 				sourceImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
 
 				if (dispImage != null)
