@@ -241,19 +241,7 @@ namespace OneTouchPhoto
             rulerCalibrationValue = h.nCalHr;
             rulerCalibrationValueVr = h.nCalVr;
 
-            DisplayImage(sourceImage, cropImageMask);
-            pbMain.Refresh();
-
-            if (rulerInch)
-            {
-                SetInchRuler();
-            }
-            else if (rulerMM)
-            {
-                SetMillimeterRuler();
-            }
-
-            SetWidthHeight();
+            RedisplayImage();
 
             btnPrint.Enabled = h.bPrint;
             btnSimulation.Enabled = btnApplyFilter.Enabled = (comboBoxFilter.SelectedIndex > 0 && !filterApplied);

@@ -138,6 +138,24 @@ namespace OneTouchPhoto
             }
         }
 
+        /// <summary>
+        /// Shows the picture again after a change, with its crop mask, ruler and size boxes.
+        /// </summary>
+        private void RedisplayImage()
+        {
+            DisplayImage(sourceImage, cropImageMask);
+            pbMain.Refresh();
+            if (rulerInch)
+            {
+                SetInchRuler();
+            }
+            else if (rulerMM)
+            {
+                SetMillimeterRuler();
+            }
+            SetWidthHeight();
+        }
+
         private bool CheckReadAbort()
         {
             return PBCount.StepAbort;

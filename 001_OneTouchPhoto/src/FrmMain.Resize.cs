@@ -46,19 +46,7 @@ namespace OneTouchPhoto
                     cropImageMask.RotateFlip(RotateFlipType.RotateNoneFlipX);
                 }
 
-                DisplayImage(sourceImage, cropImageMask);
-                pbMain.Refresh();
-
-                if (rulerInch)
-                {
-                    SetInchRuler();
-                }
-                else if (rulerMM)
-                {
-                    SetMillimeterRuler();
-                }
-
-                SetWidthHeight();
+                RedisplayImage();
             }
             catch (Exception exc)
             {
@@ -139,19 +127,7 @@ namespace OneTouchPhoto
                     cropImageMask = maskResized;
                 }
 
-                DisplayImage(sourceImage, cropImageMask);
-                pbMain.Refresh();
-
-                if (rulerInch)
-                {
-                    SetInchRuler();
-                }
-                else if (rulerMM)
-                {
-                    SetMillimeterRuler();
-                }
-
-                SetWidthHeight();
+                RedisplayImage();
             }
             catch (Exception exc)
             {
