@@ -49,10 +49,7 @@ namespace OneTouchPhoto
 
             undoList.Add(histAdded);
             // A new change makes the undone steps unreachable.
-            while (redoList.Count > 0)
-            {
-                DropEntry(Pop(redoList));
-            }
+            DropAll(redoList);
 
             bAdded = true;
             EnableUndoRedoControls();
@@ -157,14 +154,8 @@ namespace OneTouchPhoto
         /// </summary>
         private void ClearHistory()
         {
-            while (undoList.Count > 0)
-            {
-                DropEntry(Pop(undoList));
-            }
-            while (redoList.Count > 0)
-            {
-                DropEntry(Pop(redoList));
-            }
+            DropAll(undoList);
+            DropAll(redoList);
 
             histAdded = null;
             EnableUndoRedoControls();
@@ -265,6 +256,14 @@ namespace OneTouchPhoto
             HistoryItem h = list[list.Count - 1];
             list.RemoveAt(list.Count - 1);
             return h;
+        }
+
+        private void DropAll(List<HistoryItem> list)
+        {
+            while (list.Count > 0)
+            {
+                DropEntry(Pop(list));
+            }
         }
 
         private void DropEntry(HistoryItem h)

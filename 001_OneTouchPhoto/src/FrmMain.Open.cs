@@ -102,16 +102,7 @@ namespace OneTouchPhoto
             WritePrivateProfileString("SETTINGS", "InputPath", inputFileDirec, strIniPath);
             tbFileNameValue.Text = Path.GetFileName(strFile);
 
-            DisplayImage(sourceImage, null);
-            if (rulerInch)
-            {
-                SetInchRuler();
-            }
-            else if (rulerMM)
-            {
-                SetMillimeterRuler();
-            }
-            SetWidthHeight();
+            RedisplayImage();
             EnablePrimaryControls();
             return true;
         }

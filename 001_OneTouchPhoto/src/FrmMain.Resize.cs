@@ -9,57 +9,7 @@ namespace OneTouchPhoto
     {
         private void btnMirror_Click(object sender, EventArgs e)
         {
-            // Stops here when the user declines the oversize warning.
-            if (!CheckForSaveWarning())
-            {
-                return;
-            }
-
-            if (dispImage != null)
-            {
-                dispImage.Dispose();
-                dispImage = null;
-            }
-
-            this.Cursor = Cursors.WaitCursor;
-            bool bAddHistory = false;
-
-            try
-            {
-                ddCropWidth.Value.ToString();
-                ddCropHeight.Value.ToString();
-                MenuStrip.Focus();
-
-                if (!AddToHistory(filterApplied, ref bAddHistory))
-                {
-                    this.Cursor = Cursors.Arrow;
-                    return;
-                }
-
-                // The displayed image, the source and the crop mask are all flipped together so
-                // the mask stays aligned with the image (the simulation copy was let go above).
-                pbMain.Image.RotateFlip(RotateFlipType.RotateNoneFlipX);
-                sourceImage.RotateFlip(RotateFlipType.RotateNoneFlipX);
-
-                if (cropImageMask != null)
-                {
-                    cropImageMask.RotateFlip(RotateFlipType.RotateNoneFlipX);
-                }
-
-                RedisplayImage();
-            }
-            catch (Exception exc)
-            {
-                WriteLog(exc.Message);
-                MessageBoxWarning(exc.Message);
-                // History is removed only if this click added an entry.
-                if (bAddHistory)
-                {
-                    RemoveFromHistory();
-                }
-            }
-
-            this.Cursor = Cursors.Arrow;
+            TurnImage(RotateFlipType.RotateNoneFlipX);
         }
 
         private void btnSwap_Click(object sender, EventArgs e)

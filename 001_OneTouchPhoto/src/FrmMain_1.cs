@@ -24,6 +24,12 @@ namespace OneTouchPhoto
 	{
 		private void btnRotate_Click(object sender, System.EventArgs e)
 		{
+			TurnImage(RotateFlipType.Rotate90FlipNone);
+		}
+
+		// Rotate and Mirror: the picture turned or flipped by turn, with a history entry.
+		private void TurnImage(RotateFlipType turn)
+		{
 			// Stops here when the user declines the oversize warning.
 			if (!CheckForSaveWarning())
 			{
@@ -52,23 +58,23 @@ namespace OneTouchPhoto
 				}
 
 				// The displayed image, the source, the display copy and the crop mask are all
-				// rotated together so the mask stays aligned with the image.
-				pbMain.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
+				// turned together so the mask stays aligned with the image.
+				pbMain.Image.RotateFlip(turn);
 				// libgdiplus (Mono) frees a 24-bit picture that has been drawn twice when it turns
 				// it, which ends the program; a copy of it turns safely.
 				Bitmap bmpTurn = (Bitmap)sourceImage.Clone();
 				sourceImage.Dispose();
 				sourceImage = bmpTurn;
-				sourceImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
+				sourceImage.RotateFlip(turn);
 
 				if (dispImage != null)
 				{
-					dispImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
+					dispImage.RotateFlip(turn);
 				}
 
 				if (cropImageMask != null)
 				{
-					cropImageMask.RotateFlip(RotateFlipType.Rotate90FlipNone);
+					cropImageMask.RotateFlip(turn);
 				}
 
 				DisplayImage(sourceImage, cropImageMask);
