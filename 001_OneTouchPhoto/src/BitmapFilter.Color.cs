@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Runtime.InteropServices;
 
 namespace OneTouchPhoto
 {
@@ -87,11 +86,7 @@ namespace OneTouchPhoto
         /// </summary>
         internal static byte[] ArgbBytes(Bitmap b)
         {
-            BitmapData bd = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-            byte[] px = new byte[bd.Stride * b.Height];
-            Marshal.Copy(bd.Scan0, px, 0, px.Length);
-            b.UnlockBits(bd);
-            return px;
+            return Pixels(b, new Rectangle(Point.Empty, b.Size), PixelFormat.Format32bppArgb, null);
         }
     }
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace OneTouchPhoto
@@ -117,9 +116,7 @@ namespace OneTouchPhoto
                 simImage.Dispose();
             }
             Bitmap sim = simImage = new Bitmap(dispImage);
-            BitmapData bd = sim.LockBits(new Rectangle(0, 0, nW, nH), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-            byte[] px = new byte[bd.Stride * nH];
-            Marshal.Copy(bd.Scan0, px, 0, px.Length);
+            byte[] px = BitmapFilter.ArgbBytes(sim);
             Color c = Color.FromArgb(nEngrColor);
             for (int i = 0; i < px.Length; i += 4)
             {
@@ -130,8 +127,7 @@ namespace OneTouchPhoto
                 px[i + 2] = (byte)(c.R + (back[i + 2] - c.R) * nGrey / 255);
                 px[i + 3] = 255;
             }
-            Marshal.Copy(px, 0, bd.Scan0, px.Length);
-            sim.UnlockBits(bd);
+            BitmapFilter.Pixels(sim, new Rectangle(0, 0, nW, nH), PixelFormat.Format32bppArgb, px);
             return sim;
         }
     }
