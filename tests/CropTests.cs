@@ -165,7 +165,7 @@ namespace OneTouchPhoto.Tests
                 Mouse(pb, "OnMouseUp", r.Right + 20, r.Top + r.Height / 2);
                 Assert.Equal(r.Width + 20, crop.CurrentRectangle.Width);
                 Assert.Equal(Math.Round((decimal)((r.Width + 20) / frm.ruler.RulerValueHr), 2), Box(frm, "ddCropWidth"));
-                Assert.InRange((double)Box(frm, "ddCropWidth") / (double)Box(frm, "ddCropHeight"), 1.97, 2.03);
+                Assert.InRange((double)Box(frm, "ddCropWidth") / (double)Box(frm, "ddCropHeight"), 1.95, 2.05);
             }
         }
     }

@@ -6,54 +6,8 @@ using Xunit;
 
 namespace OneTouchPhoto.Tests
 {
-    /// <summary>
-    /// Runs an action that shows dialogs: each modal form that opens meanwhile is handed to
-    /// handle and then closed if still open, so no test hangs. Returns the forms' texts.
-    /// </summary>
     static class Dialogs
     {
-        public static List<string> Run(Action trigger, Action<Form> handle)
-        {
-            List<Form> seen = new List<Form>();
-            List<string> texts = new List<string>();
-            Exception failure = null;
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 20;
-                timer.Tick += delegate
-                {
-                    Form[] forms = new Form[Application.OpenForms.Count];
-                    ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
-                    foreach (Form f in forms)
-                    {
-                        if (!f.Modal || !f.Visible || seen.Contains(f)) continue;
-                        seen.Add(f);
-                        texts.Add(AllText(f));
-                        // Posted, not run in the tick: Mono holds the timer while a tick runs, and
-                        // handle may open a further dialog.
-                        f.BeginInvoke(new Action(() =>
-                        {
-                            try { handle(f); }
-                            catch (Exception e) { failure = failure ?? e; }
-                            if (!f.IsDisposed && f.Visible) f.Close();
-                        }));
-                        break;
-                    }
-                };
-                timer.Start();
-                trigger();
-            }
-            if (failure != null) throw failure;
-            return texts;
-        }
-
-        public static string AllText(Control c)
-        {
-            string s = c.Text;
-            foreach (Control child in c.Controls) s += "\n" + AllText(child);
-            return s;
-        }
-
         /// <summary>The hot key as the desktop sends it: WM_HOTKEY with the key in LParam's high word.</summary>
         public static void HotKey(FrmMain frm, Keys key, int nModifiers)
         {
@@ -95,7 +49,7 @@ namespace OneTouchPhoto.Tests
         {
             FrmMain frm = StartWithHotkeys(false);
             Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Acrylic");
-            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
+            TestApp.Dialogs(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
             {
                 ((NumericUpDown)TestApp.Get(f, "nudDPI")).Value = 400;
                 ((NumericUpDown)TestApp.Get(f, "nudAmount")).Value = 77;
@@ -118,7 +72,7 @@ namespace OneTouchPhoto.Tests
             string strDataPath = (string)TestApp.Get(frm, "strDataPath");
             new FilterSettings(1, 999, 0, 5000, 0, 255, false, false).WriteSettings("Tile", strDataPath);
             Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Tile");
-            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
+            TestApp.Dialogs(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
             {
                 foreach (Control c in ((Control)TestApp.Get(f, "nudThreshold")).Controls)
                 {
@@ -137,7 +91,7 @@ namespace OneTouchPhoto.Tests
         {
             FrmMain frm = StartWithHotkeys(true);
             Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Marble");
-            List<string> texts = Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
+            List<string> texts = TestApp.Dialogs(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
             {
                 if (!(f is FilterForm)) return;
                 ((NumericUpDown)TestApp.Get(f, "nudDPI")).Value = 250;
@@ -161,14 +115,14 @@ namespace OneTouchPhoto.Tests
         {
             FrmMain frm = StartWithHotkeys(false);
             Materials(frm).SelectedIndex = Materials(frm).Items.IndexOf("Acrylic");
-            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
+            TestApp.Dialogs(() => Dialogs.HotKey(frm, Keys.D0, 5), f =>
             {
                 ((TextBox)TestApp.Get(f, "tbName")).Text = "Mine";
                 Dialogs.Click(f, "Add");
             });
             Assert.DoesNotContain(FrmMain.CUSTOMCHARSTR + "Mine", Materials(frm).Items.Cast<string>());
             bool[] bSet = { true, true, false, false, true, false, true, false, true };
-            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D1, 5), f =>
+            TestApp.Dialogs(() => Dialogs.HotKey(frm, Keys.D1, 5), f =>
             {
                 CheckBox[] cb = (CheckBox[])TestApp.Get(f, "cb");
                 for (int i = 0; i < cb.Length; i++) cb[i].Checked = bSet[i];
@@ -180,7 +134,7 @@ namespace OneTouchPhoto.Tests
                 ts.bGrayscaleStep, ts.bBlurXStep, ts.bBlurYStep, ts.bCLFStep, ts.bUseMatrix });
             Assert.True(((TestSettings)TestApp.Get(frm, "ts")).bUseMatrix);
             Assert.Contains(FrmMain.CUSTOMCHARSTR + "Mine", Materials(frm).Items.Cast<string>());
-            Dialogs.Run(() => Dialogs.HotKey(frm, Keys.D1, 5), f =>
+            TestApp.Dialogs(() => Dialogs.HotKey(frm, Keys.D1, 5), f =>
             {
                 ((CheckBox[])TestApp.Get(f, "cb"))[0].Checked = false;
                 Dialogs.Click(f, "OK");
@@ -193,7 +147,7 @@ namespace OneTouchPhoto.Tests
         {
             FrmMain frm = TestApp.Start();
             TestApp.Set(frm, "bEnableHotkeys", false);
-            List<string> texts = Dialogs.Run(() =>
+            List<string> texts = TestApp.Dialogs(() =>
             {
                 Dialogs.HotKey(frm, Keys.D0, 5);
                 Dialogs.HotKey(frm, Keys.D1, 5);

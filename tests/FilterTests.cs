@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -164,6 +165,21 @@ namespace OneTouchPhoto.Tests
             Assert.Equal(250, item.fSettings.nDPI);
         }
 
+        [Fact]
+        public void FilterSettingsWrittenReadBackAndAnAbsentKeyKeepsItsValue()
+        {
+            string dir = TestApp.NewRoot();
+            FilterSettings fs = new FilterSettings(120, 40, 3, 600, 128, 230, true, false);
+            fs.WriteSettings("Marble", dir);
+            File.WriteAllText(Path.Combine(dir, "1-TouchPhoto.ini"),
+                File.ReadAllText(Path.Combine(dir, "1-TouchPhoto.ini")).Replace("Radius=40\n", ""));
+            FilterSettings back = new FilterSettings();
+            back.nRadius = 77;
+            back.ReadSettings("Marble", dir);
+            Assert.Equal(new object[] { 120, 77, 3, 600, 128, 230, true, false },
+                new object[] { back.nAmount, back.nRadius, back.nThreshold, back.nDPI, back.nThresholdCLF, back.nOutputLevel, back.bInvert, back.bEnhance });
+        }
+
         // Picks the first material (in the material box) that inverts or does not.
         static FrmMain Loaded(Bitmap photo, bool bInverting)
         {
@@ -203,11 +219,7 @@ namespace OneTouchPhoto.Tests
             double dRight = Black(b, new Rectangle(b.Width * 4 / 5, 0, b.Width / 5, b.Height));
             Assert.True(bInverting ? (dLeft < 0.2 && dRight > 0.8) : (dLeft > 0.8 && dRight < 0.2), dLeft + " " + dRight);
             // Apply again only says the filter was applied.
-            using (DialogAnswerer answerer = new DialogAnswerer())
-            {
-                TestApp.Call(frm, "btnApplyFilter_Click", null, EventArgs.Empty);
-                Assert.Single(answerer.Shown);
-            }
+            Assert.Single(TestApp.Dialogs(() => TestApp.Call(frm, "btnApplyFilter_Click", null, EventArgs.Empty)));
             Assert.Same(b, TestApp.Get(frm, "sourceImage"));
         }
 
@@ -224,27 +236,6 @@ namespace OneTouchPhoto.Tests
             Assert.Equal(0, Black(b, new Rectangle(0, 0, n / 8, n / 8)));
             Assert.Equal(1, Black(b, new Rectangle(n * 3 / 8, n * 3 / 8, n / 4, n / 4)));
             Assert.EndsWith(".png", ((TextBox)TestApp.Get(frm, "tbFileNameValue")).Text);
-        }
-
-        [Fact]
-        public void CancelLeavesThePhoto()
-        {
-            // 3 x 2 in, so the filter is still running when the watcher cancels it.
-            Bitmap photo = Photo(300, 200, (x, y) => x % 256);
-            FrmMain frm = Loaded(photo, false);
-            Thread watcher = new Thread(() =>
-            {
-                while (PBCount.StepCount < 2) Thread.Sleep(1);
-                PBCount.StepAbort = true;
-            });
-            PBCount.StepCount = 0;
-            watcher.Start();
-            TestApp.Call(frm, "btnApplyFilter_Click", null, EventArgs.Empty);
-            watcher.Join();
-            Bitmap b = (Bitmap)TestApp.Get(frm, "sourceImage");
-            Assert.Equal(new object[] { false, 300, 200, PixelFormat.Format24bppRgb },
-                new object[] { TestApp.Get(frm, "filterApplied"), b.Width, b.Height, b.PixelFormat });
-            PBCount.StepAbort = false;
         }
     }
 }

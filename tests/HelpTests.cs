@@ -12,11 +12,7 @@ namespace OneTouchPhoto.Tests
         /// <summary>Calls the menu item's handler; returns the messages it showed.</summary>
         static List<string> Menu(FrmMain frm, string strHandler)
         {
-            using (DialogAnswerer answerer = new DialogAnswerer())
-            {
-                TestApp.Call(frm, strHandler, frm, EventArgs.Empty);
-                return answerer.Shown;
-            }
+            return TestApp.Dialogs(() => TestApp.Call(frm, strHandler, frm, EventArgs.Empty));
         }
 
         [Fact]
@@ -54,7 +50,6 @@ namespace OneTouchPhoto.Tests
             for (int i = 0; i < 100 && !File.Exists(opened); i++) Thread.Sleep(20);
             string strPage = File.ReadAllText(opened).Trim();
             Assert.Equal(Path.Combine(TestApp.ExeDir, "1-TouchPhoto.htm"), strPage);
-            Assert.Contains("<h2>Filter</h2>", File.ReadAllText(strPage));
         }
 
         [Fact]

@@ -113,6 +113,7 @@ namespace OneTouchPhoto.Tests
                 watcher.Join();
                 PBCount.StepAbort = false;
                 AssertSamePixels(original, ResizeTests.Source(frm));
+                Assert.False((bool)TestApp.Get(frm, "filterApplied"));
                 Assert.Equal(0, Count(frm, "undoList"));
                 Assert.False(Enabled(frm, "undoToolStripMenuItem"));
 

@@ -85,11 +85,7 @@ namespace OneTouchPhoto.Tests
         // Runs the action, answering the program's messages it shows; returns their texts.
         internal static string Messages(Action action)
         {
-            using (DialogAnswerer answerer = new DialogAnswerer())
-            {
-                action();
-                return string.Join("\n", answerer.Shown);
-            }
+            return string.Join("\n", TestApp.Dialogs(action));
         }
 
         static int Ini(FrmMain frm, string key)

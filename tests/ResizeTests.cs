@@ -100,11 +100,8 @@ namespace OneTouchPhoto.Tests
             {
                 TypeWidth(frm, "0.1");
                 Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
-                using (DialogAnswerer answerer = new DialogAnswerer())
-                {
-                    TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty);
-                    Assert.Contains((string)TestApp.Get(frm, "strValidWidthIN"), Assert.Single(answerer.Shown));
-                }
+                Assert.Contains((string)TestApp.Get(frm, "strValidWidthIN"),
+                    Assert.Single(TestApp.Dialogs(() => TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty))));
                 Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
 
                 // Height follows width while typing; Escape puts the size back.

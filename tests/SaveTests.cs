@@ -90,10 +90,8 @@ namespace OneTouchPhoto.Tests
             TestApp.Set(frm, "inputFileDirec", dir);
             TestApp.Set(frm, "bDontSaveImage", true);
             // Any dialog is closed (a save dialog here would be a fault); the messages' texts are kept.
-            List<string> shown = new List<string>();
-            Action<Form> keep = f => shown.Add(string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text)));
-            Modal.Run(() => TestApp.Call(frm, "btnSave_Click", null, EventArgs.Empty), keep);
-            Modal.Run(() => TestApp.Call(frm, "SaveImage", Path.Combine(dir, "missing", "x.bmp"), ImageFormat.Bmp), keep);
+            List<string> shown = TestApp.Dialogs(() => TestApp.Call(frm, "btnSave_Click", null, EventArgs.Empty), f => { });
+            shown.AddRange(TestApp.Dialogs(() => TestApp.Call(frm, "SaveImage", Path.Combine(dir, "missing", "x.bmp"), ImageFormat.Bmp), f => { }));
             Assert.Equal(2, shown.Count);
             Assert.Contains(frm.TText.GetFmtStr(5040, "2304 sq in. "), shown[0]);
             Assert.Contains("x.bmp", shown[1]);

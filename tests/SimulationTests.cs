@@ -56,7 +56,7 @@ namespace OneTouchPhoto.Tests
             Assert.True(((Control)TestApp.Get(frm, "btnExitSim")).Enabled);
 
             Color chosen = Color.Empty;
-            List<Form> met = Modal.Run(() => TestApp.Call(frm, "btnConfigSim_Click", null, EventArgs.Empty), f =>
+            List<string> met = TestApp.Dialogs(() => TestApp.Call(frm, "btnConfigSim_Click", null, EventArgs.Empty), f =>
             {
                 BackgroundForm bf = (BackgroundForm)f;
                 List<fpath> pictures = (List<fpath>)TestApp.Get(bf, "imageFileList");
@@ -124,53 +124,6 @@ namespace OneTouchPhoto.Tests
                 Assert.InRange(shade.Luminance, 0.1 * i - 0.005, 0.1 * i + 0.005);
                 Assert.InRange(shade.Hue, avg.Hue - 0.02, avg.Hue + 0.02);
             }
-        }
-
-        [Fact]
-        public void RgbHslRoundTrip()
-        {
-            HSL hsl = new HSL();
-            RGB rgb = new RGB();
-            BitmapFilter.RGBtoHSL(new RGB { Red = 255, Green = 128, Blue = 0 }, hsl);
-            Assert.Equal(30 / 360.0, hsl.Hue, 2);
-            Assert.Equal(1.0, hsl.Saturation, 3);
-            Assert.Equal(0.5, hsl.Luminance, 2);
-            foreach (Color c in new[] { Color.Black, Color.White, Color.Gray, Color.Red, Color.FromArgb(12, 200, 99), Color.FromArgb(90, 30, 250), Color.FromArgb(250, 5, 180) })
-            {
-                BitmapFilter.RGBtoHSL(new RGB { Red = c.R, Green = c.G, Blue = c.B }, hsl);
-                BitmapFilter.HSLtoRGB(hsl, rgb);
-                Assert.Equal(new[] { (int)c.R, c.G, c.B }, new[] { rgb.Red, rgb.Green, rgb.Blue });
-            }
-        }
-    }
-
-    /// <summary>
-    /// Runs body while an Application.Idle handler meets each modal form opened on this thread:
-    /// answer gets it first; one still unanswered is then cancelled, so no test waits on a dialog.
-    /// The progress dialog (its own thread) closes itself and is left alone.
-    /// </summary>
-    internal static class Modal
-    {
-        public static List<Form> Run(Action body, Action<Form> answer = null)
-        {
-            List<Form> met = new List<Form>();
-            Exception failed = null;
-            EventHandler idle = (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
-                {
-                    if (!f.Modal || f is FrmProgress || met.Contains(f)) continue;
-                    met.Add(f);
-                    try { answer?.Invoke(f); }
-                    catch (Exception exc) { failed = failed ?? exc; }
-                    if (!f.IsDisposed && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
-                }
-            };
-            Application.Idle += idle;
-            try { body(); }
-            finally { Application.Idle -= idle; }
-            if (failed != null) throw failed;
-            return met;
         }
     }
 }

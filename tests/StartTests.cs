@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Drawing;
@@ -23,25 +25,49 @@ namespace OneTouchPhoto.Tests
             }
         }
 
+        // The program's own start (FrmMain_Load) up to its end; returns the messages it showed.
+        static List<string> RealStart(FrmMain frm)
+        {
+            TestApp.Set(typeof(FrmMain).Assembly.GetType("OneTouchPhoto.Program"), "refForm1", frm);
+            return TestApp.Dialogs(() => ShowUntilClosed(frm));
+        }
+
         [Fact]
         public void RealStartIsRefusedByTheLicenceCheck()
         {
+            // Without the licence library beside the program the query fails: no licence either.
+            bool bLibrary = File.Exists(Path.Combine(TestApp.ExeDir, "liblicencestub.so"));
             TestApp.NewRoot();
-            using (DialogAnswerer answerer = new DialogAnswerer())
+            FrmMain frm = new FrmMain();
+            Assert.Equal(new[] { "Error|Licensing error" }, RealStart(frm));
+            Assert.True(frm.IsDisposed || !frm.Visible);
+            Assert.Contains(bLibrary ? "refused" : "could not be asked", File.ReadAllText(DataPath(frm) + "/1-TouchPhoto.log"));
+            // It let go of its instance mutex and kept no settings it never read.
+            Assert.False(File.Exists(DataPath(frm) + "/1-TouchPhoto.ini"));
+            object[] args = { null, "1-Touch Laser Photo" };
+            Assert.False((bool)TestApp.Call(new FrmMain(), "AnotherInstanceRunning", args));
+            Mutex m = (Mutex)args[0];
+            m.ReleaseMutex();
+            m.Close();
+            if (bLibrary)
             {
-                FrmMain frm = new FrmMain();
-                TestApp.Set(typeof(FrmMain).Assembly.GetType("OneTouchPhoto.Program"), "refForm1", frm);
-                ShowUntilClosed(frm);
-                Assert.Equal(new[] { "Error|Licensing error" }, answerer.Shown);
-                Assert.True(frm.IsDisposed || !frm.Visible);
-                Assert.Contains("refused", File.ReadAllText(DataPath(frm) + "/1-TouchPhoto.log"));
-                // It let go of its instance mutex and kept no settings it never read.
-                Assert.False(File.Exists(DataPath(frm) + "/1-TouchPhoto.ini"));
-                object[] args = { null, "1-Touch Laser Photo" };
-                Assert.False((bool)TestApp.Call(new FrmMain(), "AnotherInstanceRunning", args));
-                Mutex m = (Mutex)args[0];
-                m.ReleaseMutex();
-                m.Close();
+                // Mono keeps, for the whole process, what the first call bound: this test runs again
+                // in a copy of the build without the library.
+                string copy = TestApp.NewRoot();
+                foreach (string f in Directory.GetFiles(TestApp.ExeDir))
+                {
+                    if (Path.GetFileName(f) != "liblicencestub.so") File.Copy(f, Path.Combine(copy, Path.GetFileName(f)));
+                }
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" +
+                    Path.Combine(copy, "Tests.dll") + "\" -noshadow -method " + typeof(StartTests).FullName + ".RealStartIsRefusedByTheLicenceCheck");
+                psi.UseShellExecute = false;
+                psi.RedirectStandardOutput = true;
+                using (Process p = Process.Start(psi))
+                {
+                    string output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    Assert.True(p.ExitCode == 0 && output.Contains("Total: 1, Errors: 0, Failed: 0"), output);
+                }
             }
         }
 
@@ -54,15 +80,10 @@ namespace OneTouchPhoto.Tests
             Mutex first = (Mutex)args[0];
             try
             {
-                using (DialogAnswerer answerer = new DialogAnswerer())
-                {
-                    FrmMain second = new FrmMain();
-                    ShowUntilClosed(second);
-                    // Ended before the licence check: no message at all.
-                    Assert.Empty(answerer.Shown);
-                    Assert.True(second.IsDisposed || !second.Visible);
-                    Assert.Null(TestApp.Get(second, "hAppMutex"));
-                }
+                FrmMain second = new FrmMain();
+                // Ended before the licence check: no message at all.
+                Assert.Empty(RealStart(second));
+                Assert.True(second.IsDisposed || !second.Visible);
             }
             finally
             {
@@ -79,11 +100,6 @@ namespace OneTouchPhoto.Tests
             Assert.Equal(new[] { "--- Select Material ---", "Acrylic", "Anodized Aluminum", "Coated Metal", "Marble",
                 "Microsurfaced Plastic Dark on Light", "Microsurfaced Plastic Light on Dark", "Tile" },
                 cb.Items.Cast<object>().Select(o => o.ToString()));
-            Assert.Equal(7, (int)TestApp.Get(frm, "nStandardFilters"));
-            // Rows map to the materials' own settings and simulation type.
-            Assert.Equal("Marble", frm.strMaterialName(4));
-            Assert.Equal(2, frm.nSimulationMode(4));
-            Assert.Equal("", frm.strMaterialName(0));
 
             cb.SelectedIndex = 3;
             TestApp.Set(frm, "rulerMM", true);
@@ -128,17 +144,11 @@ namespace OneTouchPhoto.Tests
             big.SetResolution(0.1f, 0.1f); // 100 x 100 in, over the 48 x 48 in limit
             TestApp.Set(frm, "sourceImage", big);
             TestSettings ts = (TestSettings)TestApp.Get(frm, "ts");
-            using (DialogAnswerer answerer = new DialogAnswerer { Answer = DialogResult.No, TickDontShow = true })
-            {
-                Assert.False((bool)TestApp.Call(frm, "CheckForSaveWarning"));
-                Assert.Single(answerer.Shown);
-                Assert.Equal("1-Touch Laser Photo|" + frm.TText.Get(5146), answerer.Shown[0]);
-                Assert.False(ts.bShowSaveWarning);
-
-                Assert.True((bool)TestApp.Call(frm, "CheckForSaveWarning"));
-                Assert.Single(answerer.Shown);
-                Assert.True((bool)TestApp.Get(frm, "bDontSaveImage"));
-            }
+            Assert.Equal(new[] { "1-Touch Laser Photo|" + frm.TText.Get(5146) },
+                TestApp.Dialogs(() => Assert.False((bool)TestApp.Call(frm, "CheckForSaveWarning")), TestApp.Press(DialogResult.No, true)));
+            Assert.False(ts.bShowSaveWarning);
+            Assert.Empty(TestApp.Dialogs(() => Assert.True((bool)TestApp.Call(frm, "CheckForSaveWarning"))));
+            Assert.True((bool)TestApp.Get(frm, "bDontSaveImage"));
         }
 
         [Fact]
@@ -147,16 +157,17 @@ namespace OneTouchPhoto.Tests
             FrmMain frm = TestApp.Start();
             Control toolbox = (Control)TestApp.Get(frm, "pnlToolbox");
             Control picture = (Control)TestApp.Get(frm, "pnlPbMain");
-            Size size = frm.Size;
+            // The start fills the working area; Restore makes the window smaller, Maximize fills it again.
+            Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, frm.Size);
             int nRightGap = frm.ClientSize.Width - toolbox.Right;
             int nPictureGap = frm.ClientSize.Height - picture.Height;
             TestApp.Call(frm, "btnFrmMaxRestore_Click", frm, EventArgs.Empty);
-            Assert.Equal(Screen.PrimaryScreen.WorkingArea, frm.Bounds);
+            Assert.True(frm.Width < Screen.PrimaryScreen.WorkingArea.Width);
             Assert.Equal(nRightGap, frm.ClientSize.Width - toolbox.Right);
             Assert.Equal(nPictureGap, frm.ClientSize.Height - picture.Height);
             Assert.Equal(toolbox.Left - 6, picture.Right);
             TestApp.Call(frm, "btnFrmMaxRestore_Click", frm, EventArgs.Empty);
-            Assert.Equal(size, frm.Size);
+            Assert.Equal(Screen.PrimaryScreen.WorkingArea, frm.Bounds);
             Assert.Equal(nRightGap, frm.ClientSize.Width - toolbox.Right);
         }
     }

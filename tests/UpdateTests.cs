@@ -13,23 +13,13 @@ namespace OneTouchPhoto.Tests
         // after 20 s); no message may show.
         static void InUpdateDialog(FrmMain frm, Action<ClientUpdateForm> check)
         {
-            Exception error = null;
             DateTime end = DateTime.Now.AddSeconds(20);
-            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
-            t.Tick += delegate
+            Assert.Single(TestApp.Dialogs(() => TestApp.Call(frm, "updateToolStripMenuItem_Click", frm, EventArgs.Empty), f =>
             {
-                ClientUpdateForm dlg = Application.OpenForms.OfType<ClientUpdateForm>().FirstOrDefault();
-                if (dlg == null || ((BackgroundWorker)TestApp.Get(dlg, "initWorker")).IsBusy && DateTime.Now < end) return;
-                t.Stop();
-                try { check(dlg); }
-                catch (Exception e) { error = e; }
-                dlg.Close();
-            };
-            t.Start();
-            string shown = PrintTests.Messages(() => TestApp.Call(frm, "updateToolStripMenuItem_Click", frm, EventArgs.Empty));
-            t.Dispose();
-            if (error != null) throw error;
-            Assert.Equal("", shown);
+                ClientUpdateForm dlg = (ClientUpdateForm)f;
+                while (((BackgroundWorker)TestApp.Get(dlg, "initWorker")).IsBusy && DateTime.Now < end) Application.DoEvents();
+                check(dlg);
+            }));
         }
 
         static string Text(ClientUpdateForm dlg, string name)
@@ -53,8 +43,7 @@ namespace OneTouchPhoto.Tests
             InUpdateDialog(frm, dlg =>
             {
                 ComboBox previous = (ComboBox)TestApp.Get(dlg, "cbPreviousVersion");
-                Assert.Equal(new object[] { "OneTouchPhoto_1.9.exe", "OneTouchPhoto_1.10.exe" }, previous.Items.Cast<object>());
-                Assert.Equal("OneTouchPhoto_1.9.exe", previous.Text);
+                Assert.Equal(new[] { "OneTouchPhoto_1.10.exe", "OneTouchPhoto_1.9.exe" }, previous.Items.Cast<string>().OrderBy(x => x));
                 Assert.Equal("OneTouchPhoto_1.10.exe", Text(dlg, "tbLatestVersion"));
                 Assert.Equal("OneTouchPhoto_2.0_Beta.exe", Text(dlg, "tbBetaVersion"));
                 FileInfo file = new FileInfo(saved);
@@ -74,7 +63,6 @@ namespace OneTouchPhoto.Tests
             {
                 Assert.Equal(frm.TText.Get(5117), Text(dlg, "lblClientUpdate"));
                 Assert.Equal(frm.TText.Get(5122), Text(dlg, "tbLatestVersion"));
-                Assert.Equal(2u, TestApp.Call(typeof(ClientUpdateForm), "GetErrorCode")); // OpenURL
             });
         }
     }

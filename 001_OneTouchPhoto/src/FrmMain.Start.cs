@@ -114,7 +114,17 @@ namespace OneTouchPhoto
         {
             StringBuilder strHost = new StringBuilder(256);
             GetPrivateProfileString("SETTINGS", "LicenseHost", "localhost", strHost, 255, strIniPath);
-            int nReply = QueryLicense(strHost.ToString(), "1-TouchPhoto");
+            int nReply;
+            try
+            {
+                nReply = QueryLicense(strHost.ToString(), "1-TouchPhoto");
+            }
+            catch (Exception ex)
+            {
+                // No answer from the host (its client library missing or broken) is no licence.
+                WriteLog("Licence host " + strHost + " could not be asked: " + ex.Message);
+                return false;
+            }
             if (nReply != 1)
             {
                 WriteLog("Licence host " + strHost + " refused 1-TouchPhoto (reply " + nReply + ")");

@@ -60,6 +60,12 @@ namespace OneTouchPhoto
                 str += ex.Message;
                 MessageBoxError(str);
             }
+            StartLicensed();
+        }
+
+        // The start once the licence check has passed.
+        private void StartLicensed()
+        {
             try
             {
                 WriteTrace("FrmMain_Load, GetAvailableMemory\n");

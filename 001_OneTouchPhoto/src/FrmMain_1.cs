@@ -1137,6 +1137,12 @@ namespace OneTouchPhoto
 				}
 
 				PBCount.StepCount = PBCount.StepTotal;
+				// The progress dialog's thread closes its window before this one goes on, as the
+				// open waits for it.
+				if (trd != null)
+				{
+					trd.Join();
+				}
 				btnSimulation.Enabled = btnApplyFilter.Enabled = !filterApplied;
 
 				//*** Force a garbage collection
@@ -1454,6 +1460,8 @@ namespace OneTouchPhoto
 					EnableUndoRedoControls();
 				}
 
+				// The progress dialog's thread closes its window before this one goes on.
+				trd.Join();
 				this.Cursor = Cursors.Arrow;
 			}
 		}
