@@ -9,32 +9,37 @@ namespace OneTouchPhoto.Tests
 {
     public class CropTests
     {
-        // A 4 x 2 in picture at 100 dpi, every pixel its own colour, shown as File > Open shows it.
-        static FrmMain Open()
+        // A 400 x 200 picture (4 x 2 in at 100 dpi), every pixel its own colour, shown as File > Open shows it.
+        internal static FrmMain Open(float dpi = 100)
         {
             FrmMain frm = TestApp.Start();
             Bitmap bmp = new Bitmap(400, 200, PixelFormat.Format24bppRgb);
             for (int y = 0; y < 200; y++)
                 for (int x = 0; x < 400; x++)
                     bmp.SetPixel(x, y, Colour(x, y));
-            bmp.SetResolution(100, 100);
-            // Shown as the program shows it (the crop frame's layout needs a shown window),
-            // without the licence check and start-up prompts that TestApp.Start stands in for.
-            frm.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "FrmMain_Load");
-            frm.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "FrmMain_Shown");
-            frm.Show();
+            bmp.SetResolution(dpi, dpi);
+            // The crop frame's layout needs a shown window.
+            TestApp.Show(frm);
             TestApp.Set(frm, "sourceImage", bmp);
+            TestApp.Set(frm, "fResolution", dpi);
+            TestApp.Set(frm, "fNormResolution", dpi);
             TestApp.Call(frm, "DisplayImage", bmp, null);
             TestApp.Call(frm, "SetInchRuler");
             TestApp.Call(frm, "SetWidthHeight");
             return frm;
         }
 
+        internal static void CropMode(FrmMain frm)
+        {
+            TestApp.Call(frm, "btnCropSquare_Click", frm, EventArgs.Empty);
+            TestApp.Call(frm, "btnCropSquare_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        }
+
         static Color Colour(int x, int y) { return Color.FromArgb(x & 255, y, x >> 8); }
         static ImageCropping Cropper(FrmMain frm) { return (ImageCropping)TestApp.Get(frm, "imageCropping"); }
         static decimal Box(FrmMain frm, string name) { return ((NumericUpDown)TestApp.Get(frm, name)).Value; }
 
-        static void Key(FrmMain frm, Keys keys, int times = 1)
+        internal static void Key(FrmMain frm, Keys keys, int times = 1)
         {
             for (int i = 0; i < times; i++)
                 TestApp.Call(frm, "FrmMain_KeyDown", frm, new KeyEventArgs(keys));
@@ -50,8 +55,7 @@ namespace OneTouchPhoto.Tests
         {
             using (FrmMain frm = Open())
             {
-                TestApp.Call(frm, "btnCropSquare_Click", frm, EventArgs.Empty);
-                TestApp.Call(frm, "btnCropSquare_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                CropMode(frm);
                 Assert.Equal(4m, Box(frm, "ddCropWidth"));
                 Assert.Equal(2m, Box(frm, "ddCropHeight"));
 
@@ -141,8 +145,7 @@ namespace OneTouchPhoto.Tests
         {
             using (FrmMain frm = Open())
             {
-                TestApp.Call(frm, "btnCropSquare_Click", frm, EventArgs.Empty);
-                TestApp.Call(frm, "btnCropSquare_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                CropMode(frm);
                 ImageCropping crop = Cropper(frm);
                 PictureBox pb = (PictureBox)crop.Controls[0];
                 Key(frm, Keys.Alt | Keys.Down, 20);
@@ -166,6 +169,23 @@ namespace OneTouchPhoto.Tests
                 Assert.Equal(r.Width + 20, crop.CurrentRectangle.Width);
                 Assert.Equal(Math.Round((decimal)((r.Width + 20) / frm.ruler.RulerValueHr), 2), Box(frm, "ddCropWidth"));
                 Assert.InRange((double)Box(frm, "ddCropWidth") / (double)Box(frm, "ddCropHeight"), 1.95, 2.05);
+            }
+        }
+
+        [Fact]
+        public void RotateInCropModeLeavesItAndANewFrameCropsTheTurnedPicture()
+        {
+            using (FrmMain frm = Open())
+            {
+                CropMode(frm);
+                Assert.Empty(TestApp.Dialogs(() => TestApp.Call(frm, "btnRotate_Click", frm, EventArgs.Empty)));
+                Assert.Null(Cropper(frm));
+                CropMode(frm);
+                Assert.Equal(2m, Box(frm, "ddCropWidth"));
+                Assert.Empty(TestApp.Dialogs(() => TestApp.Call(frm, "btnApplyCrop_Click", frm, EventArgs.Empty)));
+                Bitmap src = (Bitmap)TestApp.Get(frm, "sourceImage");
+                Assert.Equal(new Size(200, 400), src.Size);
+                Assert.Equal(Colour(0, 199).ToArgb(), src.GetPixel(0, 0).ToArgb());
             }
         }
     }

@@ -224,6 +224,19 @@ namespace OneTouchPhoto.Tests
         }
 
         [Fact]
+        public void ApplyWithoutTheLineFilterStepGivesTheGreyPictureAtTheMaterialDpi()
+        {
+            FrmMain frm = Loaded(Photo(100, 75, (x, y) => x * 255 / 99), false);
+            ((TestSettings)TestApp.Get(frm, "ts")).bCLFStep = false;
+            int nDpi = Dpi(frm);
+            Assert.Empty(TestApp.Dialogs(() => TestApp.Call(frm, "btnApplyFilter_Click", null, EventArgs.Empty)));
+            Bitmap b = (Bitmap)TestApp.Get(frm, "sourceImage");
+            Assert.Equal(new object[] { PixelFormat.Format8bppIndexed, nDpi, (float)nDpi, false },
+                new object[] { b.PixelFormat, b.Width, b.HorizontalResolution, TestApp.Get(frm, "filterApplied") });
+            Assert.True(b.GetPixel(2, 10).R < 40 && b.GetPixel(nDpi - 3, 10).R > 200);
+        }
+
+        [Fact]
         public void ApplyWithACircleCropClearsOutside()
         {
             FrmMain frm = Loaded(Photo(60, 60, (x, y) => 0), false);

@@ -107,22 +107,31 @@ namespace OneTouchPhoto.Tests
             Assert.Matches(@"/Subtype\s*/Image\s*(/ColorSpace\s*/DeviceGray\s*)?/Width 1000\s*/Height 500\s*/BitsPerComponent 1\b", pdf);
         }
 
-        [Fact]
-        public void PrintSelectPrintsOnceWhenTheGuiAnswersOkAndNotOnCancel()
+        // Print-Select with the laser GUI answering answer; true when a page was printed.
+        static bool PrintSelect(FrmMain frm, string answer)
         {
-            FrmMain frm = WithPicture(TestApp.Start(LaserRoot()));
-            foreach (string answer in new[] { "Cancel", "OK" })
-            {
-                Environment.SetEnvironmentVariable("ONETOUCH_GUI_ANSWER", answer);
-                string[] before = Pdfs();
-                TestApp.Call(frm, "printToolStripMenuItem_Click", frm, EventArgs.Empty);
-                Assert.Equal(1, Ini(frm, "Req"));
-                for (int i = 0; i < 200 && Ini(frm, "Ack") == 0; i++) Thread.Sleep(50);
-                Assert.Equal("", Messages(() => TestApp.Call(frm, "focusTimer_Tick", frm, EventArgs.Empty)));
-                Assert.Equal(answer == "OK", TestApp.Get(frm, "printDoc") != null);
-                Assert.Equal(0, Ini(frm, "Req") + Ini(frm, "Ack"));
-                if (answer == "OK") NewPdf(before);
-            }
+            Environment.SetEnvironmentVariable("ONETOUCH_GUI_ANSWER", answer);
+            TestApp.Set(frm, "printDoc", null);
+            TestApp.Call(frm, "printToolStripMenuItem_Click", frm, EventArgs.Empty);
+            Assert.Equal(1, Ini(frm, "Req"));
+            for (int i = 0; i < 200 && Ini(frm, "Ack") == 0; i++) Thread.Sleep(50);
+            Assert.Equal("", Messages(() => TestApp.Call(frm, "focusTimer_Tick", frm, EventArgs.Empty)));
+            Assert.Equal(0, Ini(frm, "Req") + Ini(frm, "Ack"));
+            return TestApp.Get(frm, "printDoc") != null;
+        }
+
+        [Fact]
+        public void PrintSelectPrintsOnOkOnlyWhatPrintCould()
+        {
+            FrmMain frm = TestApp.Start(LaserRoot());
+            // No picture yet, then a photo not filtered: the GUI's OK is only cleared.
+            Assert.False(PrintSelect(frm, "OK"));
+            Assert.False(PrintSelect(WithPicture(frm), "OK"));
+            Filtered(frm);
+            Assert.False(PrintSelect(frm, "Cancel"));
+            string[] before = Pdfs();
+            Assert.True(PrintSelect(frm, "OK"));
+            NewPdf(before);
         }
 
         [Fact]

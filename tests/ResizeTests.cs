@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
@@ -98,11 +99,21 @@ namespace OneTouchPhoto.Tests
         {
             using (FrmMain frm = Open(60, 40, 10, Gradient))
             {
-                TypeWidth(frm, "0.1");
-                Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
-                Assert.Contains((string)TestApp.Get(frm, "strValidWidthIN"),
-                    Assert.Single(TestApp.Dialogs(() => TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty))));
+                // The width box left (Tab), and left again as its message takes the focus: one message.
+                TypeWidth(frm, "90");
+                bool bLeftAgain = false;
+                List<string> shown = TestApp.Dialogs(() => TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty), f =>
+                {
+                    if (!bLeftAgain)
+                    {
+                        bLeftAgain = true;
+                        TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty);
+                    }
+                    TestApp.Press(DialogResult.OK)(f);
+                });
+                Assert.Contains((string)TestApp.Get(frm, "strValidWidthIN"), Assert.Single(shown));
                 Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
+                Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
 
                 // Height follows width while typing; Escape puts the size back.
                 TypeWidth(frm, "4.5");

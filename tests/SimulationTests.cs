@@ -27,14 +27,77 @@ namespace OneTouchPhoto.Tests
             }
         }
 
+        static int Row(FrmMain frm, string strMaterial)
+        {
+            return Enumerable.Range(1, ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).Items.Count - 1).First(i => frm.strMaterialName(i) == strMaterial);
+        }
+
+        static void Simulate(FrmMain frm)
+        {
+            TestApp.Call(frm, "btnExitSim_Click", null, EventArgs.Empty);
+            TestApp.Call(frm, "btnSimulation_Click", null, EventArgs.Empty);
+        }
+
+        // The preview's size in inches against the picture's.
+        static void SameInches(FrmMain frm)
+        {
+            Bitmap disp = (Bitmap)TestApp.Get(frm, "dispImage"), src = (Bitmap)TestApp.Get(frm, "sourceImage");
+            Assert.InRange(disp.Width / disp.HorizontalResolution, src.Width / src.HorizontalResolution - 0.02, src.Width / src.HorizontalResolution + 0.02);
+            Assert.InRange(disp.Height / disp.VerticalResolution, src.Height / src.VerticalResolution - 0.02, src.Height / src.VerticalResolution + 0.02);
+        }
+
+        [Fact]
+        public void SimulateShowsThePictureAndSettingsOfThatMoment()
+        {
+            // 1 x 0.5 in at 400 dpi: the preview is made at a quarter of that.
+            using (FrmMain frm = CropTests.Open(400))
+            {
+                TestApp.Set(frm, "backImageDirec", SaveTests.TempDir());
+                ComboBox materials = (ComboBox)TestApp.Get(frm, "comboBoxFilter");
+                materials.SelectedIndex = Row(frm, "Tile");
+                Simulate(frm);
+                TestApp.Call(frm, "btnExitSim_Click", null, EventArgs.Empty);
+                materials.SelectedIndex = Row(frm, "Marble");
+                TestApp.Call(frm, "btnSimulation_Click", null, EventArgs.Empty);
+                Assert.Equal("Marble", TestApp.Get(frm, "dispMaterial"));
+                // Another material while simulating simulates again; then a crop to about two
+                // thirds and a resize to half an inch wide.
+                materials.SelectedIndex = Row(frm, "Tile");
+                TestApp.Call(frm, "btnExitSim_Click", null, EventArgs.Empty);
+                CropTests.CropMode(frm);
+                CropTests.Key(frm, Keys.Alt | Keys.Down, 20);
+                TestApp.Call(frm, "btnApplyCrop_Click", frm, EventArgs.Empty);
+                Simulate(frm);
+                SameInches(frm);
+                TestApp.Call(frm, "btnExitSim_Click", null, EventArgs.Empty);
+                ResizeTests.TypeWidth(frm, "0.5");
+                TestApp.Call(frm, "btnApplyCrop_Click", frm, EventArgs.Empty);
+                Simulate(frm);
+                SameInches(frm);
+                // A background chosen while not simulating.
+                TestApp.Call(frm, "btnExitSim_Click", null, EventArgs.Empty);
+                string dir = frm.ImageDirec() + "\\Tile";
+                Directory.CreateDirectory(dir);
+                Picture(dir + "\\veined.jpg", Color.Gray, ImageFormat.Jpeg);
+                TestApp.Dialogs(() => TestApp.Call(frm, "btnConfigSim_Click", null, EventArgs.Empty), f =>
+                {
+                    TestApp.Call(f, "ImageClick", 0);
+                    TestApp.Call(f, "BtnOK_Click", null, EventArgs.Empty);
+                });
+                TestApp.Call(frm, "btnSimulation_Click", null, EventArgs.Empty);
+                Assert.EndsWith("veined.jpg", (string)TestApp.Get(frm, "strBackImage"));
+            }
+        }
+
         [Fact]
         public void SimulateConfigureOnAPictureAndExit()
         {
             FrmMain frm = TestApp.Start();
             TestApp.Set(frm, "backImageDirec", SaveTests.TempDir());
-            // A material that engraves dark: black in the photo takes the engraving colour.
+            // Tile engraves dark (black in the photo takes the engraving colour) and keeps a shade
+            // list for each background picture.
             ComboBox materials = (ComboBox)TestApp.Get(frm, "comboBoxFilter");
-            int n = Enumerable.Range(1, materials.Items.Count - 1).First(i => frm.nSimulationMode(i) == 0);
+            int n = Row(frm, "Tile");
             string mat = frm.strMaterialName(n);
             string dir = frm.ImageDirec() + "\\" + mat;
             Directory.CreateDirectory(dir);
@@ -62,7 +125,7 @@ namespace OneTouchPhoto.Tests
                 List<fpath> pictures = (List<fpath>)TestApp.Get(bf, "imageFileList");
                 Assert.Equal(2, pictures.Count);
                 TestApp.Call(bf, "ImageClick", pictures.FindIndex(p => p.strPath.EndsWith("blue.jpg")));
-                TestApp.Call(bf, "ColorClick", Math.Min(1, (int)TestApp.Get(bf, "nColorCount") - 1));
+                TestApp.Call(bf, "ColorClick", (int)TestApp.Get(bf, "nColorCount") - 1);
                 chosen = bf.selectedColor;
                 TestApp.Call(bf, "BtnOK_Click", null, EventArgs.Empty);
             });
@@ -70,7 +133,8 @@ namespace OneTouchPhoto.Tests
             Assert.Equal("blue.jpg", frm.GetPrivateProfileString(mat, "Background"));
             Bitmap shown = (Bitmap)((PictureBox)TestApp.Get(frm, "pbMain")).Image;
             Near(chosen, shown.GetPixel(shown.Width / 4, shown.Height / 2));
-            Near(Color.Blue, shown.GetPixel(shown.Width * 3 / 4, shown.Height / 2));
+            // White in the photo is Tile's output level, 240: nearly all background.
+            Near(Color.FromArgb(chosen.R * 15 / 255, chosen.G * 15 / 255, chosen.B + (255 - chosen.B) * 240 / 255), shown.GetPixel(shown.Width * 3 / 4, shown.Height / 2));
 
             TestApp.Call(frm, "btnExitSim_Click", null, EventArgs.Empty);
             Assert.False((bool)TestApp.Get(frm, "bSimulating"));

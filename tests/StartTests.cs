@@ -108,6 +108,7 @@ namespace OneTouchPhoto.Tests
 
             FrmMain again = TestApp.Start(root);
             Assert.Equal("Coated Metal", ((ComboBox)TestApp.Get(again, "comboBoxFilter")).Text);
+            Assert.Equal("Coated Metal", TestApp.Get(again, "strMaterial"));
             Assert.True((bool)TestApp.Get(again, "rulerMM"));
         }
 

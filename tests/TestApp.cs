@@ -84,6 +84,14 @@ namespace OneTouchPhoto.Tests
             return frm;
         }
 
+        /// <summary>Shows a started window as the program shows it, without its start running again.</summary>
+        public static void Show(FrmMain frm)
+        {
+            frm.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "FrmMain_Load");
+            frm.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "FrmMain_Shown");
+            frm.Show();
+        }
+
         /// <summary>
         /// Runs action while the dialogs that open on the test's own thread are answered: each
         /// visible modal form is handed to handle (by default a message box is answered OK), then

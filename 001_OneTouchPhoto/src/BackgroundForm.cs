@@ -1463,7 +1463,7 @@ namespace OneTouchPhoto
         private string extractBasename( string strPath )
         {
             string strName;
-            int nIndex = strPath.LastIndexOf( '/' );
+            int nIndex = strPath.LastIndexOfAny( new char[] { '/', '\\' } );
             if( nIndex <= 0 )
                 nIndex = strPath.LastIndexOf( '\\' );
             if( nIndex <= 0 )

@@ -15,6 +15,7 @@ namespace OneTouchPhoto
             {
                 FilterListItem item = filterList[filterComboList[nSelIndex - 1]];
                 item.fSettings.ReadSettings(item.strAbbrev, strDataPath);
+                strMaterial = item.strAbbrev;
             }
         }
 

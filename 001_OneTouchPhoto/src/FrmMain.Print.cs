@@ -70,7 +70,8 @@ namespace OneTouchPhoto
                 WritePrivateProfileString("PRINTJOB", "Req", "0", strGUIPath);
                 WritePrivateProfileString("PRINTJOB", "Ack", "0", strGUIPath);
                 WritePrivateProfileString("PRINTJOB", "OK_WAS_PRESSED", "0", strGUIPath);
-                if (bOK)
+                // Only what the Print button could print now.
+                if (bOK && btnPrint.Enabled)
                 {
                     btnPrint_Click(sender, e);
                 }

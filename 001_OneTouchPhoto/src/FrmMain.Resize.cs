@@ -65,6 +65,11 @@ namespace OneTouchPhoto
                     return;
                 }
 
+                if (dispImage != null)
+                {
+                    dispImage.Dispose();
+                    dispImage = null;
+                }
                 Bitmap bmpResized = (Bitmap)ImageOptimizer.ResizeToMaxSize(sourceImage, nW, nH, fDpiX, fDpiY);
                 sourceImage.Dispose();
                 sourceImage = bmpResized;
@@ -133,11 +138,12 @@ namespace OneTouchPhoto
             {
                 if (bRefuse)
                 {
-                    MessageBoxOk(strValid, null);
+                    // The boxes go back before the message takes the focus (and leaves a box again).
                     bSuppressCropValEvent = true;
                     ddCropWidth.Text = Math.Round(dWidthOrig * (decimal)dScaleDim, 2).ToString("F2");
                     ddCropHeight.Text = Math.Round(dHeightOrig * (decimal)dScaleDim, 2).ToString("F2");
                     bSuppressCropValEvent = false;
+                    MessageBoxOk(strValid, null);
                 }
                 return false;
             }

@@ -28,14 +28,23 @@ namespace OneTouchPhoto
         {
             using (BackgroundForm frm = new BackgroundForm(comboBoxFilter.SelectedIndex, strBackImage, Color.FromArgb(nEngrColor), nSimType, true))
             {
-                if (frm.ShowDialog() == DialogResult.OK && bSimulating)
+                if (frm.ShowDialog() == DialogResult.OK)
                 {
                     if (backImage != null)
                     {
                         backImage.Dispose();
                         backImage = null;
                     }
-                    SimulateTheResult();
+                    if (bSimulating)
+                    {
+                        SimulateTheResult();
+                    }
+                    else if (dispImage != null)
+                    {
+                        // The next Simulate makes the preview anew with the new background and colour.
+                        dispImage.Dispose();
+                        dispImage = null;
+                    }
                 }
             }
         }

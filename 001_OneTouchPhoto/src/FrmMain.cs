@@ -195,9 +195,7 @@ namespace OneTouchPhoto
                         }
                     }
                     comboBoxFilter.SelectedIndex = n;
-                    // Material names are looked up one past the combo row, so row n maps to index
-                    // n + 1 here.
-                    strMaterial = strMaterialName(n + 1);
+                    strMaterial = strMaterialName(n);
                 }
                 FilterToolTip.SetToolTip(comboBoxFilter, comboBoxFilter.Text);
                 int nLeft = 0;

@@ -36,6 +36,12 @@ namespace OneTouchPhoto
 				return;
 			}
 
+			// The crop frame holds the picture that goes: crop mode ends first, as at an open.
+			if (imageCropping != null)
+			{
+				ExitCropMode();
+			}
+
 			if (dispImage != null)
 			{
 				dispImage.Dispose();
@@ -1005,7 +1011,7 @@ namespace OneTouchPhoto
 
 				if (bmpTemp != null)
 				{
-					if (sourceImage != null)
+					if (sourceImage != null && sourceImage != bmpTemp)
 					{
 						sourceImage.Dispose();
 					}
@@ -1292,7 +1298,12 @@ namespace OneTouchPhoto
 					dispImage.Dispose();
 				}
 
-				fNormResolution = fResolution;
+				// While simulating (another material), fResolution is the preview's and
+				// fNormResolution already the picture's.
+				if (!bSimulating)
+				{
+					fNormResolution = fResolution;
+				}
 				// The preview is capped at twice the screen DPI. The resolution is halved until it
 				// fits: at 600 dpi with a 96 dpi screen the cap is 192, so 600 becomes 300, then
 				// 150.

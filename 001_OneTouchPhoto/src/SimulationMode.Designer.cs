@@ -433,7 +433,7 @@ namespace OneTouchPhoto
         private static string extractBasename(string strPath)
         {
             string strName;
-            int nIndex = strPath.LastIndexOf('/');
+            int nIndex = strPath.LastIndexOfAny(new char[] { '/', '\\' });
             if (nIndex <= 0)
             {
                 nIndex = strPath.LastIndexOf('\\');
