@@ -1465,8 +1465,6 @@ namespace OneTouchPhoto
             string strName;
             int nIndex = strPath.LastIndexOfAny( new char[] { '/', '\\' } );
             if( nIndex <= 0 )
-                nIndex = strPath.LastIndexOf( '\\' );
-            if( nIndex <= 0 )
                 nIndex = strPath.LastIndexOf( ':' );
 
             if( nIndex > 0 )

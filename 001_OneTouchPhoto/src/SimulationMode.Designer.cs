@@ -436,10 +436,6 @@ namespace OneTouchPhoto
             int nIndex = strPath.LastIndexOfAny(new char[] { '/', '\\' });
             if (nIndex <= 0)
             {
-                nIndex = strPath.LastIndexOf('\\');
-            }
-            if (nIndex <= 0)
-            {
                 nIndex = strPath.LastIndexOf(':');
             }
             if (nIndex > 0)
