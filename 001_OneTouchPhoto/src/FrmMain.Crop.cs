@@ -98,12 +98,7 @@ namespace OneTouchPhoto
                     return;
                 }
                 cropEnabled = true;
-                // The simulation copy belongs to the picture that goes (it is made anew).
-                if (dispImage != null)
-                {
-                    dispImage.Dispose();
-                    dispImage = null;
-                }
+                DropSimulationCopy();
                 Bitmap bmpCrop = (Bitmap)imageCropping.GetCroppedImage(ref cropImageMask, ref dispImage);
                 // A failed cut has already been reported; the picture and history stay as they were.
                 if (bmpCrop == null)

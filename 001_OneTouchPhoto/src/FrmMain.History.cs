@@ -214,12 +214,7 @@ namespace OneTouchPhoto
             {
                 cropImageMask.Dispose();
             }
-            // The simulation copy belongs to the picture that goes.
-            if (dispImage != null)
-            {
-                dispImage.Dispose();
-                dispImage = null;
-            }
+            DropSimulationCopy();
 
             sourceImage = h.image;
             cropImageMask = h.mask;

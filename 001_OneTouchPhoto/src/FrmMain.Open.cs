@@ -83,11 +83,7 @@ namespace OneTouchPhoto
                 cropImageMask.Dispose();
                 cropImageMask = null;
             }
-            if (dispImage != null)
-            {
-                dispImage.Dispose();
-                dispImage = null;
-            }
+            DropSimulationCopy();
             filterApplied = false;
             bDontSaveImage = false;
             ClearHistory();

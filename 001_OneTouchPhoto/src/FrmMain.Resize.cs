@@ -65,11 +65,7 @@ namespace OneTouchPhoto
                     return;
                 }
 
-                if (dispImage != null)
-                {
-                    dispImage.Dispose();
-                    dispImage = null;
-                }
+                DropSimulationCopy();
                 Bitmap bmpResized = (Bitmap)ImageOptimizer.ResizeToMaxSize(sourceImage, nW, nH, fDpiX, fDpiY);
                 sourceImage.Dispose();
                 sourceImage = bmpResized;

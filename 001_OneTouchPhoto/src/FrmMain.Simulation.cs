@@ -39,13 +39,22 @@ namespace OneTouchPhoto
                     {
                         SimulateTheResult();
                     }
-                    else if (dispImage != null)
+                    else
                     {
                         // The next Simulate makes the preview anew with the new background and colour.
-                        dispImage.Dispose();
-                        dispImage = null;
+                        DropSimulationCopy();
                     }
                 }
+            }
+        }
+
+        // The simulation copy (dispImage) belongs to the picture that goes: Simulate makes it anew.
+        private void DropSimulationCopy()
+        {
+            if (dispImage != null)
+            {
+                dispImage.Dispose();
+                dispImage = null;
             }
         }
 
