@@ -99,6 +99,7 @@ namespace OneTouchPhoto.Tests
         {
             using (FrmMain frm = Open(60, 40, 10, Gradient))
             {
+                ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).SelectedIndex = 1;
                 // The width box left (Tab), and left again as its message takes the focus: one message.
                 TypeWidth(frm, "90");
                 bool bLeftAgain = false;
@@ -115,14 +116,16 @@ namespace OneTouchPhoto.Tests
                 Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
                 Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
 
-                // Height follows width while typing; Escape puts the size back.
+                // Height follows width while typing; Escape puts the size back and gives Apply back.
                 TypeWidth(frm, "4.5");
                 Assert.Equal(3.00m, Box(frm, "ddCropHeight").Value);
+                Assert.False(((Control)TestApp.Get(frm, "btnApplyFilter")).Enabled);
                 TestApp.Call(frm, "FrmMain_KeyDown", frm, new KeyEventArgs(Keys.Escape));
                 TestApp.Call(frm, "ddCropWidth_KeyUp", Box(frm, "ddCropWidth"), new KeyEventArgs(Keys.Escape));
                 Assert.Equal(6.00m, Box(frm, "ddCropWidth").Value);
                 Assert.Equal(4.00m, Box(frm, "ddCropHeight").Value);
                 Assert.Equal(new Size(60, 40), Source(frm).Size);
+                Assert.True(((Control)TestApp.Get(frm, "btnApplyFilter")).Enabled);
             }
         }
     }

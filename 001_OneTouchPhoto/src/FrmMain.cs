@@ -1009,6 +1009,7 @@ namespace OneTouchPhoto
                     btnApplyCrop.Enabled = false;
                     btnApplyCrop.Text = TText.Get(5130, btnApplyCrop.Text);
                     btnApplyCrop.Enabled = true;
+                    btnSimulation.Enabled = btnApplyFilter.Enabled = (comboBoxFilter.SelectedIndex > 0 && !filterApplied);
                     dScaleDim = 1.0;
                     bResizing = false;
                     return;
