@@ -163,10 +163,19 @@ namespace OneTouchPhoto.Tests
             Near(Color.FromArgb(200, 160, 40), sim.GetPixel(2, 0));
 
             TestApp.Set(frm, "strBackImage", "");
+            TestApp.Set(frm, "nSimType", 0);
             TestApp.Set(frm, "backImage", null);
             sim = (Bitmap)TestApp.Call(frm, "SimulationImage");
             Near(Color.FromArgb(40, 20, 10), sim.GetPixel(0, 0));
             Near(Color.White, sim.GetPixel(2, 0));
+
+            // Inverse engraving (light marks on a dark material) lays the preview on black.
+            TestApp.Set(frm, "nSimType", 1);
+            TestApp.Set(frm, "nEngrColor", Color.White.ToArgb());
+            TestApp.Set(frm, "backImage", null);
+            sim = (Bitmap)TestApp.Call(frm, "SimulationImage");
+            Near(Color.White, sim.GetPixel(0, 0));
+            Near(Color.Black, sim.GetPixel(2, 0));
         }
 
         [Fact]

@@ -101,8 +101,9 @@ namespace OneTouchPhoto
 
         /// <summary>
         /// The picture DisplayImage shows while simulating: the grey preview laid on the background
-        /// picture (stretched to it, kept in backImage) or on white. Black gives the engraving colour,
-        /// white the background, grey the mix between.
+        /// picture (stretched to it, kept in backImage) or, with none, on black for inverse engraving
+        /// (nSimType 1) and on white for the others. Black gives the engraving colour, white the
+        /// background, grey the mix between.
         /// </summary>
         private Bitmap SimulationImage()
         {
@@ -116,7 +117,7 @@ namespace OneTouchPhoto
                 backImage = new Bitmap(nW, nH, PixelFormat.Format32bppArgb);
                 using (Graphics g = Graphics.FromImage(backImage))
                 {
-                    g.Clear(Color.White);
+                    g.Clear(nSimType == 1 ? Color.Black : Color.White);
                     if (strBackImage != null && strBackImage.Length > 0)
                     {
                         // Image.FromFile does not map the \ of the joined path (MONO_IOMAP covers System.IO only).
