@@ -105,6 +105,12 @@ namespace OneTouchPhoto.Tests
                 Assert.Equal(0, px[100 * d.Stride + 100]);          // inside kept
                 Assert.Equal(0, px[100 * d.Stride + 5]);
                 Assert.Equal(0, px[40 * d.Stride + 40]);
+
+                // Resized, the mask still lets the inside show.
+                ResizeTests.TypeWidth(frm, "1");
+                TestApp.Call(frm, "btnApplyCrop_Click", frm, EventArgs.Empty);
+                Bitmap shown = (Bitmap)TestApp.Get(frm, "CropPicture");
+                Assert.InRange(shown.GetPixel(shown.Width / 2, shown.Height / 2).R, 180, 220);
             }
         }
 
@@ -131,6 +137,20 @@ namespace OneTouchPhoto.Tests
                 Key(frm, Keys.Control | Keys.Right, 5);             // at the right edge it widens leftwards
                 Key(frm, Keys.Control | Keys.Down, 3);
                 Assert.Equal(new Rectangle(box.Width - r.Width - 5, 0, r.Width + 5, r.Height + 3), crop.CurrentRectangle);
+
+                // Cut twice with one frame (as again after a failed cut): the first cut's mask stays whole.
+                Bitmap mask = null, none = null;
+                Assert.Empty(TestApp.Dialogs(() =>
+                {
+                    crop.GetCroppedImage(ref mask, ref none);
+                    crop.GetCroppedImage(ref mask, ref none);
+                }));
+                Assert.Equal(PixelFormat.Format8bppIndexed, mask.PixelFormat);
+                // A cut with no shape chosen leaves the frame's pictures as they were.
+                frm.cropEllipse = false;
+                crop.CropImage();
+                Assert.NotNull(crop.OriginalImage);
+                frm.cropEllipse = true;
 
                 Key(frm, Keys.Escape);
                 Assert.Null(Cropper(frm));

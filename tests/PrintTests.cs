@@ -144,16 +144,23 @@ namespace OneTouchPhoto.Tests
             Assert.Equal(0x01020000u, FileVersion.GetFileVersion(exe));
             Assert.True(PrintEnabled(Filtered(TestApp.Start(root))));
             // Made 0.9.0.0, older than the program needs: the start warns, printing stays off.
-            byte[] b = File.ReadAllBytes(exe), from = Encoding.Unicode.GetBytes("1.2.0.0"), to = Encoding.Unicode.GetBytes("0.9.0.0");
-            for (int i = 0; i + from.Length <= b.Length; i++)
+            Action<string, string> version = (strFrom, strTo) =>
             {
-                if (b.Skip(i).Take(from.Length).SequenceEqual(from)) Array.Copy(to, 0, b, i, to.Length);
-            }
-            File.WriteAllBytes(exe, b);
+                byte[] b = File.ReadAllBytes(exe), from = Encoding.Unicode.GetBytes(strFrom), to = Encoding.Unicode.GetBytes(strTo);
+                for (int i = 0; i + from.Length <= b.Length; i++)
+                {
+                    if (b.Skip(i).Take(from.Length).SequenceEqual(from)) Array.Copy(to, 0, b, i, to.Length);
+                }
+                File.WriteAllBytes(exe, b);
+            };
+            version("1.2.0.0", "0.9.0.0");
             List<string> shown = new List<string>();
             FrmMain frm = TestApp.Start(root, shown);
             Assert.Contains("control panel version 1.0.0.0", shown.Single());
             Assert.False(PrintEnabled(Filtered(frm)));
+            // Made 1.2 (two parts): the missing parts count 0.
+            version("0.9.0.0", "1.2\0\0\0\0");
+            Assert.Equal(0x01020000u, FileVersion.GetFileVersion(exe));
         }
     }
 }

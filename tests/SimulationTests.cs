@@ -188,6 +188,9 @@ namespace OneTouchPhoto.Tests
             Assert.Equal(2, SimulationMode.initColorArray(3, "Wood", file, made));
             Assert.Equal(2, SimulationMode.getColorSel(3, "Wood", file, read));
             Assert.Equal(made, read);
+            // A shade chosen for the picture by its path is the one read back.
+            SimulationMode.updateColorSel(5, 3, "Wood", file);
+            Assert.Equal(5, SimulationMode.getColorSel(3, "Wood", file, new Color[8]));
             HSL avg = new HSL(), shade = new HSL();
             BitmapFilter.RGBtoHSL(new RGB { Red = 180, Green = 120, Blue = 60 }, avg);
             Assert.Equal(Color.Black.ToArgb(), read[0].ToArgb());

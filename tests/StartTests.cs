@@ -110,6 +110,11 @@ namespace OneTouchPhoto.Tests
             Assert.Equal("Coated Metal", ((ComboBox)TestApp.Get(again, "comboBoxFilter")).Text);
             Assert.Equal("Coated Metal", TestApp.Get(again, "strMaterial"));
             Assert.True((bool)TestApp.Get(again, "rulerMM"));
+
+            // A material without a name id is listed by its own name.
+            ((List<FilterListItem>)TestApp.Get(again, "filterList"))[1].nCatName = 0;
+            TestApp.Call(again, "InitFilterCombo");
+            Assert.Equal("Anodized Aluminum", ((ComboBox)TestApp.Get(again, "comboBoxFilter")).Items[2]);
         }
 
         [Fact]

@@ -51,6 +51,12 @@ namespace OneTouchPhoto.Tests
                 TestApp.Call(dlg, "InitializeDownloadWorker");
                 TestApp.Call(dlg, "DownLoadSelectedVersion", file);
                 Assert.Equal("150000", Text(dlg, "lblByteCount"));
+
+                // A retrieval that stopped after its first release (of three) lists that one.
+                TestApp.Set(dlg, "nRelVersions", 3u);
+                TestApp.Set(dlg, "nCurRelVersion", 2u);
+                dlg.InitControlData(new[] { "OneTouchPhoto_1.9.exe", null, null }, null);
+                Assert.Equal("OneTouchPhoto_1.9.exe", previous.Items.Cast<string>().Single());
             });
             Assert.Equal(latest, File.ReadAllBytes(saved));
         }

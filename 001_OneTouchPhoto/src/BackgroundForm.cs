@@ -1353,8 +1353,8 @@ namespace OneTouchPhoto
         {
             try {
                 // A negative result means no stored choice, so defaults are built from the picture
-                // at nIndex. Any exception, including an empty list, is swallowed and leaves the
-                // swatches as they were.
+                // at nIndex. Any exception, including an empty list, is swallowed and leaves no
+                // swatches.
                 nColorSel = SimulationMode.getColorSel( nSimMode, strFilter, strParam, this.cColorArray );
 
                 if( nColorSel < 0 ) {
@@ -1380,6 +1380,12 @@ namespace OneTouchPhoto
                 }
             }
             catch {
+                // No colour list (no pictures): no swatches and no choice.
+                nColorSel = -1;
+                nColorCount = 0;
+                for( int i = 0; i < nControlCnt; i++ ) {
+                    pbColorArray[i].Visible = false;
+                }
             }
         }
 
@@ -1799,8 +1805,9 @@ namespace OneTouchPhoto
                         // page 1, deleting one leaves 8, and 8 <= 8 moves to page 0.
                         if( nImageFileCount <= nPageNo * nControlCnt && nPageNo > 0 ) {
                             nPageNo--;
-                            UpdatePageButtons();
                         }
+                        // Next goes off when no file is left past this page.
+                        UpdatePageButtons();
                         nPageSel = 0;
                         nImageSel = -1;
                         this.BtnDelete.Enabled = false;

@@ -265,11 +265,12 @@ namespace OneTouchPhoto
                 return;
             }
 
-            for (int i = 0; i < nRelVersions; i++)
+            // After a retrieval that stopped early, only the releases read are listed.
+            for (int i = 0; i < nRelVersions && ucpVerList[i] != null; i++)
             {
                 this.cbPreviousVersion.Items.Add(ucpVerList[i]);
             }
-            if (nCurRelVersion > 0)
+            if (nCurRelVersion > 0 && nCurRelVersion <= this.cbPreviousVersion.Items.Count)
             {
                 this.cbPreviousVersion.SelectedIndex = (int)nCurRelVersion - 1;
                 nPrevRelVersion = nCurRelVersion-1;

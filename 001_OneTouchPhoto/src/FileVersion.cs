@@ -73,15 +73,16 @@ namespace OneTouchPhoto
 				}                 
                 string strVersionInfo = Marshal.PtrToStringAnsi(resultBuffer);
                 int nOffset = 0;
-                nVersion = (uint)GetNextParam(strVersionInfo, ref nOffset);
+                // Each part takes one byte: a missing part counts 0, a larger one 255.
+                nVersion = (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
                 nVersion <<= 8;
-                nVersion |= (uint)GetNextParam(strVersionInfo, ref nOffset);
+                nVersion |= (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
                 nVersion <<= 8;
-                nVersion |= (uint)GetNextParam(strVersionInfo, ref nOffset);
+                nVersion |= (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
                 nVersion <<= 8;
-                nVersion |= (uint)GetNextParam(strVersionInfo, ref nOffset);
+                nVersion |= (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
             }
-            catch (Exception ex) { Console.WriteLine("GetFileVersion, caught unexpected exception " + ex.Message);  }
+            catch (Exception ex) { Console.WriteLine("GetFileVersion, caught unexpected exception " + ex.Message); nVersion = 0; }
             return nVersion;
 
         }

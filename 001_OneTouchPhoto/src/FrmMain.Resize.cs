@@ -74,6 +74,8 @@ namespace OneTouchPhoto
                 if (cropImageMask != null)
                 {
                     Bitmap maskResized = (Bitmap)ImageOptimizer.ResizeToMaxSize(cropImageMask, nW, nH, fDpiX, fDpiY);
+                    // The resize gives a plain grey palette: the mask's own palette again.
+                    BitmapFilter.ConvertToIndexed(ref maskResized, false, false);
                     cropImageMask.Dispose();
                     cropImageMask = maskResized;
                 }

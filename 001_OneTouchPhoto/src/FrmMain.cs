@@ -750,7 +750,7 @@ namespace OneTouchPhoto
             base.WndProc(ref m);
             // WM_HOTKEY carries the virtual key in the high word of LParam, so shifting right by
             // 16 gives it; for other messages the value is ignored.
-            int keyID = (int)m.LParam;
+            int keyID = (int)m.LParam.ToInt64();
             keyID >>= 16;
             if (m.Msg == WM_HOTKEY)
             {
@@ -801,7 +801,8 @@ namespace OneTouchPhoto
                 fSet.Init();
                 strSel = "";
             }
-            bool bMatIsCustom = (n >= 0 && n < nStandardFilters);
+            // Custom materials follow the standard ones in filterList.
+            bool bMatIsCustom = (n >= nStandardFilters);
             // Combo entries may carry a leading 0xFA2D marker character; it is stripped so the
             // name passed to the dialog and compared later is the bare material name.
             if (strSel.Length > 0 && strSel[0] == 0xFA2D)

@@ -140,6 +140,10 @@ namespace OneTouchPhoto
 				{
 					strString = TText.Get(filterList[nNdx].nCatName, filterList[nNdx].strAbbrev);
 				}
+				else
+				{
+					strString = filterList[nNdx].strAbbrev;
+				}
 
 				// Check for exists to maintain alphabetical sort
 				int nNewIndex = comboBoxFilter.Items.Add(strString) - 1;
@@ -1017,6 +1021,12 @@ namespace OneTouchPhoto
 					}
 					sourceImage = bmpTemp;
 					bmpTemp = null;
+				}
+				// The 1-bit output goes when it did not become the picture (no line filter step, or
+				// a cancel).
+				if (outImage != null && outImage != sourceImage)
+				{
+					outImage.Dispose();
 				}
 
 				if (PBCount.StepAbort)

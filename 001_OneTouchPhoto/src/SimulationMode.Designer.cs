@@ -116,6 +116,11 @@ namespace OneTouchPhoto
             {
                 strBackground = "Colors";
             }
+            else
+            {
+                // The list's key is the picture's base name, as getColorSel writes it.
+                strBackground = extractBasename(strBackground);
+            }
 
             string strColorSet = GetPrivateProfileString(strFilter, strBackground);
 
@@ -380,6 +385,7 @@ namespace OneTouchPhoto
                 if (responseImage != null)
                 {
                     color = BitmapFilter.ExtractEngrColor(responseImage);
+                    responseImage.Dispose();
                 }
             }
             catch
@@ -418,6 +424,7 @@ namespace OneTouchPhoto
                         colorArray[ix] = Color.FromArgb((int)rgb.Red, (int)rgb.Green, (int)rgb.Blue);
                         nCount++;
                     }
+                    responseImage.Dispose();
                 }
             }
             catch

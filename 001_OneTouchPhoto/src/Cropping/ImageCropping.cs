@@ -172,8 +172,17 @@ namespace OneTouchPhoto.Cropping
                     // inputImage. drawingImage is the clean copy that each redraw starts from; it
                     // is taken from inputImage because setting CroppingBox.Image can resize the
                     // control, and the reload that Resize runs leaves a framed preview there.
+                    Image imgOld = CroppingBox.Image;
                     CroppingBox.Image = (Image)this.inputImage.Clone();
+                    if (imgOld != null)
+                    {
+                        imgOld.Dispose();
+                    }
                     CroppingBox.Location = new Point(0, 0);
+                    if (drawingImage != null)
+                    {
+                        drawingImage.Dispose();
+                    }
                     drawingImage = (Image)this.inputImage.Clone();
 
                     // load defaults
@@ -231,6 +240,7 @@ namespace OneTouchPhoto.Cropping
                     }
                     // The preview is reset from the clean copy before the dimming and frame are
                     // drawn, so the frame outlines do not pile up across reloads.
+                    CroppingBox.Image.Dispose();
                     CroppingBox.Image = (Bitmap)drawingImage.Clone();
                     RePaintPic();
 
@@ -578,6 +588,7 @@ namespace OneTouchPhoto.Cropping
 
                     ImageEditorDrawCornerBoxType imageEditorDrawCornerBoxType = new ImageEditorDrawCornerBoxType(CroppingAreaLineColor, CroppingCornerBoxColor, CroppingAreaLineWidth, CroppingCornerBoxSize, CroppingAreaLineStyle, frmMain);
 
+                    CroppingBox.Image.Dispose();
                     CroppingBox.Image = (Bitmap)drawingImage.Clone();
                     RePaintPic();
 
@@ -610,6 +621,7 @@ namespace OneTouchPhoto.Cropping
 
                     ImageEditorDrawCornerBoxType imageEditorDrawCornerBoxType = new ImageEditorDrawCornerBoxType(CroppingAreaLineColor, CroppingCornerBoxColor, CroppingAreaLineWidth, CroppingCornerBoxSize, CroppingAreaLineStyle, frmMain);
 
+                    CroppingBox.Image.Dispose();
                     CroppingBox.Image = (Bitmap)drawingImage.Clone();
                     RePaintPic();
 
@@ -659,7 +671,13 @@ namespace OneTouchPhoto.Cropping
 
         public void CropImage()
         {
-            InputImage = (Bitmap)GetCroppedImage();
+            Bitmap bmpCrop = (Bitmap)GetCroppedImage();
+            // With no shape chosen, or a cut that failed (already reported), the pictures stay.
+            if (bmpCrop == null)
+            {
+                return;
+            }
+            InputImage = bmpCrop;
             OriginalImage = InputImage;
         }
 
@@ -693,7 +711,9 @@ namespace OneTouchPhoto.Cropping
             Bitmap bmpPrev = new Bitmap(50, 50);
             try
             {
-                bmpPrev = new Bitmap(expWidth, expHeight);
+                Bitmap bmpSized = new Bitmap(expWidth, expHeight);
+                bmpPrev.Dispose();
+                bmpPrev = bmpSized;
                 Graphics gPrev = Graphics.FromImage(bmpPrev);
                 if (srcBmp == null)
                 {
@@ -713,11 +733,6 @@ namespace OneTouchPhoto.Cropping
 
         public void RePaintPic()
         {
-            // The far edges are captured before the minimum-size clamps. The edge checks further
-            // down therefore use the frame as it was on entry.
-            int by = selectedRectangle.Height + selectedRectangle.Y;
-            int bx = selectedRectangle.Width + selectedRectangle.X;
-
             // The frame is never smaller than 50x50 box pixels and never extends past the box.
             // Size is clamped first and then position, so an oversized frame is shrunk before it
             // is moved.
@@ -756,8 +771,11 @@ namespace OneTouchPhoto.Cropping
                 Console.WriteLine("RepaintPic2 SelectedRectangle.Width = " + selectedRectangle.Width);
             }
 
-            // If the bottom edge passes the box, the top is moved up so the frame ends exactly on
-            // the box edge, and the height stays the same.
+            // The far edges are taken from the frame as clamped above. If the bottom edge passes
+            // the box, the top is moved up so the frame ends exactly on the box edge, and the
+            // height stays the same.
+            int by = selectedRectangle.Height + selectedRectangle.Y;
+            int bx = selectedRectangle.Width + selectedRectangle.X;
             if (by > CroppingBox.Height - minBottom)
             {
                 CropTop = (CroppingBox.Height - minBottom) - selectedRectangle.Height;
@@ -781,6 +799,7 @@ namespace OneTouchPhoto.Cropping
             g.FillRectangle(brush, rectangle);
 
             g.Dispose();
+            brush.Dispose();
         }
 
         public void setCroppingOffset()
@@ -919,11 +938,11 @@ namespace OneTouchPhoto.Cropping
 
         private void MergeCropMask(Rectangle cropRect, ref Bitmap accumCropMask)
         {
-            // When there is no accumulated mask yet, the shape mask from GetCropMask is taken over
-            // directly. After that, cropImage and accumCropMask point at the same bitmap.
+            // When there is no accumulated mask yet, a copy of the shape mask from GetCropMask is
+            // taken, so a later GetCropMask that replaces cropImage leaves it whole.
             if (accumCropMask == null)
             {
-                accumCropMask = cropImage;
+                accumCropMask = (cropImage != null) ? (Bitmap)cropImage.Clone() : null;
                 return;
             }
 
@@ -1050,9 +1069,11 @@ namespace OneTouchPhoto.Cropping
             // must not keep a reference to the old mask.
             if (frmMain.cropCircle == true || frmMain.cropEllipse == true)
             {               
-                Rectangle newRect = new Rectangle(0, 0, Resource1.crop_circle_transparency.Width, Resource1.crop_circle_transparency.Height);
+                Bitmap template = Resource1.crop_circle_transparency;
+                Rectangle newRect = new Rectangle(0, 0, template.Width, template.Height);
                 Bitmap newImage = new Bitmap((int)newRect.Width, (int)newRect.Height, PixelFormat.Format24bppRgb);
-                BitmapFilter.SaveCrop(newImage, Resource1.crop_circle_transparency, false);
+                BitmapFilter.SaveCrop(newImage, template, false);
+                template.Dispose();
                 Bitmap newImage2 = new Bitmap((int)cropRect.Width, (int)cropRect.Height, PixelFormat.Format24bppRgb);
                 newImage2.SetResolution(imgRes_x, imgRes_y);
                 Graphics g = Graphics.FromImage(newImage2);
@@ -1164,9 +1185,9 @@ namespace OneTouchPhoto.Cropping
         {
             CropWidth = cropWidth;
             CropHeight = cropHeight;
-            // FormPreview redraws the current preview, including the dimming and frame already on
-            // it, into a fresh bitmap at box size before it is painted again.
-            this.CroppingBox.Image = (Image)FormPreview((Bitmap)this.CroppingBox.Image, this.CroppingBox.Height, this.CroppingBox.Width);
+            // FormPreview redraws the clean copy into a fresh bitmap at box size before it is
+            // dimmed again, so no earlier dimming or frame stays on it.
+            this.CroppingBox.Image = (Image)FormPreview((Bitmap)drawingImage, this.CroppingBox.Height, this.CroppingBox.Width);
             this.RePaintPic();
         }
 
@@ -1311,7 +1332,12 @@ namespace OneTouchPhoto.Cropping
 
         private void cropToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InputImage = (Bitmap)GetCroppedImage();
+            Bitmap bmpCrop = (Bitmap)GetCroppedImage();
+            if (bmpCrop == null)
+            {
+                return;
+            }
+            InputImage = bmpCrop;
             OriginalImage = InputImage;
         }
 
@@ -1328,6 +1354,7 @@ namespace OneTouchPhoto.Cropping
             {
                 if (this.cornerBoxBorder != ImageEditorCroppingCornerBoxType.None)
                 {
+                    this.CroppingBox.Image.Dispose();
                     this.CroppingBox.Image = (Bitmap)drawingImage.Clone();
                     Graphics g = Graphics.FromImage(CroppingBox.Image);
 

@@ -50,6 +50,7 @@ namespace OneTouchPhoto.Cropping
 			// be ready for a null result.
 			if (PBCount.StepCount<PBCount.StepTotal) {
 				if (PBCount.StepAbort) {
+					pbim.Dispose();
 					return null;
 				}
 				PBCount.IncCount();
@@ -69,7 +70,7 @@ namespace OneTouchPhoto.Cropping
 
 				// set the grayscale palette quick and dirty
 				for (int i = 0; i < 256; ++i)
-					imgPalette.Entries[i]=Color.FromArgb(i<<16|(i<<8)+i);
+					imgPalette.Entries[i]=Color.FromArgb(i, i, i);
 				pbim.Palette = imgPalette;
                 Int32 height1 = 1000;	// scanlines to read.
                 Int32 height2 = (Int32)(((double)height1 / (double)tagHeight * (double)height) + .5);
@@ -131,19 +132,21 @@ namespace OneTouchPhoto.Cropping
                     im24.Dispose();
 					im24x.Dispose();
 				}
+				g.Dispose();
 			}
 			else {	// RGB
 				// Any other destination format is drawn in a single pass, with no banding.
 				Graphics g = Graphics.FromImage(pbim);
 				g.Clear(Color.White);
 				g.DrawImage(im, 0, 0, tagWidth, tagHeight);
+				g.Dispose();
 			}
 			return pbim;
 		}
 
 		/// <summary>
-		/// This version always draws in one pass and keeps the source's pixel format. It works on a
-		/// clone, which is disposed once drawing is done.
+		/// This version always draws in one pass and keeps the source's pixel format, except that an
+		/// indexed source gives 24-bit RGB. It works on a clone, which is disposed once drawing is done.
 		/// </summary>
 		static public Image ResizeToMaxSizeLowRes(Image im, float maxWidth, float maxHeight, float xDpi, float yDpi)
 		{
@@ -152,6 +155,7 @@ namespace OneTouchPhoto.Cropping
 			float height = imgo.Height;
 			if (PBCount.StepCount<PBCount.StepTotal) {
 				if (PBCount.StepAbort) {
+					imgo.Dispose();
 					return null;
 				}
 				PBCount.IncCount();
@@ -167,10 +171,13 @@ namespace OneTouchPhoto.Cropping
                 tagWidth = System.Convert.ToInt32(System.Convert.ToDouble(width) / dYratio);
                 tagHeight = System.Convert.ToInt32(System.Convert.ToDouble(height) / dYratio);
 			}
-			Bitmap pbim = new Bitmap((int)tagWidth, (int)tagHeight, ((Bitmap)imgo).PixelFormat);
+			// Graphics cannot draw into an indexed format, so an indexed source gives a 24-bit copy.
+			PixelFormat fmt = ((Bitmap)imgo).PixelFormat;
+			Bitmap pbim = new Bitmap((int)tagWidth, (int)tagHeight, ((fmt & PixelFormat.Indexed) != 0) ? PixelFormat.Format24bppRgb : fmt);
 			pbim.SetResolution(xDpi, yDpi);
 			Graphics g = Graphics.FromImage(pbim);
 			g.DrawImage(imgo, 0, 0, tagWidth, tagHeight);
+			g.Dispose();
 			imgo.Dispose();
 			return pbim;
 		}
