@@ -73,18 +73,22 @@ namespace OneTouchPhoto
 				}                 
                 string strVersionInfo = Marshal.PtrToStringAnsi(resultBuffer);
                 int nOffset = 0;
-                // Each part takes one byte: a missing part counts 0, a larger one 255.
-                nVersion = (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
+                nVersion = VersionPart(GetNextParam(strVersionInfo, ref nOffset));
                 nVersion <<= 8;
-                nVersion |= (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
+                nVersion |= VersionPart(GetNextParam(strVersionInfo, ref nOffset));
                 nVersion <<= 8;
-                nVersion |= (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
+                nVersion |= VersionPart(GetNextParam(strVersionInfo, ref nOffset));
                 nVersion <<= 8;
-                nVersion |= (uint)Math.Min(Math.Max(GetNextParam(strVersionInfo, ref nOffset), 0), 255);
+                nVersion |= VersionPart(GetNextParam(strVersionInfo, ref nOffset));
             }
             catch (Exception ex) { Console.WriteLine("GetFileVersion, caught unexpected exception " + ex.Message); nVersion = 0; }
             return nVersion;
 
+        }
+        // A version part as its byte: a missing part (-1) counts 0, a larger one 255.
+        private static uint VersionPart(int nValue)
+        {
+            return (uint)Math.Min(Math.Max(nValue, 0), 255);
         }
         // ----- GetNextParam -------------------------
         private static int GetNextParam(string strValue, ref int nOffset)

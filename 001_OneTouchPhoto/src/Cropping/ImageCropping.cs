@@ -1332,13 +1332,7 @@ namespace OneTouchPhoto.Cropping
 
         private void cropToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Bitmap bmpCrop = (Bitmap)GetCroppedImage();
-            if (bmpCrop == null)
-            {
-                return;
-            }
-            InputImage = bmpCrop;
-            OriginalImage = InputImage;
+            CropImage();
         }
 
         private void cancelToolStripMenuItem_Click(object sender, EventArgs e)
