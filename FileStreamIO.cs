@@ -42,18 +42,18 @@ namespace OneTouchPhoto
             // Either branch writes one line; the existing file is appended to, never overwritten.
             if (File.Exists(strFileName))
             {
-                using (StreamWriter StreamWriter = File.AppendText(strFileName))
+                using (StreamWriter writer = File.AppendText(strFileName))
                 {
-                    StreamWriter.WriteLine(args);
-                    StreamWriter.Close();
+                    writer.WriteLine(args);
+                    writer.Close();
                 }
             }
             else
             {   // Create Text file and write the text to the file.
-                using (StreamWriter StreamWriter = File.CreateText(strFileName))
+                using (StreamWriter writer = File.CreateText(strFileName))
                 {
-                    StreamWriter.WriteLine(args);
-                    StreamWriter.Close();
+                    writer.WriteLine(args);
+                    writer.Close();
                 }
             }
         }

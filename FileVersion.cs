@@ -30,8 +30,8 @@ namespace OneTouchPhoto
             try 
             { 
 				// Find out how much space is needed to store the file version info
-				int nInfoSize = 0;
-				int nBufferSize = GetFileVersionInfoSize(filePath, out nInfoSize);
+				int nHandle = 0;
+				int nBufferSize = GetFileVersionInfoSize(filePath, out nHandle);
 				// A size of zero means the file has no version resource or could not be read;
 				// every failure returns 0, so 0 also means "no version".
 				if (nBufferSize == 0)
@@ -43,7 +43,7 @@ namespace OneTouchPhoto
 				byte[] infoBuffer = new byte[nBufferSize];
 				// The handle from GetFileVersionInfoSize is passed back as is; the buffer must be
 				// at least the reported size.
-				if (!GetFileVersionInfo(filePath, nInfoSize, nBufferSize, infoBuffer))
+				if (!GetFileVersionInfo(filePath, nHandle, nBufferSize, infoBuffer))
 				{
 					Console.WriteLine("Error from GetFileVersionInfo.");
 					return 0;

@@ -19,7 +19,7 @@ namespace OneTouchPhoto
             // Values are kept as long but exposed as Int32, so a count above Int32.MaxValue wraps
             // when read.
             get { return ( Int32 )Interlocked.Read( ref nStepCount ); }
-            set {  Interlocked.Exchange( ref nStepCount, ( Int64 ) value ); }
+            set {  Interlocked.Exchange( ref nStepCount, value ); }
         }
         public static void IncCount() {
             Interlocked.Increment( ref nStepCount );
@@ -30,7 +30,7 @@ namespace OneTouchPhoto
         public static Int32 StepTotal 
         {
             get { return ( Int32 )Interlocked.Read( ref nStepTotal ); }
-            set { Interlocked.Exchange( ref nStepTotal, ( Int64 )value ); }
+            set { Interlocked.Exchange( ref nStepTotal, value ); }
         }
         /// <summary>
         /// Flags are stored as 0 or 1 in a long so that Interlocked can read and swap them.
@@ -38,12 +38,12 @@ namespace OneTouchPhoto
         public static bool StepAbort 
         {
             get { return ( Interlocked.Read( ref nStepAbort ) != 0 ); }
-            set { Interlocked.Exchange( ref nStepAbort, ( Int64 ) ( ( value ) ? 1 : 0 ) ); }
+            set { Interlocked.Exchange( ref nStepAbort, ( value ) ? 1 : 0 ); }
         }
         public static bool Prompting
         {
             get { return ( Interlocked.Read( ref nPrompting ) != 0 ); }
-            set { Interlocked.Exchange( ref nPrompting, ( Int64 )( ( value ) ? 1 : 0 ) ); }
+            set { Interlocked.Exchange( ref nPrompting, ( value ) ? 1 : 0 ); }
         }
         /// <summary>
         /// nStepTotal is read without Interlocked here, so a total changed concurrently may not be
