@@ -495,7 +495,7 @@ namespace OneTouchPhoto
         private navButton btnFrmMaxRestore;
         private navButton btnFrmClose;
         private System.Windows.Forms.PictureBox pbPhotoImportRight;
-        private System.Windows.Forms.PictureBox pbPhotoImpactLeft;
+        private System.Windows.Forms.PictureBox pbPhotoImportLeft;
         private System.Windows.Forms.Panel pnlLogo;
         private System.Windows.Forms.Label lblMaterial1;
         private System.Windows.Forms.Label lblMaterial8;
@@ -534,7 +534,7 @@ namespace OneTouchPhoto
             this.lblMaterial1 = new System.Windows.Forms.Label();
             this.lblProcessingHeader = new System.Windows.Forms.Panel();
             this.lblMsgBoxHeaderText = new System.Windows.Forms.Label();
-            this.pbPhotoImpactLeft = new System.Windows.Forms.PictureBox();
+            this.pbPhotoImportLeft = new System.Windows.Forms.PictureBox();
             this.lblEngravingColor = new System.Windows.Forms.Label();
             this.pbColor8 = new System.Windows.Forms.PictureBox();
             this.pbColor7 = new System.Windows.Forms.PictureBox();
@@ -563,7 +563,7 @@ namespace OneTouchPhoto
             ((System.ComponentModel.ISupportInitialize)(this.pbImage2)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbImage1)).BeginInit();
             this.lblProcessingHeader.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImpactLeft)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImportLeft)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbColor8)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbColor7)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbColor6)).BeginInit();
@@ -600,7 +600,7 @@ namespace OneTouchPhoto
             this.panel1.Controls.Add(this.lblMaterial2);
             this.panel1.Controls.Add(this.lblMaterial1);
             this.panel1.Controls.Add(this.lblProcessingHeader);
-            this.panel1.Controls.Add(this.pbPhotoImpactLeft);
+            this.panel1.Controls.Add(this.pbPhotoImportLeft);
             this.panel1.Controls.Add(this.lblEngravingColor);
             this.panel1.Controls.Add(this.pbColor8);
             this.panel1.Controls.Add(this.pbColor7);
@@ -877,17 +877,17 @@ namespace OneTouchPhoto
             this.lblMsgBoxHeaderText.Text = "1-Touch Laser Photo - Select Simulation";
             this.lblMsgBoxHeaderText.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // pbPhotoImpactLeft
+            // pbPhotoImportLeft
             // 
-            this.pbPhotoImpactLeft.BackColor = System.Drawing.Color.Gray;
-            this.pbPhotoImpactLeft.BackgroundImage = global::OneTouchPhoto.Resource1.img_redtopleft;
-            this.pbPhotoImpactLeft.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
-            this.pbPhotoImpactLeft.Location = new System.Drawing.Point(-6, -2);
-            this.pbPhotoImpactLeft.Name = "pbPhotoImpactLeft";
-            this.pbPhotoImpactLeft.Size = new System.Drawing.Size(22, 36);
-            this.pbPhotoImpactLeft.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pbPhotoImpactLeft.TabIndex = 79;
-            this.pbPhotoImpactLeft.TabStop = false;
+            this.pbPhotoImportLeft.BackColor = System.Drawing.Color.Gray;
+            this.pbPhotoImportLeft.BackgroundImage = global::OneTouchPhoto.Resource1.img_redtopleft;
+            this.pbPhotoImportLeft.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
+            this.pbPhotoImportLeft.Location = new System.Drawing.Point(-6, -2);
+            this.pbPhotoImportLeft.Name = "pbPhotoImportLeft";
+            this.pbPhotoImportLeft.Size = new System.Drawing.Size(22, 36);
+            this.pbPhotoImportLeft.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.pbPhotoImportLeft.TabIndex = 79;
+            this.pbPhotoImportLeft.TabStop = false;
             // 
             // lblEngravingColor
             // 
@@ -1251,7 +1251,7 @@ namespace OneTouchPhoto
             ((System.ComponentModel.ISupportInitialize)(this.pbImage2)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbImage1)).EndInit();
             this.lblProcessingHeader.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImpactLeft)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImportLeft)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbColor8)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbColor7)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbColor6)).EndInit();

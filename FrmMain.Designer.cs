@@ -36,7 +36,7 @@ namespace OneTouchPhoto
         private System.Windows.Forms.Panel pnlPhotoImport;
         private System.Windows.Forms.Label lblPhotoImport;
         private System.Windows.Forms.PictureBox pbPhotoImportRight;
-        private System.Windows.Forms.PictureBox pbPhotoImpactLeft;
+        private System.Windows.Forms.PictureBox pbPhotoImportLeft;
         private System.Windows.Forms.PictureBox pbLineRight;
         private System.Windows.Forms.PictureBox pbLineBottom;
         private System.Windows.Forms.MenuStrip MenuStrip;

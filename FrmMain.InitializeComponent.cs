@@ -43,7 +43,7 @@ namespace OneTouchPhoto
       this.pnlPhotoImport = new System.Windows.Forms.Panel();
       this.lblPhotoImport = new System.Windows.Forms.Label();
       this.pbPhotoImportRight = new System.Windows.Forms.PictureBox();
-      this.pbPhotoImpactLeft = new System.Windows.Forms.PictureBox();
+      this.pbPhotoImportLeft = new System.Windows.Forms.PictureBox();
       this.pbLineRight = new System.Windows.Forms.PictureBox();
       this.pbLineBottom = new System.Windows.Forms.PictureBox();
       this.MenuStrip = new System.Windows.Forms.MenuStrip();
@@ -108,7 +108,7 @@ namespace OneTouchPhoto
       this.pnlHeader.SuspendLayout();
       this.pnlPhotoImport.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImportRight)).BeginInit();
-      ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImpactLeft)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImportLeft)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(this.pbLineRight)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(this.pbLineBottom)).BeginInit();
       this.MenuStrip.SuspendLayout();
@@ -285,7 +285,7 @@ namespace OneTouchPhoto
       this.pnlHeader.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(114)))), ((int)(((byte)(112)))), ((int)(((byte)(112)))));
       this.pnlHeader.Controls.Add(this.pnlPhotoImport);
       this.pnlHeader.Controls.Add(this.pbPhotoImportRight);
-      this.pnlHeader.Controls.Add(this.pbPhotoImpactLeft);
+      this.pnlHeader.Controls.Add(this.pbPhotoImportLeft);
       this.pnlHeader.Location = new System.Drawing.Point(0, -4);
       this.pnlHeader.Name = "pnlHeader";
       this.pnlHeader.Size = new System.Drawing.Size(767, 44);
@@ -325,15 +325,15 @@ namespace OneTouchPhoto
       this.pbPhotoImportRight.TabIndex = 42;
       this.pbPhotoImportRight.TabStop = false;
       // 
-      // pbPhotoImpactLeft
+      // pbPhotoImportLeft
       // 
-      this.pbPhotoImpactLeft.BackgroundImage = global::OneTouchPhoto.Resource1.img_redtopleft;
-      this.pbPhotoImpactLeft.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
-      this.pbPhotoImpactLeft.Location = new System.Drawing.Point(-30, 3);
-      this.pbPhotoImpactLeft.Name = "pbPhotoImpactLeft";
-      this.pbPhotoImpactLeft.Size = new System.Drawing.Size(67, 36);
-      this.pbPhotoImpactLeft.TabIndex = 43;
-      this.pbPhotoImpactLeft.TabStop = false;
+      this.pbPhotoImportLeft.BackgroundImage = global::OneTouchPhoto.Resource1.img_redtopleft;
+      this.pbPhotoImportLeft.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
+      this.pbPhotoImportLeft.Location = new System.Drawing.Point(-30, 3);
+      this.pbPhotoImportLeft.Name = "pbPhotoImportLeft";
+      this.pbPhotoImportLeft.Size = new System.Drawing.Size(67, 36);
+      this.pbPhotoImportLeft.TabIndex = 43;
+      this.pbPhotoImportLeft.TabStop = false;
       // 
       // pbLineRight
       // 
@@ -541,7 +541,7 @@ namespace OneTouchPhoto
       this.pnlLogo.Name = "pnlLogo";
       this.pnlLogo.Size = new System.Drawing.Size(150, 25);
       this.pnlLogo.TabIndex = 46;
-      this.pnlLogo.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseDown);
+      this.pnlLogo.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pnlLogo_MouseDown);
       // 
       // pbLineLeft
       // 
@@ -629,7 +629,7 @@ namespace OneTouchPhoto
       this.notifyIcon1.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon1.Icon")));
       this.notifyIcon1.Text = "notifyIcon1";
       this.notifyIcon1.Visible = true;
-      this.notifyIcon1.Click += new System.EventHandler(this.pbNotifyIcon_Click);
+      this.notifyIcon1.Click += new System.EventHandler(this.notifyIcon1_Click);
       // 
       // btnFrmMinimize
       // 
@@ -1310,7 +1310,7 @@ namespace OneTouchPhoto
       this.pnlHeader.ResumeLayout(false);
       this.pnlPhotoImport.ResumeLayout(false);
       ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImportRight)).EndInit();
-      ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImpactLeft)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.pbPhotoImportLeft)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.pbLineRight)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.pbLineBottom)).EndInit();
       this.MenuStrip.ResumeLayout(false);

@@ -61,7 +61,7 @@ namespace OneTouchPhoto
             trdOpen.Join();
             PBCount.StepComplete();
             // The dialog closes itself at completion; a Cancel pressed before that still counts.
-            trd.Join();
+            trdProgress.Join();
             this.Cursor = Cursors.Arrow;
 
             if (FileOpenStatus != 0 || PBCount.StepAbort)

@@ -476,9 +476,9 @@ namespace OneTouchPhoto
 		private void LaunchProgressForm(String strTitle)
 		{
 			PBCount.ProgressTitle = strTitle;
-			trd = new Thread(new ThreadStart(ProgressThread));
-			trd.IsBackground = true;
-			trd.Start();
+			trdProgress = new Thread(new ThreadStart(ProgressThread));
+			trdProgress.IsBackground = true;
+			trdProgress.Start();
 		}
 
 		public void ProgressThread()
@@ -1155,9 +1155,9 @@ namespace OneTouchPhoto
 				PBCount.StepCount = PBCount.StepTotal;
 				// The progress dialog's thread closes its window before this one goes on, as the
 				// open waits for it.
-				if (trd != null)
+				if (trdProgress != null)
 				{
-					trd.Join();
+					trdProgress.Join();
 				}
 				btnSimulation.Enabled = btnApplyFilter.Enabled = !filterApplied;
 
@@ -1482,7 +1482,7 @@ namespace OneTouchPhoto
 				}
 
 				// The progress dialog's thread closes its window before this one goes on.
-				trd.Join();
+				trdProgress.Join();
 				this.Cursor = Cursors.Arrow;
 			}
 		}

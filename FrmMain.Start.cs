@@ -279,7 +279,7 @@ namespace OneTouchPhoto
         private void helpToolStripMenuItem_DropDownClosed(object sender, EventArgs e) { MenuHover(helpToolStripMenuItem, false); }
         private void oneTouchPhotoHelpToolStripMenuItem_MouseEnter(object sender, EventArgs e) { MenuHover(helpToolStripMenuItem, true); }
 
-        private void pbNotifyIcon_Click(object sender, EventArgs e)
+        private void notifyIcon1_Click(object sender, EventArgs e)
         {
             if (WindowState == FormWindowState.Minimized)
             {

@@ -68,7 +68,7 @@ namespace OneTouchPhoto
         private ToolTip toolTip = new ToolTip();
         private ToolTip FilterToolTip = new ToolTip();
         private System.Windows.Forms.Timer focusTimer = new System.Windows.Forms.Timer();
-        private Thread trd;
+        private Thread trdProgress;
         private Thread trdOpen;
         private volatile int FileOpenStatus;
 

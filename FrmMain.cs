@@ -198,9 +198,8 @@ namespace OneTouchPhoto
                     strMaterial = strMaterialName(n);
                 }
                 FilterToolTip.SetToolTip(comboBoxFilter, comboBoxFilter.Text);
-                int nLeft = 0;
                 {
-                    textBoxFilter.Location = new Point(nLeft, comboBoxFilter.Location.Y);
+                    textBoxFilter.Location = new Point(0, comboBoxFilter.Location.Y);
                     WriteTrace("FrmMain_Load, Check for existence of UCP");
                     if (File.Exists(strUCPPath))
                     {
@@ -803,9 +802,9 @@ namespace OneTouchPhoto
             }
             // Custom materials follow the standard ones in filterList.
             bool bMatIsCustom = (n >= nStandardFilters);
-            // Combo entries may carry a leading 0xFA2D marker character; it is stripped so the
+            // Combo entries may carry a leading CUSTOMCHAR marker; it is stripped so the
             // name passed to the dialog and compared later is the bare material name.
-            if (strSel.Length > 0 && strSel[0] == 0xFA2D)
+            if (strSel.Length > 0 && strSel[0] == CUSTOMCHAR)
             {
                 strSel = strSel.Substring(1);
             }
@@ -850,7 +849,7 @@ namespace OneTouchPhoto
                     strCustom = comboBoxFilter.SelectedItem.ToString();
                     // Assumes a row other than row 0 is selected here; the empty row 0 would give
                     // an empty string and indexing [0] would throw.
-                    if (strCustom[0] == 0xFA2D)
+                    if (strCustom[0] == CUSTOMCHAR)
                     {
                         strCustom = strCustom.Substring(1);
                     }
@@ -879,7 +878,7 @@ namespace OneTouchPhoto
                     for (i = 1; i < nTotalItems; i++)
                     {
                         string strComboText = comboBoxFilter.Items[i].ToString();
-                        if (strComboText[0] == 0xFA2D)
+                        if (strComboText[0] == CUSTOMCHAR)
                         {
                             strComboText = strComboText.Substring(1);
                         }
@@ -1061,7 +1060,7 @@ namespace OneTouchPhoto
             }
         }
 
-        private void Form1_MouseDown(object sender, MouseEventArgs e)
+        private void pnlLogo_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
