@@ -820,8 +820,8 @@ namespace OneTouchPhoto.Cropping
             // ratioW of about 8.6, so a 100-pixel-wide frame gives dragW of about 860.
             ratioH = origHeight / (double)CroppingBox.Height;                //     Because CroppingBox.Height and CroppingBox.Width have fixed value in 
             ratioW = origWidth / (double)CroppingBox.Width;                // Cropping.cs, we must scale to maintain proper aspect ratio for raster printing,
-            dragW = (double)(selectedRectangle.Width * ratioW);
-            dragH = (double)(selectedRectangle.Height * ratioH);
+            dragW = selectedRectangle.Width * ratioW;
+            dragH = selectedRectangle.Height * ratioH;
         }
         #endregion
 		private Image GetCroppedImage()
@@ -880,7 +880,7 @@ namespace OneTouchPhoto.Cropping
                         Rectangle dispImageRect = new Rectangle(0, 0, dispImage.Width, dispImage.Height);
                         // The display copy is first copied into 24bpp. Graphics.FromImage cannot
                         // draw into an indexed bitmap, so ApplyCrop needs a non-indexed source.
-                        tempDispImage = new Bitmap((int)dispImage.Width, (int)dispImage.Height, PixelFormat.Format24bppRgb);
+                        tempDispImage = new Bitmap(dispImage.Width, dispImage.Height, PixelFormat.Format24bppRgb);
 
                         //** make bitmap with same resolution as original so that the image retains its
                         //** original physical dimensions.
@@ -895,7 +895,7 @@ namespace OneTouchPhoto.Cropping
                         tempDispImage.Dispose();
                         // The 8bpp indexed target is filled by BitmapFilter instead of Graphics,
                         // because Graphics cannot draw into indexed formats.
-                        dispImage = new Bitmap((int)cropRect.Width, (int)cropRect.Height, PixelFormat.Format8bppIndexed);
+                        dispImage = new Bitmap(cropRect.Width, cropRect.Height, PixelFormat.Format8bppIndexed);
                         dispImage.SetResolution(tempImage.HorizontalResolution, tempImage.VerticalResolution);
                         dispImageRect.Width = cropRect.Width;
                         dispImageRect.Height = cropRect.Height;
@@ -948,7 +948,7 @@ namespace OneTouchPhoto.Cropping
 
             // The existing mask is copied into 24bpp before it is cropped, because ApplyCrop draws
             // with Graphics and cannot write to an indexed bitmap.
-            Bitmap maskBitmap = new Bitmap((int)accumCropMask.Width, (int)accumCropMask.Height, PixelFormat.Format24bppRgb);
+            Bitmap maskBitmap = new Bitmap(accumCropMask.Width, accumCropMask.Height, PixelFormat.Format24bppRgb);
             maskBitmap.SetResolution(accumCropMask.HorizontalResolution, accumCropMask.VerticalResolution);
             BitmapFilter.SaveCrop(maskBitmap, accumCropMask, false);
             Bitmap croppedMaskBitmap = (Bitmap)ApplyCrop(cropRect, ref maskBitmap);
@@ -982,8 +982,8 @@ namespace OneTouchPhoto.Cropping
         {
             bool returnValue = false;
 
-            float imgRes_x = (float)originalImage.HorizontalResolution;
-            float imgRes_y = (float)originalImage.VerticalResolution;
+            float imgRes_x = originalImage.HorizontalResolution;
+            float imgRes_y = originalImage.VerticalResolution;
 
             if (frmMain.cropSquare == true || frmMain.cropCircle == true || frmMain.cropEllipse == true)
             {
@@ -1007,10 +1007,10 @@ namespace OneTouchPhoto.Cropping
             // gives inches (or millimetres when rulerMM is set) and multiplying by the image DPI
             // gives source pixels. Example: cropTop 40, rulerVr 20, 300 DPI gives 40 / 20 * 300 =
             // 600 pixel rows.
-            double orig_Height = (double)cropTop / (double)rulerVr * imgRes_y;
+            double orig_Top = (double)cropTop / (double)rulerVr * imgRes_y;
             double orig_Left = (double)cropLeft / (double)rulerHr * imgRes_x;
-            double orig_Height_2 = (double)cropHeight / (double)rulerVr * imgRes_y;
-            double orig_Width_2 = (double)cropWidth / (double)rulerHr * imgRes_x;
+            double orig_Height = (double)cropHeight / (double)rulerVr * imgRes_y;
+            double orig_Width = (double)cropWidth / (double)rulerHr * imgRes_x;
             // The whole preview box is converted to source pixels the same way as the frame. This
             // gives the upper bound that the frame's right and bottom edges are held against
             // below.
@@ -1026,10 +1026,10 @@ namespace OneTouchPhoto.Cropping
                 CropLeft = minLeft;
             }
 
-            int cropHeight_int = DecimalToInteger(orig_Height_2);
-            int cropWidth_int = DecimalToInteger(orig_Width_2);
+            int cropHeight_int = DecimalToInteger(orig_Height);
+            int cropWidth_int = DecimalToInteger(orig_Width);
             int left_int = DecimalToInteger(orig_Left);
-            int top_int = DecimalToInteger(orig_Height);
+            int top_int = DecimalToInteger(orig_Top);
             // The frame is pulled back inside the box when its far edge passes the converted box
             // width. If the frame is wider than the box, the left edge goes negative; it is then
             // clamped to zero and the width is reduced by the overshoot.
@@ -1071,10 +1071,10 @@ namespace OneTouchPhoto.Cropping
             {               
                 Bitmap template = Resource1.crop_circle_transparency;
                 Rectangle newRect = new Rectangle(0, 0, template.Width, template.Height);
-                Bitmap newImage = new Bitmap((int)newRect.Width, (int)newRect.Height, PixelFormat.Format24bppRgb);
+                Bitmap newImage = new Bitmap(newRect.Width, newRect.Height, PixelFormat.Format24bppRgb);
                 BitmapFilter.SaveCrop(newImage, template, false);
                 template.Dispose();
-                Bitmap newImage2 = new Bitmap((int)cropRect.Width, (int)cropRect.Height, PixelFormat.Format24bppRgb);
+                Bitmap newImage2 = new Bitmap(cropRect.Width, cropRect.Height, PixelFormat.Format24bppRgb);
                 newImage2.SetResolution(imgRes_x, imgRes_y);
                 Graphics g = Graphics.FromImage(newImage2);
                 // The white fill keeps the area outside the template white. This matters because
@@ -1107,7 +1107,7 @@ namespace OneTouchPhoto.Cropping
 
             try
             {
-                bmpCrop = new Bitmap((int)srcRect.Width, (int)srcRect.Height, PixelFormat.Format24bppRgb); // generic Bitmap object
+                bmpCrop = new Bitmap(srcRect.Width, srcRect.Height, PixelFormat.Format24bppRgb); // generic Bitmap object
                 g = Graphics.FromImage(bmpCrop);
                 g.Clear(Color.White);
                 bmpCrop.SetResolution(srcImage.HorizontalResolution, srcImage.VerticalResolution);
@@ -1187,7 +1187,7 @@ namespace OneTouchPhoto.Cropping
             CropHeight = cropHeight;
             // FormPreview redraws the clean copy into a fresh bitmap at box size before it is
             // dimmed again, so no earlier dimming or frame stays on it.
-            this.CroppingBox.Image = (Image)FormPreview((Bitmap)drawingImage, this.CroppingBox.Height, this.CroppingBox.Width);
+            this.CroppingBox.Image = FormPreview((Bitmap)drawingImage, this.CroppingBox.Height, this.CroppingBox.Width);
             this.RePaintPic();
         }
 
@@ -1480,7 +1480,7 @@ namespace OneTouchPhoto.Cropping
                             }
                             else
                             {
-                                selectedRectangle.X = 0;
+                                selectedRectangle.X = minLeft;
                                 CropLeft = minLeft;       // RULER
                             }
 
@@ -1509,9 +1509,8 @@ namespace OneTouchPhoto.Cropping
                             // pushing the frame past the box.
                             if (cropWidth >= (CroppingBox.Width - minRight))
                             {
-                                int xPosn = e.X;
 
-                                if (cropWidth <= Math.Abs(selectedRectangle.X + selectedRectangle.Width - xPosn))
+                                if (cropWidth <= Math.Abs(selectedRectangle.X + selectedRectangle.Width - e.X))
                                 {
                                     break;
                                 }

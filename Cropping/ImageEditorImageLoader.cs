@@ -15,9 +15,9 @@ namespace OneTouchPhoto.Cropping
         internal string extension;					// Extension letter.
         internal string filter; 					// Load Format Dialog box initializer.
 
-        internal ImageEditorImageLoader(ImageFormat OneTouchPhotoImageFormat, string argextension, string description)
+        internal ImageEditorImageLoader(ImageFormat argformat, string argextension, string description)
         {
-            format = OneTouchPhotoImageFormat;
+            format = argformat;
             extension = argextension;
 
             // For "jpg" this yields "Joint Photographic Experts Group (*.jpg)|*.jpg", the
@@ -40,15 +40,15 @@ namespace OneTouchPhoto.Cropping
 
             formatIndex = 0;				// Index into collection.
         }
-        internal static ImageEditorImageLoader SetImageType(int count)
+        internal static ImageEditorImageLoader SetImageType(int index)
         {
             // Formats are built lazily on first use, so callers need not call InitFormats first.
             if (allFormat == null) InitFormats();
             // Out-of-range indexes are clamped, never thrown: negatives pick the first format,
             // too-large ones the last.
-            if (count < 0) count = 0;
-            if (count >= allFormat.Length) count = allFormat.Length - 1;
-            formatIndex = count;
+            if (index < 0) index = 0;
+            if (index >= allFormat.Length) index = allFormat.Length - 1;
+            formatIndex = index;
             return allFormat[formatIndex];
         }
     }

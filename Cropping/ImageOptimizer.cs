@@ -22,11 +22,11 @@ namespace OneTouchPhoto.Cropping
 		
 		static public Image ResizeToMaxSize(Image im, int maxWidth, int maxHeight, float xDpi, float yDpi, PixelFormat destFmt)
 		{
-            return (Bitmap)ResizeToMaxSize(im, (float)maxWidth, (float)maxHeight, xDpi, yDpi, destFmt, false);
+            return ResizeToMaxSize(im, (float)maxWidth, (float)maxHeight, xDpi, yDpi, destFmt, false);
 		}
 		static public Image ResizeToMaxSize(Image im, float maxWidth, float maxHeight, float xDpi, float yDpi)
 		{ Bitmap frmt = (Bitmap)im;
-			return (Bitmap)ResizeToMaxSize(im, maxWidth, maxHeight, xDpi, yDpi, frmt.PixelFormat, false);
+			return ResizeToMaxSize(im, maxWidth, maxHeight, xDpi, yDpi, frmt.PixelFormat, false);
 		}
 
 		public static Image ResizeToMaxSize(Image im, float maxWidth, float maxHeight, float xDpi, float yDpi, PixelFormat destFmt, bool bRemoveOutline)
@@ -123,7 +123,7 @@ namespace OneTouchPhoto.Cropping
 						im24x.SetResolution(xDpi, yDpi);
 						 BitmapFilter.CopyTo24bppRgb(im24x, (Bitmap)im, boundsR);
 					 }
-                     else im24x = (Bitmap)((Bitmap)im).Clone(boundsR, im.PixelFormat);
+                     else im24x = ((Bitmap)im).Clone(boundsR, im.PixelFormat);
 					Rectangle bounds = new Rectangle(0, 0, width, height1);
 					BitmapFilter.CopyTo32bppRgb(im24, im24x, bounds);
                     Rectangle targetBounds = new Rectangle(0, top, tagWidth, height2 + 1);  // weird: sometimes get artifacts of black line at bottom of image block unless we do +1.
