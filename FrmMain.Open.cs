@@ -170,7 +170,7 @@ namespace OneTouchPhoto
                 float fZoom = Math.Min((float)area.Width / image.Width, (float)area.Height / image.Height);
                 int nWidth = Math.Max(1, (int)(image.Width * fZoom));
                 int nHeight = Math.Max(1, (int)(image.Height * fZoom));
-                // 32-bit: libgdiplus cannot turn a 24-bit picture that has been drawn on (btnRotate_Click).
+                // 32-bit: libgdiplus cannot turn a 24-bit picture that has been drawn on (TurnImage).
                 Bitmap bmp = new Bitmap(nWidth, nHeight, PixelFormat.Format32bppArgb);
                 using (Graphics g = Graphics.FromImage(bmp))
                 {

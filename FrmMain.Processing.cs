@@ -161,7 +161,7 @@ namespace OneTouchPhoto
 				}
 			}
 
-			int nCF = (nCustomFilters == 0) ? (int)nCustomFilters : nCustomFilters;
+			int nCF = nCustomFilters;
             if (ts.bEnableCustom)
             {
 				//*** Initialize the combo box with the Custom configured materials
@@ -223,12 +223,10 @@ namespace OneTouchPhoto
 		{
 			int nSelIndex = comboBoxFilter.SelectedIndex;
 
-			navButton btn1 = btnSimulation;
-			navButton btn2 = btnApplyFilter;
 			// Preview and apply require a material, an image, and no filter already applied.
-			bool bEnable = (comboBoxFilter.SelectedIndex > 0 && pbMain.Image != null && !filterApplied) ? true : false;
-			btn2.Enabled = bEnable;
-			btn1.Enabled = bEnable;
+			bool bEnable = (comboBoxFilter.SelectedIndex > 0 && pbMain.Image != null && !filterApplied);
+			btnApplyFilter.Enabled = bEnable;
+			btnSimulation.Enabled = bEnable;
 
 			if (btnApplyFilter.Enabled)
 			{
@@ -668,15 +666,13 @@ namespace OneTouchPhoto
 		{
 			if (filterApplied)
 			{
-				string strMessage = Program.refForm1.TText.Get(5038);
-				MessageBoxOk(strMessage, null);
+				MessageBoxOk(Program.refForm1.TText.Get(5038), null);
 				return;
 			}
 
 			if (comboBoxFilter.SelectedIndex <= 0)
 			{
-				string strMessage = Program.refForm1.TText.Get(5069);
-				MessageBoxOk(strMessage, null);
+				MessageBoxOk(Program.refForm1.TText.Get(5069), null);
 				return;
 			}
 
@@ -691,29 +687,29 @@ namespace OneTouchPhoto
 			try
 			{
 				//*** Load the settings from the selected filter
-				int nViewCombo = -1;
+				int nFltrIndex = -1;
 				int nSelIndex = comboBoxFilter.SelectedIndex;
 				if (nSelIndex > 0)
 				{
 					if (filterComboList.Count >= nSelIndex)
 					{
-						nViewCombo = filterComboList[nSelIndex - 1];
+						nFltrIndex = filterComboList[nSelIndex - 1];
 					}
 				}
 
-				if (nViewCombo >= 0)
+				if (nFltrIndex >= 0)
 				{
-					bInvert = filterList[nViewCombo].fSettings.bInvert;
-					bEnhance = filterList[nViewCombo].fSettings.bEnhance;
-					nBlurAmount = filterList[nViewCombo].fSettings.nAmount;
-					nBlurRadius = filterList[nViewCombo].fSettings.nRadius;
-					nBlurThreshold = filterList[nViewCombo].fSettings.nThreshold;
-					nCLFThreshold = filterList[nViewCombo].fSettings.nThresholdCLF;
-					nOutputLevel = filterList[nViewCombo].fSettings.nOutputLevel;
-					nFilterRes = filterList[nViewCombo].fSettings.nDPI;
+					bInvert = filterList[nFltrIndex].fSettings.bInvert;
+					bEnhance = filterList[nFltrIndex].fSettings.bEnhance;
+					nBlurAmount = filterList[nFltrIndex].fSettings.nAmount;
+					nBlurRadius = filterList[nFltrIndex].fSettings.nRadius;
+					nBlurThreshold = filterList[nFltrIndex].fSettings.nThreshold;
+					nCLFThreshold = filterList[nFltrIndex].fSettings.nThresholdCLF;
+					nOutputLevel = filterList[nFltrIndex].fSettings.nOutputLevel;
+					nFilterRes = filterList[nFltrIndex].fSettings.nDPI;
 
-					strMaterial = filterList[nViewCombo].strAbbrev;
-					nSimType = filterList[nViewCombo].nSimType;
+					strMaterial = filterList[nFltrIndex].strAbbrev;
+					nSimType = filterList[nFltrIndex].nSimType;
 				}
 
 				if (!CheckForSizeWarning(true))
@@ -741,9 +737,9 @@ namespace OneTouchPhoto
 				nImageSteps += nImageBlocks;
 
 				//*** Add the horizontal and vertical scan steps ***
-				ulong nScanSteps = (ulong)(sourceImage.Width / (float)Math.Round((double)fResolution) * (nFilterRes / 1000f) + 0.5);
+				ulong nScanSteps = (ulong)(sourceImage.Width / (float)Math.Round(fResolution) * (nFilterRes / 1000f) + 0.5);
 				nImageSteps += (int)nScanSteps;
-				nScanSteps = (ulong)(sourceImage.Height / (float)Math.Round((double)fResolution) * (nFilterRes / 1000f) + 0.5);
+				nScanSteps = (ulong)(sourceImage.Height / (float)Math.Round(fResolution) * (nFilterRes / 1000f) + 0.5);
 				nImageSteps += (int)nScanSteps;
 
 				if (cropCircle || cropEllipse)
@@ -758,8 +754,7 @@ namespace OneTouchPhoto
 
 				//*** Launch the progress dialog as a seperate thread
 				//*** so that the progress dialog is in control
-				string strTitle = TText.Get(5074);
-				LaunchProgressForm(strTitle);
+				LaunchProgressForm(TText.Get(5074));
 
 				if (!AddToHistory(true, ref bAddHistory))
 				{
@@ -881,11 +876,11 @@ namespace OneTouchPhoto
 						yscansize = (yscan + nScanBuffer < nFilterHeight)
 						   ? nScanBuffer : nFilterHeight - yscan;
 
-						Rectangle recrt = new Rectangle(xmin, yscan, xscansize, yscansize);
+						Rectangle rectStrip = new Rectangle(xmin, yscan, xscansize, yscansize);
 
 						if (!PBCount.StepAbort)
 						{
-							if (!blurAlgorithm.ApplyX(sourceImage, recrt))
+							if (!blurAlgorithm.ApplyX(sourceImage, rectStrip))
 							{
 								PBCount.StepAbort = true;
 								break;
@@ -907,7 +902,7 @@ namespace OneTouchPhoto
 						sourceImage.Height,
 						PixelFormat.Format1bppIndexed);
 
-					outImage.SetResolution((float)nFilterRes, (float)nFilterRes);
+					outImage.SetResolution(nFilterRes, nFilterRes);
 
 					PBCount.IncCount();
 					Thread.Sleep(0);
@@ -924,13 +919,13 @@ namespace OneTouchPhoto
 					ymin = 0;
 					yscansize = nFilterHeight;
 
-					Rectangle recrt = new Rectangle(xmin, ymin, xscansize, yscansize);
+					Rectangle rectStrip = new Rectangle(xmin, ymin, xscansize, yscansize);
 
 					if (ts.bBlurYStep)
 					{ 
 						if (!PBCount.StepAbort)
 						{
-							if (!blurAlgorithm.ApplyY(sourceImage, recrt))
+							if (!blurAlgorithm.ApplyY(sourceImage, rectStrip))
 							{
 								PBCount.StepAbort = true;
 								break;
@@ -944,7 +939,7 @@ namespace OneTouchPhoto
 					{
 						if (!PBCount.StepAbort)
 						{
-							if (!umFilter.ApplyMask(sourceImage, backupImage, recrt))
+							if (!umFilter.ApplyMask(sourceImage, backupImage, rectStrip))
 							{
 								PBCount.StepAbort = true;
 								break;
@@ -960,7 +955,7 @@ namespace OneTouchPhoto
 						//*** Do the Corrected Line Filter calcs with the gray update image
 						if (!PBCount.StepAbort)
 						{
-							if (!BitmapFilter.CorrectedLineFilter(outImage, sourceImage, recrt,
+							if (!BitmapFilter.CorrectedLineFilter(outImage, sourceImage, rectStrip,
 							   bInvert, ts.bUseMatrix))
 							{
 								PBCount.StepAbort = true;
@@ -1050,10 +1045,10 @@ namespace OneTouchPhoto
 				//*** Change the EXT
 				string strFile = tbFileNameValue.Text;
 				// A position greater than 0 keeps names that start with a dot intact.
-				int attr = strFile.LastIndexOf(".");
-				if (attr > 0)
+				int nDot = strFile.LastIndexOf(".");
+				if (nDot > 0)
 				{
-					strFile = strFile.Substring(0, attr);
+					strFile = strFile.Substring(0, nDot);
 				}
 				// Cropped output is saved as PNG; uncropped output is saved as BMP.
 				if (cropImageMask != null)
@@ -1264,27 +1259,26 @@ namespace OneTouchPhoto
 
 				//*** Launch the progress dialog as a seperate thread
 				//*** so that the progress dialog is in control
-				string strTitle = TText.Get(5074);
-				LaunchProgressForm(strTitle);
+				LaunchProgressForm(TText.Get(5074));
 
-				int nViewCombo = -1;
+				int nFltrIndex = -1;
 				int nSelIndex = comboBoxFilter.SelectedIndex;
 				if (nSelIndex > 0)
 				{
 					if (nSelIndex <= filterComboList.Count)
 					{
-						nViewCombo = filterComboList[nSelIndex - 1];
+						nFltrIndex = filterComboList[nSelIndex - 1];
 					}
 				}
 
-				if (nViewCombo >= 0)
+				if (nFltrIndex >= 0)
 				{
-					bInvert = filterList[nViewCombo].fSettings.bInvert;
-					nOutputLevel = filterList[nViewCombo].fSettings.nOutputLevel;
+					bInvert = filterList[nFltrIndex].fSettings.bInvert;
+					nOutputLevel = filterList[nFltrIndex].fSettings.nOutputLevel;
 
-					nFilterRes = filterList[nViewCombo].fSettings.nDPI;
-					dispMaterial = strMaterial = filterList[nViewCombo].strAbbrev;
-					nSimType = filterList[nViewCombo].nSimType;
+					nFilterRes = filterList[nFltrIndex].fSettings.nDPI;
+					dispMaterial = strMaterial = filterList[nFltrIndex].strAbbrev;
+					nSimType = filterList[nFltrIndex].nSimType;
 					strBackImage = getBackground(dispMaterial);
 					nEngrColor = getEngrSimColor(dispMaterial);
 					strMaterial = dispMaterial;

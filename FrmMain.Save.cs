@@ -92,7 +92,7 @@ namespace OneTouchPhoto
             else if (Encoding.ASCII.GetString(data, 1, 3) == "PNG")
             {
                 // A pHYs chunk (pixels per metre) goes after IHDR unless the encoder wrote one.
-                for (int i = 8; Encoding.ASCII.GetString(data, i + 4, 4) != "IDAT"; i += 12 + BigEndian(data, i))
+                for (int i = 8; Encoding.ASCII.GetString(data, i + 4, 4) != "IDAT"; i += 12 + GetBigEndian(data, i))
                 {
                     if (Encoding.ASCII.GetString(data, i + 4, 4) == "pHYs")
                     {
@@ -131,7 +131,7 @@ namespace OneTouchPhoto
             return data;
         }
 
-        private static int BigEndian(byte[] data, int i)
+        private static int GetBigEndian(byte[] data, int i)
         {
             return data[i] << 24 | data[i + 1] << 16 | data[i + 2] << 8 | data[i + 3];
         }
