@@ -52,7 +52,7 @@ namespace OneTouchPhoto
         {
             // Must exist before the combo selection at the next steps. Changing SelectedIndex can
             // load a material, and that fills this array.
-            cColorArray = new Color[8];
+            cColorArray = new Color[MAX_COLOR_SELS];
             InitLabels();
             // The arrays must be filled before SelectedIndex is set below. Setting it raises
             // cmbFilter_SelectedIndexChanged, which reaches DisplayImages through
@@ -454,7 +454,7 @@ namespace OneTouchPhoto
         public static extern bool ReleaseCapture();
         
 
-        private void BackgroundForm_MouseDown(object sender, MouseEventArgs e)
+        private void pnlLogo_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -649,7 +649,7 @@ namespace OneTouchPhoto
             this.btnNext.TabIndex = 95;
             this.btnNext.TabStop = false;
             this.btnNext.UseVisualStyleBackColor = false;
-            this.btnNext.Click += new System.EventHandler(this.button1_Click);
+            this.btnNext.Click += new System.EventHandler(this.btnNext_Click);
             // 
             // btnPrev
             // 
@@ -1150,7 +1150,7 @@ namespace OneTouchPhoto
             this.pnlLogo.Name = "pnlLogo";
             this.pnlLogo.Size = new System.Drawing.Size(157, 31);
             this.pnlLogo.TabIndex = 65;
-            this.pnlLogo.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BackgroundForm_MouseDown);
+            this.pnlLogo.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pnlLogo_MouseDown);
             // 
             // btnFrmMinimize
             // 
@@ -1324,7 +1324,7 @@ namespace OneTouchPhoto
                     }
                     Rectangle rectTemp = new Rectangle( 0, 0,
                         pbImageArray[n].Width, pbImageArray[n].Height );
-                    pbImageArray[n].Image = (Image)RescaleImage( ref bm, ref rectTemp );
+                    pbImageArray[n].Image = RescaleImage( ref bm, ref rectTemp );
                     pbImageArray[n].Visible = true;
                     convertUnderscores( ref strName );
                     // Names over 16 characters are cut to 15 plus "*".
@@ -1403,30 +1403,30 @@ namespace OneTouchPhoto
 
                 // key is not present, insert it
                 // insert default color        
-                Color colorTc = BitmapFilter.AverageColor( bmTemp );
+                Color colorAvg = BitmapFilter.AverageColor( bmTemp );
                 // calc gradations
                 RGB iRGB = new RGB();
-                iRGB.Red = colorTc.R;
-                iRGB.Blue = colorTc.B;
-                iRGB.Green = colorTc.G;
+                iRGB.Red = colorAvg.R;
+                iRGB.Blue = colorAvg.B;
+                iRGB.Green = colorAvg.G;
                 HSL iHSL = new HSL();
                 BitmapFilter.RGBtoHSL( iRGB, iHSL );
-                string strHgt = "";
+                string strColorSet = "";
                 const int cnt = 8;
                 for( int i = 0; i < cnt; i++ ) {
                     // Keeps hue and saturation and sets luminance to 0.0, 0.1 … 0.7, giving eight
                     // shades that start at black.
-                    iHSL.Luminance = 0.1 * (double)i;
+                    iHSL.Luminance = 0.1 * i;
                     BitmapFilter.HSLtoRGB( iHSL, iRGB );
                     // Packs the colour as 0xRRGGBB. For example, red 255, green 128, blue 0 gives
                     // FF8000. "X" adds no leading zeros, so pure blue is written as "FF".
                     int nClr = ( iRGB.Red << 16 ) + (iRGB.Green << 8) + iRGB.Blue;
-                    if( strHgt.Length > 0 ) {
-                        strHgt += ",";
+                    if( strColorSet.Length > 0 ) {
+                        strColorSet += ",";
                     }
-                    strHgt += nClr.ToString( "X" );
+                    strColorSet += nClr.ToString( "X" );
                 }
-                WritePrivateProfileString( strFilter, strBasename, strHgt, strIniPath );
+                WritePrivateProfileString( strFilter, strBasename, strColorSet, strIniPath );
             }
         }
 
@@ -1770,8 +1770,8 @@ namespace OneTouchPhoto
             btnPrev.Enabled = nPageNo > 0;
             // Next is enabled while files remain past this page. On page 1 with 17 files, 16 < 17
             // enables it.
-            int x = ( nPageNo + 1 ) * nControlCnt;
-            btnNext.Enabled = ( nImageFileCount > x );
+            int nNextPageStart = ( nPageNo + 1 ) * nControlCnt;
+            btnNext.Enabled = ( nImageFileCount > nNextPageStart );
         }
 
         private void BtnDelete_Click( object sender, System.EventArgs e )
@@ -1792,10 +1792,9 @@ namespace OneTouchPhoto
 
                 if( selection == DialogResult.Yes ) {
                     try {
-                        string strPath = selectedImage;
                         // The file is only queued here. It is removed from disk at the next save
                         // or on form close.
-                        this.fileDeleteList.Add( strPath );
+                        this.fileDeleteList.Add( selectedImage );
                         // remove from ifl
                         int nIndex = nPageNo * nControlCnt + nImageSel;
                         fpath fp = imageFileList[nIndex];
@@ -1832,11 +1831,11 @@ namespace OneTouchPhoto
             }
         }
 
-        private void button1_Click( object sender, EventArgs e )
+        private void btnNext_Click( object sender, EventArgs e )
         {
             // Page count rounded up, so 17 files give 3.
-            int x = (nImageFileCount / nControlCnt) + ((nImageFileCount % nControlCnt) > 0 ? 1 : 0);
-            if( nPageNo < x ) {
+            int nPageCount = (nImageFileCount / nControlCnt) + ((nImageFileCount % nControlCnt) > 0 ? 1 : 0);
+            if( nPageNo < nPageCount ) {
                 nPageNo++;
                 UpdatePageButtons();
                 DisplayImages();

@@ -182,8 +182,7 @@ namespace OneTouchPhoto
                         System.Text.StringBuilder sb = new System.Text.StringBuilder(nLinkSize);
                         for (int j = 0; j < nLinkSize; j++)
                             sb.Append(charArray[j]);
-                        string release = sb.ToString();
-                        RelVerList[i] = release;
+                        RelVerList[i] = sb.ToString();
                     }
 
                     Int32 nBetaSize = (Int32)GetBetaVersion(buf, MAX_PATH);      // get the beta release, max is MAX_PATH
@@ -195,8 +194,7 @@ namespace OneTouchPhoto
                         System.Text.StringBuilder sbB = new System.Text.StringBuilder(nBetaSize);
                         for (int k = 0; k < nBetaSize; k++)
                             sbB.Append(charArray[k]);
-                        string beta = sbB.ToString();
-                        BETAVerList[0] = beta;
+                        BETAVerList[0] = sbB.ToString();
                         nBetaVersions = 1;
                     }
 
@@ -255,7 +253,7 @@ namespace OneTouchPhoto
             this.cbPreviousVersion.Items.Clear();
             if (nRelVersions == 0)
             {
-                string strNoData = (string)Program.refForm1.TText.Get(5122);
+                string strNoData = Program.refForm1.TText.Get(5122);
                 this.tbLatestVersion.Text = strNoData;
                 this.tbBetaVersion.Text = strNoData;
                 this.cbPreviousVersion.Items.Clear();
@@ -432,9 +430,9 @@ namespace OneTouchPhoto
                 this.lblLatestVersion.Text = Program.refForm1.TText.Get(5112);
                 this.lblBetaVersion.Text = Program.refForm1.TText.Get(5110);
                 this.lblPreviousVersions.Text = Program.refForm1.TText.Get(5113);
-                this.BtnSaveAs1.Text = (string)Program.refForm1.TText.Get(5114);
-                this.BtnSaveAs2.Text = (string)Program.refForm1.TText.Get(5114);
-                this.BtnSaveAs3.Text = (string)Program.refForm1.TText.Get(5114);
+                this.BtnSaveAs1.Text = Program.refForm1.TText.Get(5114);
+                this.BtnSaveAs2.Text = Program.refForm1.TText.Get(5114);
+                this.BtnSaveAs3.Text = Program.refForm1.TText.Get(5114);
                 this.BtnCancel.Text = Program.refForm1.TText.Get(5013);
                 this.lblClientStatus.Text = Program.refForm1.TText.Get(134222843);
                 lblByteCount.Text = "";
@@ -591,13 +589,13 @@ namespace OneTouchPhoto
 
         uint SaveVersion(FileInfo file)
         {
-            IntPtr buf;
-            IntPtr dir;
-            buf = MarshalString(file.DirectoryName+"\\");
-            dir = MarshalString(file.Name);
-            uint nLength = SaveVersion(buf, dir);
-            Marshal.FreeHGlobal(dir);
-            Marshal.FreeHGlobal(buf);
+            IntPtr pDirectory;
+            IntPtr pFileName;
+            pDirectory = MarshalString(file.DirectoryName+"\\");
+            pFileName = MarshalString(file.Name);
+            uint nLength = SaveVersion(pDirectory, pFileName);
+            Marshal.FreeHGlobal(pFileName);
+            Marshal.FreeHGlobal(pDirectory);
             return nLength;
         }
         private static IntPtr MarshalString(string s)

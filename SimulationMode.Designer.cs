@@ -29,12 +29,12 @@ namespace OneTouchPhoto
 
             string cDir = Program.refForm1.ImageDirec();
 
-            string parentDir = "";
+            string lastDirName = "";
             int slashIndex = cDir.LastIndexOf('\\');
             if (slashIndex > 0)
             {
-                parentDir = cDir.Substring(slashIndex + 1);
-                if (Program.refForm1.inMaterialList(parentDir) == true)
+                lastDirName = cDir.Substring(slashIndex + 1);
+                if (Program.refForm1.inMaterialList(lastDirName) == true)
                 {
                     cDir = cDir.Substring(0, slashIndex);
                 }
@@ -202,7 +202,7 @@ namespace OneTouchPhoto
 
 
                     uint argb = uint.Parse(strColorArray[ix], System.Globalization.NumberStyles.AllowHexSpecifier);
-                    colorArray[ix] = Color.FromArgb((int)argb | ((int)0xFF << 24));
+                    colorArray[ix] = Color.FromArgb((int)argb | (0xFF << 24));
                     nCnt++;
                 }
 
@@ -338,8 +338,7 @@ namespace OneTouchPhoto
             }
 
             // Write it out
-            string strBasename = extractBasename(strBackground);
-            SimulationMode.WritePrivateProfileString(strFilter, strBasename, strOut, Program.refForm1.IniPath());
+            SimulationMode.WritePrivateProfileString(strFilter, extractBasename(strBackground), strOut, Program.refForm1.IniPath());
 
             return nNewSel;
         }
@@ -381,11 +380,11 @@ namespace OneTouchPhoto
 
             try
             {
-                Bitmap responseImage = (Bitmap)System.Drawing.Image.FromFile(strBackground.Replace('\\', Path.DirectorySeparatorChar));
-                if (responseImage != null)
+                Bitmap bgImage = (Bitmap)System.Drawing.Image.FromFile(strBackground.Replace('\\', Path.DirectorySeparatorChar));
+                if (bgImage != null)
                 {
-                    color = BitmapFilter.ExtractEngrColor(responseImage);
-                    responseImage.Dispose();
+                    color = BitmapFilter.ExtractEngrColor(bgImage);
+                    bgImage.Dispose();
                 }
             }
             catch
@@ -404,27 +403,27 @@ namespace OneTouchPhoto
 
             try
             {
-                Bitmap responseImage = (Bitmap)System.Drawing.Image.FromFile(strBackground.Replace('\\', Path.DirectorySeparatorChar));
-                if (responseImage != null)
+                Bitmap bgImage = (Bitmap)System.Drawing.Image.FromFile(strBackground.Replace('\\', Path.DirectorySeparatorChar));
+                if (bgImage != null)
                 {
                     // Find representative colour
-                    Color avg = BitmapFilter.AverageColor(responseImage);
+                    Color avg = BitmapFilter.AverageColor(bgImage);
                     // Derive Engraving colours
                     RGB rgb = new RGB();
                     rgb.Red = avg.R;
                     rgb.Blue = avg.B;
                     rgb.Green = avg.G;
-                    HSL hslDarkest = new HSL();
-                    BitmapFilter.RGBtoHSL(rgb, hslDarkest);
+                    HSL hslShade = new HSL();
+                    BitmapFilter.RGBtoHSL(rgb, hslShade);
 
                     for (int ix = 0; ix <= colorArray.GetUpperBound(0); ix++)
                     {
-                        hslDarkest.Luminance = 0.1 * ix;
-                        BitmapFilter.HSLtoRGB(hslDarkest, rgb);
-                        colorArray[ix] = Color.FromArgb((int)rgb.Red, (int)rgb.Green, (int)rgb.Blue);
+                        hslShade.Luminance = 0.1 * ix;
+                        BitmapFilter.HSLtoRGB(hslShade, rgb);
+                        colorArray[ix] = Color.FromArgb(rgb.Red, rgb.Green, rgb.Blue);
                         nCount++;
                     }
-                    responseImage.Dispose();
+                    bgImage.Dispose();
                 }
             }
             catch
