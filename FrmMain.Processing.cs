@@ -42,11 +42,7 @@ namespace OneTouchPhoto
 				ExitCropMode();
 			}
 
-			if (dispImage != null)
-			{
-				dispImage.Dispose();
-				dispImage = null;
-			}
+			DropSimulationCopy();
 
 			this.Cursor = Cursors.WaitCursor;
 			bool bAddHistory = false;

@@ -1509,7 +1509,6 @@ namespace OneTouchPhoto.Cropping
                             // pushing the frame past the box.
                             if (cropWidth >= (CroppingBox.Width - minRight))
                             {
-
                                 if (cropWidth <= Math.Abs(selectedRectangle.X + selectedRectangle.Width - e.X))
                                 {
                                     break;
