@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Windows.Forms;
 using OneTouchPhoto.Cropping;
 
@@ -66,7 +67,9 @@ namespace OneTouchPhoto
                 }
 
                 DropSimulationCopy();
-                Bitmap bmpResized = (Bitmap)ImageOptimizer.ResizeToMaxSize(sourceImage, nW, nH, fDpiX, fDpiY);
+                // Graphics cannot draw into an indexed format: an indexed (filtered 1-bit) picture is resized as grey.
+                PixelFormat fmt = ((sourceImage.PixelFormat & PixelFormat.Indexed) != 0) ? PixelFormat.Format8bppIndexed : sourceImage.PixelFormat;
+                Bitmap bmpResized = (Bitmap)ImageOptimizer.ResizeToMaxSize(sourceImage, nW, nH, fDpiX, fDpiY, fmt);
                 sourceImage.Dispose();
                 sourceImage = bmpResized;
 

@@ -91,6 +91,17 @@ namespace OneTouchPhoto.Tests
                 Assert.Equal(3.00m, Box(frm, "ddCropWidth").Value);
                 Assert.Equal(2.00m, Box(frm, "ddCropHeight").Value);
                 Assert.False((bool)TestApp.Get(frm, "bResizing"));
+
+                // A filtered (1-bit) picture resizes too, at its own DPI.
+                ((ComboBox)TestApp.Get(frm, "comboBoxFilter")).SelectedIndex = 1;
+                TestApp.Call(frm, "btnApplyFilter_Click", null, EventArgs.Empty);
+                float fDpi = Source(frm).HorizontalResolution;
+                Assert.Equal(PixelFormat.Format1bppIndexed, Source(frm).PixelFormat);
+                TypeWidth(frm, "1.5");
+                TestApp.Call(frm, "ddCropWidth_Leave", Box(frm, "ddCropWidth"), EventArgs.Empty);
+                Assert.Empty(TestApp.Dialogs(() => TestApp.Call(frm, "btnApplyCrop_Click", frm, EventArgs.Empty)));
+                Assert.Equal(new Size((int)(1.5 * fDpi), (int)fDpi), Source(frm).Size);
+                Assert.Equal(fDpi, Source(frm).HorizontalResolution);
             }
         }
 
